@@ -1,0 +1,4 @@
+using UnityEngine;
+
+//Delegate du callback quand une ressource a fini d'etre chargé.
+public delegate void CallBackLoad( ObjectLoader obj );

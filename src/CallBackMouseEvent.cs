@@ -1,0 +1,4 @@
+using UnityEngine;
+
+// Méthode déléguée de type MouseEventMethod
+	public delegate bool CallBackMouseEvent();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Growth stages of a chicken, in order.
+/// </summary>
+public enum Category{ EGG, YOUNG, TEEN, ROOSTER }

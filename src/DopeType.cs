@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// The kinds of doping item.
+/// </summary>
+public enum DopeType { PILLS, SEEDS }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// State of a fighter's weapon; NONE is last.
+/// </summary>
+public enum FightingWeaponStats{ WEAPON_OUT, WEAPON_DROP, NONE}

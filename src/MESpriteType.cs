@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum MESpriteType
+{
+	/// <summary>
+	/// SPRITE = 0 is the default.
+	/// </summary>
+	SPRITE = 0,
+	MOVIECLIP
+}
