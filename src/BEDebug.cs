@@ -17,42 +17,42 @@ public class BEDebug
 		if (_condition)
 			return;
 
-		Debug.LogError(_message);
+		UnityEngine.Debug.LogError(_message);
 	}
 
 	[Conditional("BE_DEBUG")]
 	public static void Log(object _message, bool a_debuglog = false)
 	{
 		MEConsole.Log(_message, a_debuglog);
-		Debug.Log(_message);
+		UnityEngine.Debug.Log(_message);
 	}
 
 	[Conditional("BE_DEBUG")]
 	public static void LogError(object _message)
 	{
 		MEConsole.Log(_message);
-		Debug.LogError(_message);
+		UnityEngine.Debug.LogError(_message);
 	}
 
 	[Conditional("BE_DEBUG")]
 	public static void LogError(object _message, UnityEngine.Object _context)
 	{
 		MEConsole.Log(_message);
-		Debug.LogError(_message, _context);
+		UnityEngine.Debug.LogError(_message, _context);
 	}
 
 	[Conditional("BE_DEBUG")]
 	public static void LogWarning(object _message)
 	{
 		MEConsole.Log(_message);
-		Debug.LogWarning(_message);
+		UnityEngine.Debug.LogWarning(_message);
 	}
 
 	[Conditional("BE_DEBUG")]
 	public static void LogWarning(object _message, UnityEngine.Object _context)
 	{
 		MEConsole.Log(_message);
-		Debug.LogWarning(_message, _context);
+		UnityEngine.Debug.LogWarning(_message, _context);
 	}
 
 	[Conditional("BE_DEBUG")]

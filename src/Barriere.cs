@@ -1,5 +1,5 @@
 using UnityEngine;
-using MelviFen.Unity;
+using BulkyPix.Unity;
 
 
 /// <summary>
@@ -10,7 +10,7 @@ public class Barriere : MonoBehaviour
 {
 	public static readonly string[] BARRIERE_TYPE = { "mc_obstacle1", "mc_obstacle2", "mc_obstacle3" };
 
-	private MelviFen.Unity.UMovieClip m_clip;
+	private BulkyPix.Unity.UMovieClip m_clip;
 	private BoxCollider m_box;
 	private bool m_firstVisible;
 	

@@ -201,7 +201,7 @@ public class BluetoothFight : MonoBehaviour
 					m_game_state = BTFIGHT_GAMESTATE_t.ACCEPTED;
 					// The mode check runs after m_game is set, so this always generates
 					// FIGHT_SPECIAL.
-					XmlDocument fightDoc = ChickenFight.Instance.GenerateFight(ChickenManager.Instance.CurrentChicken, ChickenManager.Instance.Opponent, true, m_game == BTFIGHT_GAME_t.DEATH_FIGHT ? FightType.FIGHT_SPECIAL : FightType.FIGHT_BLUETOOTH);
+					XmlDocument fightDoc = ChickenFight.Instance.GenerateFight(ChickenManager.Instance.CurrentChicken, ChickenManager.Instance.Opponent, true, m_game == BTFIGHT_GAME_t.DEATH_FIGHT ? FightType.DEATH : FightType.BLUETOOTH);
 					SelectOpponent.Instance.m_currentFightType = FightType.BLUETOOTH;
 					string xml = MEData.GetXMLAsString(fightDoc);
 					GameKitBinding.sendData(gameObject.name, "onMessageReceived", "sendFight" + '\x0001' + xml, false);
@@ -213,7 +213,7 @@ public class BluetoothFight : MonoBehaviour
 				if (m_friendsChicken != null && m_game_state == BTFIGHT_GAMESTATE_t.WAITING)
 				{
 					m_game_state = BTFIGHT_GAMESTATE_t.ACCEPTED;
-					XmlDocument fightDoc = ChickenFight.Instance.GenerateFight(ChickenManager.Instance.CurrentChicken, ChickenManager.Instance.Opponent, true, m_game == BTFIGHT_GAME_t.DEATH_FIGHT ? FightType.FIGHT_SPECIAL : FightType.FIGHT_BLUETOOTH);
+					XmlDocument fightDoc = ChickenFight.Instance.GenerateFight(ChickenManager.Instance.CurrentChicken, ChickenManager.Instance.Opponent, true, m_game == BTFIGHT_GAME_t.DEATH_FIGHT ? FightType.DEATH : FightType.BLUETOOTH);
 					SelectOpponent.Instance.m_currentFightType = FightType.BLUETOOTH;
 					string xml = MEData.GetXMLAsString(fightDoc);
 					GameKitBinding.sendData(gameObject.name, "onMessageReceived", "sendFight" + '\x0001' + xml, false);

@@ -89,7 +89,7 @@ public class CFMain : MonoBehaviour
 	public void autoLogin( bool a_force = false )
 	{
 		
-		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , null);
+		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , (MEAction)null);
 
 
 		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
@@ -135,7 +135,7 @@ public class CFMain : MonoBehaviour
 	
 	public void BulkyLogin( string _login, string _password, bool _fblogin )
 	{
-		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , null);
+		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , (MEAction)null);
 
 
 		m_login 		= string.Empty;
@@ -151,7 +151,7 @@ public class CFMain : MonoBehaviour
 	
 	public void Login( bool fb_login )
 	{
-		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , null);
+		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , (MEAction)null);
 
 
 		m_login 		= string.Empty;
@@ -207,7 +207,7 @@ public class CFMain : MonoBehaviour
 		if ( a_error )
 		{
 			// popup d'info
-			MEMenu.AddPopup( "_ErrorUnreachableServer", "_ErrorUnreachableServerMSG", MEPopupType.Alert , null);
+			MEMenu.AddPopup( "_ErrorUnreachableServer", "_ErrorUnreachableServerMSG", MEPopupType.Alert , (MEAction)null);
 		}
 		
 		m_state = CF_STATE_GLOBAL.DISCONNECTED;
@@ -331,73 +331,73 @@ public class CFMain : MonoBehaviour
 		if ( a_result == "error" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionError"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionError"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "invalid_mail" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorMail"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorMail"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "invalid_pwd" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorPwd"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorPwd"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "invalid_firstname" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "invalid_name" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "invalid_nickname" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__FormFieldMissing"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "wrong_login" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorPwd"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorPwd"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "account_already_associate" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__facebook_already_linked"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__facebook_already_linked"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "login_already_exists" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorAlreadyExists"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorAlreadyExists"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "email_already_used" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__SuscribeMailAlreadyUsed"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__SuscribeMailAlreadyUsed"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		else if ( a_result == "internal_error" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionError"),  MEPopupType.Alert , null);			
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionError"),  MEPopupType.Alert , (MEAction)null);			
 			return true;
 		}
 		else if ( a_result == "invalid_login" )
 		{
 			if ( showPopUp )
-				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorCommon"),  MEPopupType.Alert , null);
+				MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorCommon"),  MEPopupType.Alert , (MEAction)null);
 			return true;
 		}
 		
@@ -408,7 +408,7 @@ public class CFMain : MonoBehaviour
 	{	
 		if ( mdp != mdp2 || mdp.Length == 0 )
 		{
-			MEMenu.AddPopup(  UTextManager.GetText("txt__SuscribeFail"), UTextManager.GetText("txt__FormFieldPwdError"),  MEPopupType.Alert , null);
+			MEMenu.AddPopup(  UTextManager.GetText("txt__SuscribeFail"), UTextManager.GetText("txt__FormFieldPwdError"),  MEPopupType.Alert , (MEAction)null);
 			return;	
 		}
 		
@@ -442,9 +442,9 @@ public class CFMain : MonoBehaviour
 		}, delegate( string _error ) {
 			
 			// Alert network error
-			PopupManager.instance.CloseInterface(GUIConstants.PopupType.Load);
+			PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 			
-			MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorCommon"),  MEPopupType.Alert , null);			
+			MEMenu.AddPopup(  UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionErrorCommon"),  MEPopupType.Alert , (MEAction)null);			
 		} );
 	}
 
@@ -535,7 +535,7 @@ public class CFMain : MonoBehaviour
 						if ( _result == "error" || _result == "wrong_login" || _result == "internal_error" )
 						{
 							// popup d'info
-							MEMenu.AddPopup( UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionFail"), MEPopupType.Alert , null);
+							MEMenu.AddPopup( UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionFail"), MEPopupType.Alert , (MEAction)null);
 							
 							// force knetwork disconnection
 							_errorLoggedIn();
@@ -610,7 +610,7 @@ public class CFMain : MonoBehaviour
 					if ( _result == "error" || _result == "wrong_login" || _result == "internal_error" )
 					{
 						// popup d'info
-						MEMenu.AddPopup( UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionFail"), MEPopupType.Alert , null);
+						MEMenu.AddPopup( UTextManager.GetText("txt__ConnectionError"), UTextManager.GetText("txt__ConnectionFail"), MEPopupType.Alert , (MEAction)null);
 						
 						// force knetwork disconnection
 						_errorLoggedIn();
@@ -649,7 +649,7 @@ public class CFMain : MonoBehaviour
 	// logged in
 	private void _loggedIn( string a_result, bool a_creation = false )
 	{
-		PopupManager.instance.CloseInterface(GUIConstants.PopupType.Load);
+		PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 		
 		m_state = CF_STATE_GLOBAL.AUTHENTICATED;
 		
@@ -807,7 +807,7 @@ public class CFMain : MonoBehaviour
 	
 	public void onReturnOfFBPopup()
 	{
-		MEMenu.AddPopup( UTextManager.GetText("txt__FB_Share_Popup"), UTextManager.GetText("txt__FB_Share_MESSAGE_OK"), MEPopupType.Alert , null);
+		MEMenu.AddPopup( UTextManager.GetText("txt__FB_Share_Popup"), UTextManager.GetText("txt__FB_Share_MESSAGE_OK"), MEPopupType.Alert , (MEAction)null);
 	}
 	
 	public string GetName()
@@ -830,7 +830,7 @@ public class CFMain : MonoBehaviour
 	//
 	public void changeLanguage()
 	{		
-		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load, null );
+		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load, (MEAction)null);
 		
 		StartCoroutine( TriggerLanguageChanges( (LANGUAGES)(int.Parse( MEMenu.formData[ "language_field" ] )+1) ) );
 	}

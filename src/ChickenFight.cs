@@ -962,7 +962,7 @@ public class ChickenFight : MonoBehaviour {
 					else
 						m_opp_HP = 1;
 					SetDisplayCurrentHP(true);
-					m_state = i == 0 ? FightingStates.Chicken_1_Ressurect : FightingStates.Chicken_2_Ressurect;
+					m_state = i == 0 ? FightingStates.START_RESURRECT1 : FightingStates.START_RESURRECT2;
 					while (m_state != FightingStates.WAITING) {
 						yield return new WaitForSeconds(0.1f);
 					}
@@ -971,7 +971,7 @@ public class ChickenFight : MonoBehaviour {
 					else
 						m_opp_HP = currentChicken.GetStat(ChickenStat.HP, true);
 					SetDisplayCurrentHP(true);
-					m_state = i == 0 ? FightingStates.Chicken_1_Ressurect_2 : FightingStates.Chicken_2_Ressurect_2;
+					m_state = i == 0 ? FightingStates.RESURRECT1 : FightingStates.RESURRECT2;
 					m_canResurrectTab[i] = false;
 				}
 			}

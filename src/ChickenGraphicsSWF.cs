@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BulkyPix;
 using BulkyPix.Unity;
 
 public class ChickenGraphicsSWF : MonoBehaviour
@@ -825,7 +824,7 @@ public class ChickenGraphicsSWF : MonoBehaviour
             {
                 bool isPotionEnable = false;
                 if ( !opponent ) {
-                    for ( int potionType = 0 ; potionType < (int)typePotion.NB_TYPE && !isPotionEnable ; ++potionType ) {
+                    for ( int potionType = 0 ; potionType < (int)typePotion.TYPEPOTION_COUNT && !isPotionEnable ; ++potionType ) {
                         isPotionEnable = MEProfile.IsPotionTypeEnable( (typePotion)potionType );
                     }
                 }
@@ -1006,7 +1005,7 @@ public class ChickenGraphicsSWF : MonoBehaviour
         if (GetChicken().m_specialAttacks.Contains( SpecialAttack.PluieDeLames )) {
             ActualState = state.PLUIE_DE_LAMES;
         }
-        else if (ChickenFight.m_adds == FightingWeaponStats.WEAPON_NULL)
+        else if (ChickenFight.m_adds == FightingWeaponStats.NONE)
         {
 			if(ActualState != state.WEAPON_OUT)
 			{

@@ -7,9 +7,6 @@ using System.Text;
 using System.Xml;
 using BulkyPix.Unity;
 using BulkyPix.CoreLib;
-using BulkyPix.UnityMovieClip;
-using UnityFacebook;
-using IFacebook;
 
 public class ChickenManager: MonoBehaviour {
 	
@@ -944,7 +941,7 @@ public class ChickenManager: MonoBehaviour {
 	
 	//***************[ UPDATE CHICKEN'S DATA METHODS ]*************
 	// ALL ACTION TOWARDS THE CHICKEN MUST TRIGGER THIS FUNCTION
-	public void UpdateChickenProfile(bool a_onlyChicken, bool a_forcedSave, bool a_verifLvlUp = false)
+	public void UpdateChickenProfile(bool a_onlyChicken = false, bool a_forcedSave = false, bool a_verifLvlUp = false)
 	{
 		//SAVE CHICKEN INTO CUSTOM SAVE
 		MEProfile.SetCustom("Chicken", getAllChickenXmlDatas());
@@ -1488,7 +1485,7 @@ public class ChickenManager: MonoBehaviour {
 	//******************[ SHOP METHODS ]***************
 	
 	// check how much high money and low money displayed
-	public bool CanPay(int a_price, int a_HighPrice) {
+	public bool CanPay(int a_price, int a_HighPrice = 0) {
         if (Application.isPlaying)
             return (GetLowMoney() >= a_price) && (GetHighMoney() >= a_HighPrice);
         else
@@ -1519,7 +1516,7 @@ public class ChickenManager: MonoBehaviour {
 	}
 	
 	// Decrease player's money
-	public void Pay(int a_price, int a_HighPrice) {
+	public void Pay(int a_price, int a_HighPrice = 0) {
 		AddLowMoney(-a_price);
         AddHighMoney(-a_HighPrice);
 	}
@@ -2676,7 +2673,7 @@ public class ChickenManager: MonoBehaviour {
 			{
 				ChickenTutorials.Instance.LaunchTutoSlides(TutoType.EVOLVE);
 			}
-			CurrentChicken.m_typeComb = (int)typeComb.COMB_0;
+			CurrentChicken.m_typeComb = (int)typeComb.ONDES;
             CurrentChicken.CombColor = Color.red;
 			SetBulkyMemberToEdit(typeMember.PAWS);
 			break;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BulkyPix.Unity;
 using System.Collections.Generic;
 using System;
 

@@ -91,7 +91,7 @@ public class ChickenViewer : MonoBehaviour
     /// </summary>
     public void InitChickenFromModel()
     {
-        if(m_currentChicken.CATEGORY==ChickenCategory.EGG)
+        if(m_currentChicken.CATEGORY==Category.EGG)
         {
             InitColors();
             return;
@@ -112,7 +112,7 @@ public class ChickenViewer : MonoBehaviour
 
     public void InitColors()
     {
-        if(m_currentChicken.CATEGORY==ChickenCategory.EGG)
+        if(m_currentChicken.CATEGORY==Category.EGG)
         {
             UMovieClipElement[] umces = m_chickenClips.rootClip.GetComponentsInChildren<UMovieClipElement>(true);
             if(umces.Length>0)
@@ -278,7 +278,7 @@ public class ChickenViewer : MonoBehaviour
 		return Utils.GetUpperAnimationTime(clip.gameObject);
 	}
 	
-	public void SetFlipped(bool _flipped)
+	public void SetFlipped(bool _flipped = true)
 	{
 		Vector3 scaleRoot=m_chickenClips.rootClip.transform.localScale;
 		scaleRoot.x=Math.Abs(scaleRoot.x)*(_flipped?-1:1);
@@ -308,7 +308,7 @@ public class ChickenViewer : MonoBehaviour
 	
 	public int GetAttackHitFrame(ChickenClips.STATE _state)
 	{
-		return ChickenClips.ATTACK_HIT_FRAME[(int)_state-(int)ChickenClips.STATE.ATTACK_S];
+		return ChickenClips.ATTACK_HIT_FRAME[(int)_state-(int)ChickenClips.STATE.ATTACK_HAND];
 	}
     public void SetAttackFxVisible(bool _visible)
     {

@@ -35,7 +35,7 @@ public class Const
 
 	public const int HACK_EVOLUTION_LEVEL = 15;
 
-	public const Category HACK_EVOLUTION_CATAGORY = Category.ADULT_MALE;
+	public const Category HACK_EVOLUTION_CATAGORY = Category.ROOSTER;
 
 	public enum LANGUAGE{FR, DE, EN, ES, IT ,PT ,JA ,RU ,ZH ,KO, NL};
 
@@ -356,7 +356,6 @@ public class Const
 	#region RewardsEnergy
 
 	public const ChickenStat StatEnergy = ChickenStat.fatigue;
-	public const ChickenStat StatFood = ChickenStat.food;
 	
 	public const int matchCostMulti = 1;
 	public const int matchCostDeath = 1;

@@ -18,7 +18,7 @@ public class FightBenefits
 	/// Only xp and soft currency are scaled; hard currency is taken as given. Example: xp 10 with
 	/// multiplier 2 stores 20.
 	/// </summary>
-	public FightBenefits(int a_xp, int a_lowPrice, int a_highPrice, int a_rip,int a_multiplicatorXP,int a_multiplicatorFeather)
+	public FightBenefits(int a_xp, int a_lowPrice, int a_highPrice, int a_rip,int a_multiplicatorXP = 1,int a_multiplicatorFeather = 1)
 	{
 		m_xp = a_xp*a_multiplicatorXP;
 		m_lowPrice = a_lowPrice*a_multiplicatorFeather;

@@ -3,4 +3,4 @@ using UnityEngine;
 /// <summary>
 /// Fight state machine steps, with a separate state for each chicken's attack and resurrection.
 /// </summary>
-public enum FightingStates{ START, Chicken_1_Attack, Chicken_2_Attack, START_RESURRECT1, START_RESURRECT2, RESURRECT1, RESURRECT2, RETURN, FREE, WAITING, END, END_WIN, }
+public enum FightingStates{ START, Chicken_1_Attack, Chicken_2_Attack, START_RESURRECT1, START_RESURRECT2, RESURRECT1, RESURRECT2, RETURN, FREE, WAITING, END, END_WIN, NULL }

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 #region Etats
-public enum STATE_CURRENT_FRIENDSLIST
-{
-	FRIENDSLIST_INTERNAL,
-	FRIENDSLIST_FACEBOOK,
-	FRIENDSLIST_REQUEST,
-}
 
 public enum STATE_FRIENDSLIST
 {
@@ -262,7 +256,7 @@ public class FriendsManager : MonoBehaviour
 						tmp.SetFromXmlNode(node);
 						// Fighters whose category is NONE are dropped, so a Facebook friend can
 						// end up listed with no fighters.
-						if(tmp.CATEGORY != CHICKEN_CATEGORY.NONE)
+						if(tmp.CATEGORY != Category.NONE)
 						{
 							m_fb_friends_data[fid].m_chickens.Add(tmp);
 						}
@@ -315,7 +309,7 @@ public class FriendsManager : MonoBehaviour
 		
 		// The loading popup opened here is closed by the data callbacks, by the error handler, or
 		// by the Facebook branch below.
-		MEMenu.AddPopup(UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"), MEPopupType.Load, null);
+		MEMenu.AddPopup(UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"), MEPopupType.Load, (MEAction)null);
 		m_current_state = a_type;
 
 		switch( m_current_state )
@@ -661,7 +655,7 @@ public class FriendsManager : MonoBehaviour
 		// friend's fighters as opponents.
 		if( !MEMenu.pageActive.name.StartsWith("Gift") )
 		{
-			MEMenu.AddPopup(UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"), MEPopupType.Load, null);
+			MEMenu.AddPopup(UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"), MEPopupType.Load, (MEAction)null);
         	StartCoroutine( triggerSelection(a_selection) );
 		}
     }

@@ -62,8 +62,10 @@ public static class GUIConstants
 	    MiniGame_1,
 	    MiniGame_2,
 		Chat,
-		Rules
-		
+		Rules,
+		ConfirmColor,
+		Relooking,
+		InterfaceGameWndNormal
 	}
 	
 	/// <summary>
@@ -170,6 +172,7 @@ public static class GUIConstants
 	
 	// paths popups assets
 	public const string POPUP_PATH				 						= "chicken_popups_interface/";
+	public const string POPUP_ASSET										= POPUP_PATH;
 	public const string ASSET_POPUP_GEN					 				= POPUP_PATH + "mc_popup_generique_prefab";
 	public const string ASSET_POPUP_LOADING				 				= POPUP_PATH + "mc_popup_loading_prefab";
 	public const string ASSET_POPUP_WARNING_DE_LA_MORT_QUI_TUE 			= POPUP_PATH + "mc_popup_warning_prefab";

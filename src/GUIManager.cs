@@ -414,7 +414,7 @@ public class GUIManager : MonoBehaviour
 		// Unknown page names stay None, are not integrated, and are passed to MEMenu by name.
 		GUIConstants.MenuType menuType = GUIConstants.MenuType.None;
 		bool isIntegratedInBulky = false;
-		if(GUIConstants.GetMenuType(_namePage, out menuType))
+		if(GUIConstants.GetMenuType(_namePage, ref menuType))
 		{
 			isIntegratedInBulky = GUIConstants.IsMenuIntegrated(menuType);
 		}
@@ -507,7 +507,7 @@ public class GUIManager : MonoBehaviour
 	public static bool OpenPopupBulky(string _name, bool _immediateAfter = false, params object[] _parameters)
 	{
 		GUIConstants.PopupType popupType = GUIConstants.PopupType.None;
-		if (GUIConstants.GetPopupType(_name, out popupType))
+		if (GUIConstants.GetPopupType(_name, ref popupType))
 		{
 			return OpenPopupBulky(popupType, _immediateAfter, _parameters);
 		}
@@ -537,7 +537,7 @@ public class GUIManager : MonoBehaviour
 	public static bool OpenPopup(string _name, bool _immediateAfter = false, params object[] _parameters)
 	{
 		GUIConstants.PopupType popupType = GUIConstants.PopupType.None;
-		if (GUIConstants.GetPopupType(_name, out popupType))
+		if (GUIConstants.GetPopupType(_name, ref popupType))
 		{
 			return OpenPopup(popupType, _immediateAfter, _parameters);
 		}

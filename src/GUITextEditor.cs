@@ -29,7 +29,7 @@ public class GUITextEditor : MonoBehaviour
 	bool m_keyboardTextApplied = true;
 	
 	
-	public void EnableTextEdition(bool _enable)
+	public void EnableTextEdition(bool _enable = true)
 	{
 		m_isTextEdition = _enable;
 		if(m_isTextEdition)

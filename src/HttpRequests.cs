@@ -66,7 +66,7 @@ public class HttpRequests : MonoBehaviour {
 			json, md5Fields, null);
 	}
 	
-	public static void SendChatMessage (string a_receiverID, string a_messageID, Action<string> a_handler, Action<string> a_handlerError) {
+	public static void SendChatMessage (string a_receiverID, string a_messageID, Action<string> a_handler = null, Action<string> a_handlerError = null) {
 		Dictionary<string, string> json = new Dictionary<string, string>();
 		
 		json.Add("id_recever", a_receiverID);

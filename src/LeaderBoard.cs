@@ -125,11 +125,11 @@ public class LeaderBoard : MonoBehaviour
 							MEMenu.AddPopup("_ERROR", "_LEADERBOARDERROR", MEPopupType.Alert);
 						});
 			    }
-				PopupManager.instance.CloseInterface((int)PopupLevel.LOADING_SCREEN);
+				PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 			},
 			delegate(string a_error)
 			{
-				PopupManager.instance.CloseInterface((int)PopupLevel.LOADING_SCREEN);
+				PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 
 				MEMenu.AddPopup("_ERROR", "_LEADERBOARDERROR", MEPopupType.Alert);
 			    m_start = m_lastPos;		

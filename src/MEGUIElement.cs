@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MelviFen.Unity;
+using BulkyPix.Unity;
 
 /****
  * Element de base des differents elements graphiques

@@ -25,12 +25,6 @@ public enum POINTER_TYPE_t
     TOUCH,
     UNKNOW
 }
-public struct POINTER_INPUTS_s
-{
-    public Vector2 position;//position principale. Position de l'objet ou du premier contact.
-    public Vector2 position2;//position secondaire. Position du 2eme contact.
-    public POINTER_STATE_t state;//état des inputs
-}
 //! MEInput centralise les infos relatives au Touch et Mouse. Le class est une abstraction des méthodes de détection pour chaque plateforme.
 public class MEInput  
 {

@@ -1,6 +1,7 @@
 using UnityEngine; 
 
 public static class MEMaths  {
+	public const float TWO_PI = 2 * Mathf.PI;
 	
 	/// <summary>
 	/// Rect is a struct, so the caller's value is unchanged. Only x and y move and the size stays.

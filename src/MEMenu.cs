@@ -5,17 +5,8 @@ using System.Runtime.InteropServices;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using MelviFen.Unity;
+using BulkyPix.Unity;
 
-public enum MENU_STATUS_t
-{
-    ACTIVE,
-    POPUP,
-    FADEIN,
-    FADEOUT,
-    DISABLED,
-    UNKNOW
-}
 
 [System.Serializable]
 public class MEMenu : MonoBehaviour {

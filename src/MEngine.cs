@@ -2,15 +2,6 @@ using UnityEngine;
 
 
 
-public enum MEDeviceType
-{
-    WebBrowser, 
-    iOs,       
-    Android,  
-    PC,
-    MAC,
-    Unknow
-}
 
 //! MEngine 
 [RequireComponent(typeof(MELocale))]
@@ -186,7 +177,7 @@ public class MEngine : MonoBehaviour
 	{
         if(m_internetIsRequired &&  Application.internetReachability == NetworkReachability.NotReachable)
         {
-            MEMenu.AddPopup(MelviFen.Unity.UTextManager.GetText("txt__networkError"), MelviFen.Unity.UTextManager.GetText("txt__noNetwork"), MEPopupType.Alert, null, null);
+            MEMenu.AddPopup(BulkyPix.Unity.UTextManager.GetText("txt__networkError"), BulkyPix.Unity.UTextManager.GetText("txt__noNetwork"), MEPopupType.Alert, null, (MEAction)null);
         }
 
         if (m_isGUIOnly && Application.isPlaying)

@@ -35,7 +35,7 @@ public class ManagerChickenSkin
 	private const string BODY = "mc_poulet_young_body";
 	private const string WEAPON = "mc_weapon";
 
-	private MelviFen.Unity.UMovieClip m_root;
+	private BulkyPix.Unity.UMovieClip m_root;
 	
 
 	private ChickenModel m_Chicken;
@@ -72,7 +72,7 @@ public class ManagerChickenSkin
 													"animation_degaine_arme"};
 
 	
-	public ManagerChickenSkin(MelviFen.Unity.UMovieClip chickenRoot, ChickenModel model)
+	public ManagerChickenSkin(BulkyPix.Unity.UMovieClip chickenRoot, ChickenModel model)
 	{
 		m_root = chickenRoot;
 		m_Chicken = model;
@@ -98,27 +98,27 @@ public class ManagerChickenSkin
 	
 	public void ResetFromModel()
 	{
-		MelviFen.Unity.UMovieClip clip = m_root;
+		BulkyPix.Unity.UMovieClip clip = m_root;
 		
-		MelviFen.Unity.UMovieClipBase[] tabBeard = clip.FindAllByTag(BEARD);
+		BulkyPix.Unity.UMovieClipBase[] tabBeard = clip.FindAllByTag(BEARD);
 		
-		MelviFen.Unity.UMovieClipBase[] tabLFoot = clip.FindAllByTag(FOOT_L);
-		MelviFen.Unity.UMovieClipBase[] tabRFoot = clip.FindAllByTag(FOOT_R);
+		BulkyPix.Unity.UMovieClipBase[] tabLFoot = clip.FindAllByTag(FOOT_L);
+		BulkyPix.Unity.UMovieClipBase[] tabRFoot = clip.FindAllByTag(FOOT_R);
 		
 		SetVisibleIndex(tabBeard,m_Chicken.Beard);
 		
 		SetVisibleIndex(tabLFoot,m_Chicken.Feet);
 		SetVisibleIndex(tabRFoot,m_Chicken.Feet);
 
-		MelviFen.Unity.UMovieClipBase[] tabLShoulder = clip.FindAllByTag(SHOULDER_L);
-		MelviFen.Unity.UMovieClipBase[] tabRShoulder = clip.FindAllByTag(SHOULDER_R);
+		BulkyPix.Unity.UMovieClipBase[] tabLShoulder = clip.FindAllByTag(SHOULDER_L);
+		BulkyPix.Unity.UMovieClipBase[] tabRShoulder = clip.FindAllByTag(SHOULDER_R);
 		
-		MelviFen.Unity.UMovieClipBase[] tabLHand = clip.FindAllByTag(ARM_L);
-		MelviFen.Unity.UMovieClipBase[] tabRHand = clip.FindAllByTag(ARM_R);
+		BulkyPix.Unity.UMovieClipBase[] tabLHand = clip.FindAllByTag(ARM_L);
+		BulkyPix.Unity.UMovieClipBase[] tabRHand = clip.FindAllByTag(ARM_R);
 
-		MelviFen.Unity.UMovieClipBase[] tabBody = clip.FindAllByTag(BODY);
+		BulkyPix.Unity.UMovieClipBase[] tabBody = clip.FindAllByTag(BODY);
 
-		List<MelviFen.Unity.UMovieClipBase> listCoat = new List<MelviFen.Unity.UMovieClipBase>();
+		List<BulkyPix.Unity.UMovieClipBase> listCoat = new List<BulkyPix.Unity.UMovieClipBase>();
 		listCoat.AddRange(tabLShoulder);
 		listCoat.AddRange(tabRShoulder);
 		listCoat.AddRange(tabLHand);
@@ -129,12 +129,12 @@ public class ManagerChickenSkin
 		
 		for(int i = 0; i < NAMES_COLORS.Length; ++i)
 		{
-			MelviFen.Unity.UMovieClipBase[] tabCol = clip.FindAllByTag(NAMES_COLORS[i]);
-			foreach(MelviFen.Unity.UMovieClipBase entryCol in tabCol)
+			BulkyPix.Unity.UMovieClipBase[] tabCol = clip.FindAllByTag(NAMES_COLORS[i]);
+			foreach(BulkyPix.Unity.UMovieClipBase entryCol in tabCol)
 			{
 				// The tint goes on the element that is the parent of each tagged colour marker,
 				// and m_Chicken.colors must have at least as many entries as NAMES_COLORS.
-				entryCol.transform.parent.GetComponent<MelviFen.Unity.UMovieClipElement>().Color = CHICKEN_COLORS[m_Chicken.colors[i]];
+				entryCol.transform.parent.GetComponent<BulkyPix.Unity.UMovieClipElement>().Color = CHICKEN_COLORS[m_Chicken.colors[i]];
 			}
 		}
 	}
@@ -153,10 +153,10 @@ public class ManagerChickenSkin
 		return Utils.GetBiggestAnimationTime(m_root.FindByTag(CLIP[(int)m_currentState]).gameObject);
 	}
 	
-	private void SetVisibleIndex(System.Collections.Generic.IEnumerable<MelviFen.Unity.UMovieClipBase> tab, int indexToCheck)
+	private void SetVisibleIndex(System.Collections.Generic.IEnumerable<BulkyPix.Unity.UMovieClipBase> tab, int indexToCheck)
 	{
 		// The foreach cast throws if an entry is not a UMovieClip.
-		foreach(MelviFen.Unity.UMovieClip clip in tab)
+		foreach(BulkyPix.Unity.UMovieClip clip in tab)
 		{
 			if(clip == null)
 				continue;
@@ -172,7 +172,7 @@ public class ManagerChickenSkin
 	
 	public void Pause(bool toPause)
 	{
-		MelviFen.Unity.UMovieClip clip = m_root.FindByTag(CLIP[(int)m_currentState]) as MelviFen.Unity.UMovieClip;
+		BulkyPix.Unity.UMovieClip clip = m_root.FindByTag(CLIP[(int)m_currentState]) as BulkyPix.Unity.UMovieClip;
 		Utils.EnableAnimationRecursively(clip.gameObject, !toPause);
 	}
 }

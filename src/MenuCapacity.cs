@@ -1,5 +1,4 @@
 using UnityEngine;
-using BulkyPix;
 using BulkyPix.Unity;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using BulkyPix;
 using BulkyPix.Unity;
 using UnityEngine;
 

@@ -477,7 +477,7 @@ public class MenuEvolution : MenuBase
         m_hasValidate = false;
         // Leaving undoes any colouring not confirmed.
         ChickenManager.Instance.CancelColoration(menuType);
-        if (m_backMenu == GUIConstants.MenuType.NONE)
+        if (m_backMenu == GUIConstants.MenuType.None)
             GUIManager.GoBackMenu();
         else
             GUIManager.GotoMenu(m_backMenu);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BulkyPix.Unity;
-using BulkyPix.BaseUnity;
 
 public class MenuFighterSelection : MenuBase
 {

@@ -199,7 +199,7 @@ public class MenuFriendsFacebook : MenuBase
           FriendsDatas friendsDatas = listFriend[index + this.m_indexFriend];
           Utils.SetClipText(mcListFriend.GetMovieClip(), "mc_txt_defi_nom_joueur2", friendsDatas.m_nickname);
           mcListFriend.SetParam((object) friendsDatas);
-          friendPreview.SetParams(new object[1]{ (object) friendsDatas });
+          friendPreview.SetParams(friendsDatas);
           bool flag = true;
           // A friend row is drawn grey as soon as any one of their chickens fails isValidOpponent.
           // The loop stops at the first failure. A friend with no chickens stays coloured.
@@ -401,8 +401,8 @@ public class MenuFriendsFacebook : MenuBase
       GUIManager.Instance.m_fightingFlow = GUIManager.fightFlow.FightFlowFriend;
       // The fight flow stores the friend's uid as an int and the opponent chicken's ID. int.Parse
       // throws if the uid is not a number.
-      GUIManager.Instance.m_fightFlowData[0] = (object) int.Parse(this.m_currentFriend.m_uid);
-      GUIManager.Instance.m_fightFlowData[1] = (object) this.m_currentChicken.ID;
+      GUIManager.Instance.m_fightFlowData[0] = int.Parse(this.m_currentFriend.m_uid);
+      GUIManager.Instance.m_fightFlowData[1] = this.m_currentChicken.ID;
       ChickenManager.Instance.Opponent = this.m_currentChicken;
       // The opponent is set on the chicken manager before going to weapon selection, which follows
       // the friend fight flow.

@@ -297,7 +297,7 @@ public class MenuPoulailler : MenuBase
 
 	bool OnBtnFree(GUIButton _button)
 	{
-		BETapjoyManager.manager.ShowOffer();
+		Tapjoy.ShowOffers();
         return true;
 	}
 

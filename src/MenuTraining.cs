@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BulkyPix.Unity;
-using BulkyPix.CFProtocol;
 
 
 public class MenuTraining : MenuBase

@@ -73,8 +73,8 @@ public abstract class MiniGameBase : MonoBehaviour
 	MiniGameState m_MiniGameState = MiniGameState.NONE;
 	bool m_isPaused = false;
 
-	MelviFen.Unity.UMovieClip mc_popup_pause = null;
-	MelviFen.Unity.UMovieClip mc_popup_end = null;
+	BulkyPix.Unity.UMovieClip mc_popup_pause = null;
+	BulkyPix.Unity.UMovieClip mc_popup_end = null;
 
 	MiniGameButton	m_popupButtonPause = null;
 	MiniGameButton	m_popupButtonQuit = null;
@@ -86,11 +86,11 @@ public abstract class MiniGameBase : MonoBehaviour
 
 	int m_price = 0;
 
-	protected MelviFen.Unity.UMovieClip m_root = null;
+	protected BulkyPix.Unity.UMovieClip m_root = null;
 
 
-	MelviFen.Unity.UMovieClip[] m_rewardBlockTab = new MelviFen.Unity.UMovieClip[REWARD_BLOCK_COUNT];
-	MelviFen.Unity.UMovieClipLayer[][] m_rewardLayerTab = new MelviFen.Unity.UMovieClipLayer[REWARD_BLOCK_COUNT][];
+	BulkyPix.Unity.UMovieClip[] m_rewardBlockTab = new BulkyPix.Unity.UMovieClip[REWARD_BLOCK_COUNT];
+	BulkyPix.Unity.UMovieClipLayer[][] m_rewardLayerTab = new BulkyPix.Unity.UMovieClipLayer[REWARD_BLOCK_COUNT][];
 
 	public MiniGameState miniGameState
 	{
@@ -113,29 +113,29 @@ public abstract class MiniGameBase : MonoBehaviour
 		{			
 			// Every block gets one slot per reward type before InitPopupEnd fills them. Slots stay
 			// null when there is no end popup.
-			m_rewardLayerTab[i] = new MelviFen.Unity.UMovieClipLayer[((int)RewardType.REWARD_TYPE_COUNT)];
+			m_rewardLayerTab[i] = new BulkyPix.Unity.UMovieClipLayer[((int)RewardType.REWARD_TYPE_COUNT)];
 			for(int j = 0; j < (int) RewardType.REWARD_TYPE_COUNT; ++j)
 			{
 				m_rewardLayerTab[i][j] = null;
 			}
 		}
 
-		m_root = GetComponentInChildren<MelviFen.Unity.UMovieClip>();
+		m_root = GetComponentInChildren<BulkyPix.Unity.UMovieClip>();
 		Utils.SetWrapAnimationRecursively(m_root.gameObject, WrapMode.Once);
 
 		InitPopupPause(m_root);
 		InitPopupEnd(m_root);
 	}
 
-	protected void InitPopupPause(MelviFen.Unity.UMovieClip clipRoot)
+	protected void InitPopupPause(BulkyPix.Unity.UMovieClip clipRoot)
 	{
-		mc_popup_pause = clipRoot.FindByTag("mc_popup_pause") as MelviFen.Unity.UMovieClip;
+		mc_popup_pause = clipRoot.FindByTag("mc_popup_pause") as BulkyPix.Unity.UMovieClip;
 		if( mc_popup_pause != null )
 		{
 			Utils.SetWrapAnimationRecursively(mc_popup_pause.gameObject, WrapMode.Once);
 			mc_popup_pause.Visible = false;
 
-			MelviFen.Unity.UMovieClipBase[] clipContinue = mc_popup_pause.FindAllByTag("btn_reprendre_jeu");
+			BulkyPix.Unity.UMovieClipBase[] clipContinue = mc_popup_pause.FindAllByTag("btn_reprendre_jeu");
 			if( clipContinue != null )
 			{
 				// When a tag appears more than once, the last match gets the button.
@@ -143,7 +143,7 @@ public abstract class MiniGameBase : MonoBehaviour
 				m_popupButtonPause.SetPressedCallBack(OnPauseButton);
 			}
 
-			MelviFen.Unity.UMovieClipBase[] clipQuit = mc_popup_pause.FindAllByTag("btn_retour_02");
+			BulkyPix.Unity.UMovieClipBase[] clipQuit = mc_popup_pause.FindAllByTag("btn_retour_02");
 			if( clipQuit != null )
 			{
 				// This writes to m_popupButtonPause again, so the field ends up holding the quit
@@ -158,15 +158,15 @@ public abstract class MiniGameBase : MonoBehaviour
 		}
 	}
 
-	protected void InitPopupEnd(MelviFen.Unity.UMovieClip clipEnd)
+	protected void InitPopupEnd(BulkyPix.Unity.UMovieClip clipEnd)
 	{
-		mc_popup_end = clipEnd.FindByTag("mc_popup_end") as MelviFen.Unity.UMovieClip;
+		mc_popup_end = clipEnd.FindByTag("mc_popup_end") as BulkyPix.Unity.UMovieClip;
 		if (mc_popup_end != null)
 		{
 			mc_popup_end.Visible = false;
 			for(int i = 0; i < REWARD_BLOCK_COUNT; ++i)
 			{
-				m_rewardBlockTab[i] = mc_popup_end.FindByTag(REWARD_BLOCK_TAGS[i]) as MelviFen.Unity.UMovieClip;
+				m_rewardBlockTab[i] = mc_popup_end.FindByTag(REWARD_BLOCK_TAGS[i]) as BulkyPix.Unity.UMovieClip;
 
 				for(int j = 0; j < (int) RewardType.REWARD_TYPE_COUNT; j++)
 				{
@@ -218,8 +218,8 @@ public abstract class MiniGameBase : MonoBehaviour
 
 			PopupBase.PopupConfig config = new PopupBase.PopupConfig();
 
-			config.SetText("Message", MelviFen.Unity.UTextManager.GetText("txt__NotEnoughMoney"));
-			config.SetText("Title", MelviFen.Unity.UTextManager.GetText("txt__NotEnoughMoneyTitle"));
+			config.SetText("Message", BulkyPix.Unity.UTextManager.GetText("txt__NotEnoughMoney"));
+			config.SetText("Title", BulkyPix.Unity.UTextManager.GetText("txt__NotEnoughMoneyTitle"));
 			config.SetBtnVisible("btn_valid", true);
 			config.SetBtnVisible("btn_retour", true);
 			config.OnAnswer = delegate(bool obj) 
@@ -331,10 +331,10 @@ public abstract class MiniGameBase : MonoBehaviour
 
 			if(m_rewardBlockTab[i] != null)
 			{
-				MelviFen.Unity.UMovieClip mc_reward_text = m_rewardBlockTab[i].FindByTag("mc_txt_recompense") as MelviFen.Unity.UMovieClip;
+				BulkyPix.Unity.UMovieClip mc_reward_text = m_rewardBlockTab[i].FindByTag("mc_txt_recompense") as BulkyPix.Unity.UMovieClip;
 			
-				MelviFen.Unity.UMovieClipText[] texts = mc_reward_text.GetComponentsInChildren<MelviFen.Unity.UMovieClipText>(true);
-				foreach(MelviFen.Unity.UMovieClipText rewardText in texts)
+				BulkyPix.Unity.UMovieClipText[] texts = mc_reward_text.GetComponentsInChildren<BulkyPix.Unity.UMovieClipText>(true);
+				foreach(BulkyPix.Unity.UMovieClipText rewardText in texts)
 				{
 					rewardText.SetText(startRewardString);
 				}

@@ -24,7 +24,7 @@ public class MiniGameButton : MonoBehaviour
 	// MEMBERS
 	//--------------------------------------------------------------
 
-	MelviFen.Unity.UMovieClip m_rootMovieClip = null;
+	BulkyPix.Unity.UMovieClip m_rootMovieClip = null;
 
 	bool m_locked = false;
 
@@ -51,7 +51,7 @@ public class MiniGameButton : MonoBehaviour
 			m_cameraObj = Camera.main.gameObject;
 		}
 
-		m_rootMovieClip = GetComponent<MelviFen.Unity.UMovieClip>();
+		m_rootMovieClip = GetComponent<BulkyPix.Unity.UMovieClip>();
 
 		InitColliders();
 	}

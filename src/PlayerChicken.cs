@@ -103,8 +103,8 @@ public class PlayerChicken : MonoBehaviour
 		}
 	}
 
-	MelviFen.Unity.UMovieClip m_shadow = null;
-	public void SetShadow(MelviFen.Unity.UMovieClip shadow)
+	BulkyPix.Unity.UMovieClip m_shadow = null;
+	public void SetShadow(BulkyPix.Unity.UMovieClip shadow)
 	{
 		m_shadow = shadow;
 	}

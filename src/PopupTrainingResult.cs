@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using BulkyPix.Unity;
 
-using Datas;
 
 /// <summary>
 /// Result popup after training: shows up to two gained stats and one lost stat as gauges, with the

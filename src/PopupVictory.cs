@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Datas;
 
 using BulkyPix.Unity;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using MelviFen.Unity;
+using BulkyPix.Unity;
 
 /// <summary>
 /// Picks the opponent for the next fight: three generated bots for single fights, or a server or

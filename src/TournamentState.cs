@@ -6,5 +6,6 @@ public enum TournamentState
     INITIALIZING,
     BEGUN,
     PENDING,
-    ENDED
+    ENDED,
+    ALL
 }

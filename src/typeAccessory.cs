@@ -8,5 +8,6 @@ public enum typeAccessory
         WEAPON,
         HELMET,
         ARMOR,
-        UNKNOWN
+        UNKNOWN,
+        POTION
 }

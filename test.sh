@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Builds everything and runs all tests; prints a closing line "tests: N passed, N failed".
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build Game.slnx -nologo -v q
+set +e
+dotnet test Game.slnx --no-build -nologo 2>&1 | tee /tmp/game-test-output.txt
+rc=${PIPESTATUS[0]}
+set -e
+passed=$(grep -oE 'Passed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
+failed=$(grep -oE 'Failed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
+echo "tests: $passed passed, $failed failed"
+exit $rc
