@@ -96,7 +96,7 @@ namespace UnityEngine
         static IEnumerable<FieldInfo> SerializedFields(Type t) {
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || HasAttribute(f, "SerializeField")) && !HasAttribute(f, "NonSerialized") && Serializable(f.FieldType))
+                    if (!f.IsInitOnly && (f.IsPublic || HasAttribute(f, "SerializeField")) && !HasAttribute(f, "NonSerialized") && Serializable(f.FieldType))
                         yield return f;
         }
         static bool HasAttribute(MemberInfo m, string name) {
@@ -107,7 +107,7 @@ namespace UnityEngine
             if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            return t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
+            return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
         }
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth) {
             foreach (FieldInfo f in SerializedFields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
