@@ -78,7 +78,8 @@ namespace UnityEngine
         }
     }
 
-    // Finds message methods by name on the object's class and its bases, public or not, and calls them;
+    // Finds message methods by name on the object's class and its bases, public or not, and calls them (messages
+    // by name reach active objects only);
     // an exception thrown inside is logged and the caller goes on, as in the engine.
     static class Messages {
         static readonly Dictionary<(Type, string, int), MethodInfo> s_cache = new Dictionary<(Type, string, int), MethodInfo>();
@@ -111,7 +112,7 @@ namespace UnityEngine
         internal static void Send(IEnumerable<GameObject> objects, string name, object v, SendMessageOptions o) {
             bool received = false;
             foreach (GameObject g in objects)
-                foreach (Component c in g.m_components.ToArray())
+                if (g.activeInHierarchy) foreach (Component c in g.m_components.ToArray())
                     if (c is MonoBehaviour && !c.m_destroyed) received |= CallWith(c, name, v, out _);
             if (!received && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
         }

@@ -57,7 +57,10 @@ namespace UnityEngine
             s_frameClock.Restart();
             Time.frameCount++;
             TouchScreenKeyboard.Feed(Input.inputString);
-            foreach (MonoBehaviour m in Live()) if (!m.m_started && m.m_onEnabled && !m.m_destroyed) { m.m_started = true; Messages.Call(m, "Start"); }
+            foreach (MonoBehaviour m in Live()) if (!m.m_started && m.m_onEnabled && !m.m_destroyed) {
+                m.m_started = true;
+                if (Messages.Invoke(m, Messages.Find(m.GetType(), "Start", 0), null, out object r) && r is IEnumerator e) StartCoroutine(m, e, null);
+            }
             Each("FixedUpdate");
             StepCoroutines(Phase.Fixed);
             Each("Update");

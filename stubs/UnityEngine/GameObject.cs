@@ -135,7 +135,7 @@ namespace UnityEngine
         public void BroadcastMessage(string m, SendMessageOptions o) { BroadcastMessage(m, null, o); }
         public void BroadcastMessage(string m, object v, SendMessageOptions o) {
             var l = new List<GameObject>();
-            Walk(this, g => { if (g == this || g.activeInHierarchy) l.Add(g); });
+            Walk(this, l.Add);
             Messages.Send(l, m, v, o);
         }
 

@@ -47,6 +47,7 @@ namespace UnityEngine
                     return;
                 }
                 var req = new HttpRequestMessage(data == null ? HttpMethod.Get : HttpMethod.Post, MapHost(url));
+                req.Headers.Host = new Uri(url).Authority;
                 if (data != null) req.Content = new ByteArrayContent(data);
                 if (data != null && !headers.ContainsKey("Content-Type")) headers["Content-Type"] = "application/x-www-form-urlencoded";
                 foreach (var h in headers)
@@ -66,7 +67,8 @@ namespace UnityEngine
                 Interlocked.Decrement(ref s_pending);
             }
         }
-        // UNITY_HOST_MAP: comma-separated "host=address[:port]" (or "host:port=..."); the matching request goes there.
+        // UNITY_HOST_MAP: comma-separated "host=address[:port]" (or "host:port=..."); the matching request goes there
+        // (its Host header still names the host, as with an entry in a hosts file).
         static string MapHost(string u) {
             var b = new UriBuilder(u);
             foreach (string pair in (Environment.GetEnvironmentVariable("UNITY_HOST_MAP") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) {
@@ -92,17 +94,8 @@ namespace UnityEngine
         public void Dispose() { m_cancel.Cancel(); }
 
         public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-        // As the engine: spaces become '+', other reserved bytes %xx (lower-case hex).
-        public static string EscapeURL(string s, Encoding e) {
-            if (s == null) return null;
-            var sb = new StringBuilder();
-            foreach (byte c in e.GetBytes(s))
-                if (c == ' ') sb.Append('+');
-                else if (c < 128 && (char.IsLetterOrDigit((char)c) || "-_.!*'()".IndexOf((char)c) >= 0)) sb.Append((char)c);
-                else sb.Append('%').Append(c.ToString("x2"));
-            return sb.ToString();
-        }
-        public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
+        public static string EscapeURL(string s, Encoding e) { return System.Web.HttpUtility.UrlEncode(s, e); }
+        public static string UnEscapeURL(string s) { return System.Web.HttpUtility.UrlDecode(s); }
         public static WWW LoadFromCacheOrDownload(string u, int v) { return new WWW(u); }
     }
     public class WWWForm {
