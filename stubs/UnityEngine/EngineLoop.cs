@@ -88,7 +88,9 @@ namespace UnityEngine
         /// <summary>Destroys the whole scene and puts Time, Input, Resources, PlayerPrefs' cache and Application back
         /// to their starting state, so that a test starts clean.</summary>
         public static void Reset() {
-            foreach (GameObject g in s_objects.ToArray()) if (g.transform.parent is null) Object.DestroyImmediate(g);
+            // What an OnDestroy creates (a singleton made again on demand) goes in the next round.
+            for (int round = 0; round < 10 && s_objects.Count > 0; round++)
+                foreach (GameObject g in s_objects.ToArray()) if (g.transform.parent is null) Object.DestroyImmediate(g);
             s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             Time.Reset(); Input.Reset(); Resources.Reset(); PlayerPrefs.Reset(); Application.Reset();
         }

@@ -8,9 +8,9 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
-        public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
         internal Transform() {}
 
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
