@@ -72,7 +72,9 @@ namespace UnityEngine
     // KeyDown when characters were typed, MouseDrag while the button is held, else Repaint.
     public class Event {
         static Event s_current; static int s_frame = int.MinValue;
-        public static Event current { get { if (s_current == null || s_frame != Time.frameCount) { s_frame = Time.frameCount; s_current = FromInput(); GUIState.Reset(); } return s_current; } }
+        public static Event current { get { if (s_current == null || s_frame != Time.frameCount) NewFrame(); return s_current; } }
+        // Made again at the first GUI call of each frame (the frame loop may call it before OnGUI to be exact).
+        internal static void NewFrame() { s_frame = Time.frameCount; s_current = FromInput(); GUIState.Reset(); }
         static Event FromInput() {
             Event e = new Event(); Vector3 m = Input.mousePosition; e.mousePosition = new Vector2(m.x, Screen.height - m.y); string typed = Input.inputString;
             if (Input.GetMouseButtonDown(0)) e.type = EventType.MouseDown; else if (Input.GetMouseButtonUp(0)) e.type = EventType.MouseUp;
@@ -97,8 +99,8 @@ namespace UnityEngine
         internal class Clip { public Vector2 offset; public List<Group> groups = new List<Group>(); }
         internal static readonly List<Clip> clips = new List<Clip>();
         internal static Rect lastRect = new Rect(0, 0, 1, 1);
-        internal static Rect? focus; internal static int controlId;
-        internal static void Reset() { clips.Clear(); clips.Add(NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height))); controlId = 0; }
+        internal static Rect? focus; internal static int controlId; static bool clickUsed, typedUsed;
+        internal static void Reset() { clickUsed = typedUsed = false; clips.Clear(); clips.Add(NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height))); controlId = 0; }
         static Clip NewClip(Vector2 o, Rect root) { Clip c = new Clip { offset = o }; c.groups.Add(new Group { rect = root }); return c; }
         internal static Event E => Event.current;
         internal static void Push(Vector2 offset, Rect root) { Event e = E; clips.Add(NewClip(offset, root)); e.mousePosition -= offset; }
@@ -138,19 +140,22 @@ namespace UnityEngine
             try { if (f != null) f(id); } finally { while (clips.Count >= n) Pop(); }
             return r;
         }
-        internal static bool Hit(Rect r, EventType t) { Event e = E; return GUI.enabled && e.type == t && e.button == 0 && r.Contains(e.mousePosition); }
-        internal static bool Click(Rect r) { if (!Hit(r, EventType.MouseUp)) return false; E.Use(); GUI.changed = true; return true; }
+        // A click is button 0 released this frame (pressed in this frame or before) over the control; the first control hit takes it.
+        internal static bool Click(Rect r) {
+            Event e = E; if (!GUI.enabled || clickUsed || !Input.GetMouseButtonUp(0) || !r.Contains(e.mousePosition)) return false;
+            clickUsed = true; if (e.type == EventType.MouseUp) e.Use(); GUI.changed = true; return true;
+        }
         internal static bool Held(Rect r) { return Click(r) || GUI.enabled && Input.GetMouseButton(0) && r.Contains(E.mousePosition); }
         internal static bool Toggle(Rect r, bool v) { return Click(r) ? !v : v; }
         // A text field takes the focus when clicked; the focused one gets the typed characters ('\b' erases one).
         internal static string Text(Rect r, string t, int max, bool multiline) {
             Event e = E; Rect sr = new Rect(ToScreen(r.position), r.size); t = t ?? "";
-            if ((e.type == EventType.MouseDown || e.type == EventType.MouseUp) && GUI.enabled && r.Contains(e.mousePosition)) focus = sr;
-            if (e.type == EventType.KeyDown && focus == sr) {
+            if ((Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0)) && GUI.enabled && r.Contains(e.mousePosition)) focus = sr;
+            if (!typedUsed && !string.IsNullOrEmpty(Input.inputString) && focus == sr) {
                 string typed = Input.inputString ?? "", s = t;
                 foreach (char c in typed) { if (c == '\b') { if (s.Length > 0) s = s.Substring(0, s.Length - 1); } else if ((c != '\n' && c != '\r') || multiline) s += c; }
                 if (max > 0 && s.Length > max) s = s.Substring(0, max);
-                e.Use(); if (s != t) GUI.changed = true; t = s;
+                typedUsed = true; if (e.type == EventType.KeyDown) e.Use(); if (s != t) GUI.changed = true; t = s;
             }
             return t;
         }
