@@ -101,6 +101,8 @@ namespace UnityEngine
         internal static Rect lastRect = new Rect(0, 0, 1, 1);
         internal static Rect? focus; internal static int controlId; static bool clickUsed, typedUsed;
         internal static void Reset() { clickUsed = typedUsed = false; clips.Clear(); clips.Add(NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height))); controlId = 0; }
+        // Each OnGUI starts its layout from the screen's corner: the frame loop may call this before each OnGUI.
+        internal static void BeginOnGUI() { Event e = E; while (clips.Count > 1) Pop(); clips[0] = NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height)); }
         static Clip NewClip(Vector2 o, Rect root) { Clip c = new Clip { offset = o }; c.groups.Add(new Group { rect = root }); return c; }
         internal static Event E => Event.current;
         internal static void Push(Vector2 offset, Rect root) { Event e = E; clips.Add(NewClip(offset, root)); e.mousePosition -= offset; }

@@ -113,10 +113,11 @@ namespace UnityEngine
         }
     }
     public struct Matrix4x4 {
-        float[] m; // row-major 4x4; null means identity
+        float[] m; // row-major 4x4; null is the zero matrix (as new Matrix4x4() is)
         static float[] Id() { return new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }; }
         public static Matrix4x4 identity => new Matrix4x4 { m = Id() };
-        public float this[int r, int c] { get { return m == null ? (r == c ? 1 : 0) : m[r * 4 + c]; } set { if (m == null) m = Id(); m[r * 4 + c] = value; } }
+        // Copied on write, so that a copy of the struct keeps its own values.
+        public float this[int r, int c] { get { return m == null ? 0 : m[r * 4 + c]; } set { m = m == null ? new float[16] : (float[])m.Clone(); m[r * 4 + c] = value; } }
         public Vector3 MultiplyPoint(Vector3 v) {
             float w = this[3, 0] * v.x + this[3, 1] * v.y + this[3, 2] * v.z + this[3, 3]; Vector3 p = MultiplyPoint3x4(v);
             return w == 0 || w == 1 ? p : p / w;
@@ -124,14 +125,14 @@ namespace UnityEngine
         public Vector3 MultiplyPoint3x4(Vector3 v) { return MultiplyVector(v) + new Vector3(this[0, 3], this[1, 3], this[2, 3]); }
         public Vector3 MultiplyVector(Vector3 v) { return new Vector3(this[0, 0] * v.x + this[0, 1] * v.y + this[0, 2] * v.z, this[1, 0] * v.x + this[1, 1] * v.y + this[1, 2] * v.z, this[2, 0] * v.x + this[2, 1] * v.y + this[2, 2] * v.z); }
         public static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s) {
-            Matrix4x4 r = identity; Vector3 cx = q * new Vector3(s.x, 0, 0), cy = q * new Vector3(0, s.y, 0), cz = q * new Vector3(0, 0, s.z);
-            for (int i = 0; i < 3; i++) { r[i, 0] = cx[i]; r[i, 1] = cy[i]; r[i, 2] = cz[i]; r[i, 3] = p[i]; }
-            return r;
+            float[] r = Id(); Vector3 cx = q * new Vector3(s.x, 0, 0), cy = q * new Vector3(0, s.y, 0), cz = q * new Vector3(0, 0, s.z);
+            for (int i = 0; i < 3; i++) { r[i * 4] = cx[i]; r[i * 4 + 1] = cy[i]; r[i * 4 + 2] = cz[i]; r[i * 4 + 3] = p[i]; }
+            return new Matrix4x4 { m = r };
         }
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
-            Matrix4x4 r = identity;
-            for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) { float s = 0; for (int k = 0; k < 4; k++) s += a[i, k] * b[k, j]; r[i, j] = s; }
-            return r;
+            float[] r = new float[16];
+            for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) { float s = 0; for (int k = 0; k < 4; k++) s += a[i, k] * b[k, j]; r[i * 4 + j] = s; }
+            return new Matrix4x4 { m = r };
         }
         // General inverse by Gauss-Jordan elimination; a singular matrix gives the zero matrix, as the engine does.
         public Matrix4x4 inverse { get {
