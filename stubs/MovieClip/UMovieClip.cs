@@ -4,7 +4,7 @@
 // The views' art is missing: a lookup by tag or layer name that finds nothing makes a blank element of that
 // name under the clip, kept for the next lookups. A tagged clip sits in an element named by its tagInstance
 // (the game reads the tag and sets visibility and tint on the clip's parent element), so a blank one is an
-// element holding a clip; tags naming a text ("txt") or a button ("btn") hold a blank text field too.
+// element holding a clip; tags naming a text ("txt") or a button ("btn") hold a blank text field ("txt") too.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,7 +27,7 @@ namespace BulkyPix.Unity
 	/// <summary>A clip: labelled states, timeline (playing, time, wrap mode), lookups by tag and layer.</summary>
 	public class UMovieClip : UMovieClipBase
 	{
-		/// <summary>Called with each blank clip, layer or text a lookup makes, so the start can add the game's own components.</summary>
+		/// <summary>Called with each blank tagged clip or layer a lookup makes, so the start can add the game's own components.</summary>
 		public static Action<UMovieClipBase> OnPlaceholderCreated;
 
 		/// <summary>The labelled states, "label" or "label:..."; a blank clip learns the labels it is set to.</summary>
@@ -162,7 +162,7 @@ namespace BulkyPix.Unity
 			elem.tagInstance = tag;
 			UMovieClip clip = NewChild<UMovieClip>(elem.transform, tag);
 			if (tag.Contains("txt") || tag.StartsWith("btn"))
-				Made(NewChild<UMovieClipText>(clip.transform, tag));
+				NewChild<UMovieClipText>(clip.transform, "txt");
 			return Made(clip);
 		}
 
