@@ -72,10 +72,6 @@ public class MenuChat : MenuBase
     SetPage(0, false);
     SetMsgIndex(0);
 
-    PopupManager.instance.CloseInterface(Config.InterfaceType.CapacityPanel);
-    PopupManager.instance.CloseInterface(Config.InterfaceType.SocialPanel);
-    PopupManager.instance.CloseInterface(Config.InterfaceType.ChickenPopup);
-
     Chicken opponent = ChickenManager.Instance.Opponent;
     // A missing or bot opponent cannot receive messages, so the popup closes immediately.
     if (opponent == null || opponent.IsBot)
