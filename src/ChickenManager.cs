@@ -2782,14 +2782,14 @@ public class ChickenManager: MonoBehaviour {
 						}
 						else
 						{
-							CancelColoration((GUIConstants.MenuType)(m_Relooking ? (int)GUIConstants.MenuType.Relooking : MenuManager.instance.currentInterfaceID));
+							CancelColoration((GUIConstants.MenuType)(m_Relooking ? (int)GUIConstants.MenuType.Evolution : MenuManager.instance.currentInterfaceID));
 						}
                     }, null, null, null, 0, GUILayout.ExpandWidth(true));
 				}
 			}
 			else
 			{
-				CancelColoration((GUIConstants.MenuType)(m_Relooking ? (int)GUIConstants.MenuType.Relooking : MenuManager.instance.currentInterfaceID));
+				CancelColoration((GUIConstants.MenuType)(m_Relooking ? (int)GUIConstants.MenuType.Evolution : MenuManager.instance.currentInterfaceID));
 			}
 		}
 	}

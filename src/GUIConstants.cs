@@ -64,7 +64,6 @@ public static class GUIConstants
 		Chat,
 		Rules,
 		ConfirmColor,
-		Relooking,
 		InterfaceGameWndNormal
 	}
 	
