@@ -90,7 +90,14 @@ public class Chicken
 
 	public bool IsACreationEgg() { return this == m_egg; }
 	public bool isComa() { return m_stats[ChickenStat.rip] == 1; }
-	public void Kill() { m_stats[ChickenStat.rip] = 2; }
+	// an abandoned chicken; it leaves the roster, so the server is told here
+	public void Kill()
+	{
+		m_stats[ChickenStat.rip] = 2;
+		Dictionary<ChickenStat, int> rip = new Dictionary<ChickenStat, int>();
+		rip.Add(ChickenStat.rip, 2);
+		HttpRequests.setCaracteristics(ID, rip, Ignore, Ignore);
+	}
 	public void Resurrect() { m_stats[ChickenStat.rip] = 0; }
 
 	//********************[ COLOURS ]******************
@@ -428,11 +435,10 @@ public class Chicken
 
 	public int GetActualAccessoryBoost(typeAccessory a_type, ChickenStat a_stat)
 	{
-		int id = GetActualAccessory(a_type);
-		if(id == -1)
+		ChickenAccessory accessory = ChickenAccessoryManager.GetAccessory(GetActualAccessory(a_type), false);
+		if(accessory == null)
 			return 0;
-		Dictionary<ChickenStat, int> boosts = a_type == typeAccessory.WEAPON && ChickenAccessoryManager.m_allWeapons.ContainsKey(id) ?
-			ChickenAccessoryManager.m_allWeapons[id].GetTranslatedBoosts() : ChickenAccessoryManager.GetAccessory(id, false).m_boosts;
+		Dictionary<ChickenStat, int> boosts = a_type == typeAccessory.WEAPON ? ((ChickenWeapon)accessory).GetTranslatedBoosts() : accessory.m_boosts;
 		return boosts.ContainsKey(a_stat) ? boosts[a_stat] : 0;
 	}
 
@@ -440,7 +446,8 @@ public class Chicken
 	{
 		string ret = string.Empty;
 		foreach(int id in m_accessories)
-			ret += ChickenAccessoryManager.GetAccessory(id, false).getBonusesString() + "\n";
+			if(ChickenAccessoryManager.GetAccessory(id, false) != null)
+				ret += ChickenAccessoryManager.GetAccessory(id, false).getBonusesString() + "\n";
 		return ret + (HasEquippedWeapon() ? actualWeapon.getBonusesString() : string.Empty);
 	}
 

@@ -89,7 +89,7 @@ public class ChickenTests : IDisposable
 		chicken.EvolveCategory(Category.YOUNG, true);
 		chicken.AffectStat(ChickenStat.weight, Const.WEIGHT_CATEGORY_STEP);
 		int hp = chicken.m_stats[ChickenStat.HP];
-		chicken.m_dates[ChickenDates.last_evolution_timestamp] = DateTime.UtcNow.AddDays(-2).ConvertToUnixTimestamp();
+		chicken.m_dates[ChickenDates.last_evolution_timestamp] = DateTime.UtcNow.ConvertToUnixTimestamp() - 2 * 24 * 3600;
 		chicken.CheckLvlUp(true);
 		Assert.Equal(Category.TEEN, chicken.CATEGORY);
 		Assert.True(chicken.m_pendingEvolution);
