@@ -230,10 +230,8 @@ public class Chicken
 		case ChickenStat.strength: case ChickenStat.stamina: case ChickenStat.speed: case ChickenStat.agility: case ChickenStat.intelligence:
 			value = Mathf.Clamp(value, 0, Const.STAT_MAX); break;
 		}
-		if(a_feedback && value != m_stats[a_stat] && ChickenManager.Instance != null)
-			ChickenManager.Instance.m_lightingBars[a_stat] = new LightningBar(value > m_stats[a_stat] ? Color.green : Color.red, 1f);
 		m_stats[a_stat] = value;
-		SetAccessories();
+		SetAccessories(a_feedback);
 	}
 
 	// training prices grow with the level
@@ -479,11 +477,17 @@ public class Chicken
 			ChickenManager.Instance.UpdateChickenProfile(false, false);
 	}
 
-	// the bars of the stats about to change stop flashing
+	// flashes the bars of the stats the previewed accessory changes
 	public void processEquipmentFeedback()
 	{
-		if(ChickenManager.Instance != null)
-			ChickenManager.Instance.m_lightingBars.Clear();
+		Flash(m_buffs, m_previewBuffs);
+	}
+
+	static void Flash(Dictionary<ChickenStat, int> a_from, Dictionary<ChickenStat, int> a_to)
+	{
+		foreach(KeyValuePair<ChickenStat, int> pair in a_to)
+			if(a_from.ContainsKey(pair.Key) && a_from[pair.Key] != pair.Value && ChickenManager.Instance != null)
+				ChickenManager.Instance.m_lightingBars[pair.Key] = new LightningBar(pair.Value > a_from[pair.Key] ? Color.green : Color.red, 1f);
 	}
 
 	public void SetAccessories()
@@ -495,11 +499,8 @@ public class Chicken
 	public void SetAccessories(bool a_feedback)
 	{
 		Dictionary<ChickenStat, int> buffs = ComputeBuffs(-1);
-		foreach(KeyValuePair<ChickenStat, int> pair in buffs)
-		{
-			if(a_feedback && m_buffs.ContainsKey(pair.Key) && m_buffs[pair.Key] != pair.Value && ChickenManager.Instance != null)
-				ChickenManager.Instance.m_lightingBars[pair.Key] = new LightningBar(pair.Value > m_buffs[pair.Key] ? Color.green : Color.red, 1f);
-		}
+		if(a_feedback)
+			Flash(m_buffs, buffs);
 		m_buffs = buffs;
 		m_previewBuffs = new Dictionary<ChickenStat, int>(buffs);
 		m_maxHP = m_buffs[ChickenStat.HP];
