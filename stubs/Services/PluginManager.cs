@@ -14,6 +14,7 @@ public abstract class PluginManager<T> : MonoBehaviour where T : PluginManager<T
 	{
 		if (s_instance == null)
 		{
+			s_pending.Clear(); // answers to a scene that is gone
 			s_instance = new GameObject(typeof(T).Name).AddComponent<T>();
 			DontDestroyOnLoad(s_instance.gameObject);
 		}
