@@ -120,6 +120,7 @@ public class GameServer
 				XmlElement born = m_doc.CreateElement("chicken");
 				born.SetAttribute("id", (m_nextId++).ToString());
 				born.SetAttribute("user_id", me.Id.ToString());
+				born.SetAttribute("user_name", me.Login);
 				born.SetAttribute("name", F(f, "name"));
 				born.SetAttribute("type", F(f, "type"));
 				born.SetAttribute("level", "1");
@@ -130,10 +131,13 @@ public class GameServer
 				XmlDocument save = new XmlDocument();
 				try { save.LoadXml(F(f, "save_data")); } catch (XmlException) { return "error"; }
 				me.Chickens = save.GetElementsByTagName("chicken").Cast<XmlElement>().Select(c => (XmlElement)m_doc.ImportNode(c, true)).ToList();
+				// A chicken made before the account (no id yet) gets its server id here; each is marked as the account's.
+				foreach (XmlElement c in me.Chickens) m_nextId = Math.Max(m_nextId, Id(c) + 1);
 				foreach (XmlElement c in me.Chickens)
 				{
-					if (Get(c, "user_id") != null) Set(c, "user_id", me.Id);
-					m_nextId = Math.Max(m_nextId, Id(c) + 1);
+					if (Id(c) <= 0) Set(c, "id", m_nextId++);
+					Set(c, "user_id", me.Id);
+					Set(c, "user_name", me.Login);
 				}
 				return Saved(me);
 			case "save_accessories": me.Items = Ints(F(f, "id_accessories"), ','); return "ok";
