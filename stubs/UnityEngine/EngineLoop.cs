@@ -57,6 +57,7 @@ namespace UnityEngine
             s_frameClock.Restart();
             Time.frameCount++;
             TouchScreenKeyboard.Feed(Input.inputString);
+            Event.NewFrame();
             foreach (MonoBehaviour m in Live()) if (!m.m_started && m.m_onEnabled && !m.m_destroyed) {
                 m.m_started = true;
                 if (Messages.Invoke(m, Messages.Find(m.GetType(), "Start", 0), null, out object r) && r is IEnumerator e) StartCoroutine(m, e, null);
@@ -72,7 +73,7 @@ namespace UnityEngine
                 Messages.Call(i.target, i.method);
             }
             Each("LateUpdate");
-            Each("OnGUI");
+            foreach (MonoBehaviour m in Live()) if (m.m_started && m.m_onEnabled && !m.m_destroyed && Messages.Find(m.GetType(), "OnGUI", 0) != null) { GUIState.BeginOnGUI(); Messages.Call(m, "OnGUI"); }
             StepCoroutines(Phase.EndOfFrame);
             foreach (var d in s_destroys.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { s_destroys.Remove(d); Object.DestroyImmediate(d.Key); }

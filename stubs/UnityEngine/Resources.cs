@@ -28,9 +28,12 @@ namespace UnityEngine
                 if (File.Exists(f) && t.IsAssignableFrom(typeof(TextAsset))) return s_loaded[key] = new TextAsset { m_name = Path.GetFileName(p), bytes = File.ReadAllBytes(f) };
             }
             // Without a type, only a file tells what the asset is: a ".prefab" file stands for a prefab.
-            if (t == typeof(Object) && !File.Exists(Path.Combine(Folder, p + ".prefab"))) return null;
+            if (t == typeof(Object) && !File.Exists(Path.Combine(Folder, p + ".prefab"))) return MissingPrefab == null ? null : (s_loaded[key] = MissingPrefab(p));
             return s_loaded[key] = Placeholder(Path.GetFileName(p), t);
         }
+        /// <summary>Set by the start, which plays the scene's part: the placeholder for a missing asset asked
+        /// without a type, when the start knows it for a prefab (the game's views), or null.</summary>
+        public static Func<string, GameObject> MissingPrefab;
         static Object Placeholder(string name, Type t) {
             if (t == typeof(Object) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) {
                 var go = new GameObject(name);

@@ -1,4 +1,6 @@
 using Xunit;
+// The engine stand-in's scene is global: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class BuildTests
 {

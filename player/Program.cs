@@ -1,0 +1,147 @@
+// The start: plays the engine's part for the game's first scene (no scene file exists). It creates the scene's
+// root objects with the game's own classes, sets the serialized fields the code reads, runs the engine stand-in's
+// frame loop and reads typed commands from standard input, one a line:
+//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | show | quit
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BulkyPix.Unity;
+using UnityEngine;
+
+static class Program
+{
+	const float StepAfterCommand = 1f;
+	static readonly HashSet<InterfaceBase> s_shown = new HashSet<InterfaceBase>();
+
+	static int Main(string[] args)
+	{
+		for (int i = 0; i + 1 < args.Length; i++)
+			if (args[i] == "--save") PlayerPrefs.SaveFolder = args[i + 1];
+		Debug.Logged += (message, type) => Console.WriteLine((type == LogType.Log ? "log: " : type.ToString().ToLower() + ": ") + message);
+		Resources.MissingPrefab = MissingView;
+		UMovieClip.OnPlaceholderCreated = element => { if (element.name.StartsWith("btn_")) element.gameObject.AddComponent<GUIButton>(); };
+		Scene.Build();
+		Run(StepAfterCommand);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0) continue;
+			Console.WriteLine("> " + line);
+			if (line == "quit") break;
+			try { Command(line); }
+			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
+	static GameObject MissingView(string path)
+	{
+		if (!path.StartsWith("Models/")) return null;
+		GameObject view = new GameObject(System.IO.Path.GetFileName(path));
+		view.SetActive(false);
+		view.AddComponent<UMovieClip>();
+		return view;
+	}
+
+	static void Command(string line)
+	{
+		string[] words = line.Split(' ', 2);
+		string arg = words.Length > 1 ? words[1] : "";
+		switch (words[0])
+		{
+		case "tap": Tap(arg); break;
+		case "type": Input.inputString = arg; Run(Time.fixedDeltaTime); Input.inputString = ""; break;
+		case "key":
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+			Input.SetKey(key, true); Run(Time.fixedDeltaTime); Input.SetKey(key, false); break;
+		case "click":
+			string[] xy = arg.Split(' ');
+			Input.mousePosition = new Vector3(float.Parse(xy[0]), Screen.height - float.Parse(xy[1]), 0);
+			Input.SetMouseButton(0, true); Run(Time.fixedDeltaTime); Input.SetMouseButton(0, false); break;
+		case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
+		case "show": Show(); return;
+		default: Console.WriteLine("unknown command: " + words[0]); return;
+		}
+		Run(StepAfterCommand);
+	}
+
+	// Runs frames, printing the screens that open and close.
+	static void Run(float seconds)
+	{
+		EngineLoop.Run(seconds);
+		InterfaceBase[] open = Open();
+		foreach (InterfaceBase screen in s_shown.Where(s => !open.Contains(s)).ToList())
+		{
+			Console.WriteLine("closed: " + Describe(screen));
+			s_shown.Remove(screen);
+		}
+		foreach (InterfaceBase screen in open.Where(s => !s_shown.Contains(s)).Reverse())
+		{
+			s_shown.Add(screen);
+			Console.WriteLine("opened: " + Describe(screen));
+			string title = Text(screen, "Title"), message = Text(screen, "Message");
+			if (title != null || message != null) Console.WriteLine("  popup: " + title + " | " + message);
+		}
+	}
+
+	// The open screens, top first: loading over popups over the HUD over menus, then the newest first.
+	static InterfaceBase[] Open()
+	{
+		return UnityEngine.Object.FindObjectsOfType<InterfaceBase>()
+			.Where(s => View(s) != null && View(s).activeInHierarchy)
+			.OrderByDescending(s => s is PopupBase ? 2 : s is MenuBase ? 0 : 1)
+			.ThenByDescending(s => s.GetInstanceID()).ToArray();
+	}
+
+	static GameObject View(InterfaceBase screen)
+	{
+		return (GameObject)typeof(InterfaceBase).GetField("m_graphicView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+	}
+
+	static string Describe(InterfaceBase screen)
+	{
+		return screen.GetType().Name + " (" + typeof(InterfaceBase).GetField("m_assetName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen) + ")";
+	}
+
+	static string Text(InterfaceBase screen, string tag)
+	{
+		UMovieClipText text = View(screen).GetComponentsInChildren<UMovieClipText>(true).FirstOrDefault(t => t.name == tag || t.tagInstance == tag);
+		return text == null ? null : text.Text;
+	}
+
+	static void Show()
+	{
+		foreach (InterfaceBase screen in Open())
+		{
+			Console.WriteLine(Describe(screen));
+			foreach (UMovieClipText text in View(screen).GetComponentsInChildren<UMovieClipText>(true))
+				if (!string.IsNullOrEmpty(text.Text)) Console.WriteLine("  " + text.name + ": " + text.Text);
+			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName).Distinct()));
+		}
+	}
+
+	// Presses and releases a button of the top open screen through the calls the picking makes.
+	static void Tap(string name)
+	{
+		InterfaceBase screen = Open().FirstOrDefault();
+		if (screen == null) { Console.WriteLine("no screen is open"); return; }
+		GUIButton button = View(screen).GetComponentsInChildren<GUIButton>(true).FirstOrDefault(b => b.buttonName == name);
+		if (button == null)
+		{
+			UMovieClipBase element = screen.guiMovieClip.FindByTag(name);
+			button = element.GetComponent<GUIButton>() ?? element.gameObject.AddComponent<GUIButton>();
+			button.rootMovieClip = screen.guiMovieClip;
+			button.menu = screen.guiType;
+			typeof(InterfaceBase).GetMethod("InitButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { button });
+		}
+		button.On();
+		button.MouseDown();
+		Run(Time.fixedDeltaTime);
+		button.Off();
+		button.MouseUp();
+	}
+}
