@@ -12,13 +12,13 @@ using UnityEngine;
 static class Program
 {
 	const float StepAfterCommand = 1f;
+	static GameObject s_prefabs;
 	static readonly HashSet<InterfaceBase> s_shown = new HashSet<InterfaceBase>();
 
 	static int Main(string[] args)
 	{
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--save") PlayerPrefs.SaveFolder = args[i + 1];
-		Debug.Logged += (message, type) => Console.WriteLine((type == LogType.Log ? "log: " : type.ToString().ToLower() + ": ") + message);
 		Resources.MissingPrefab = MissingView;
 		UMovieClip.OnPlaceholderCreated = element => { if (element.name.StartsWith("btn_")) element.gameObject.AddComponent<GUIButton>(); };
 		Scene.Build();
@@ -41,8 +41,9 @@ static class Program
 	static GameObject MissingView(string path)
 	{
 		if (!path.StartsWith("Models/")) return null;
+		if (s_prefabs == null) { s_prefabs = new GameObject("Prefabs"); s_prefabs.SetActive(false); }
 		GameObject view = new GameObject(System.IO.Path.GetFileName(path));
-		view.SetActive(false);
+		view.transform.parent = s_prefabs.transform;
 		view.AddComponent<UMovieClip>();
 		return view;
 	}

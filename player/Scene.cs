@@ -1,6 +1,7 @@
 // The start's part of the first scene: the root objects the game's code looks up, created with the game's own
 // classes in an order that lets every Awake find what it needs, and the serialized fields the code dereferences.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 static class Scene
@@ -8,87 +9,90 @@ static class Scene
 	public static void Build()
 	{
 		// GUIManager.Awake (inside CFMain.Awake) needs an active camera tagged "BulkyCamera".
-		GameObject bulkyCamera = new GameObject("BulkyCamera", typeof(Camera));
-		bulkyCamera.tag = "BulkyCamera";
-		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera));
-		mainCamera.tag = "MainCamera";
-		mainCamera.AddComponent<MEView>();
+		Activate(Make("BulkyCamera", "BulkyCamera", typeof(Camera)));
+		Activate(Make("Main Camera", "MainCamera", typeof(Camera), typeof(MEView)));
 
 		// MEngine before anything reads MEProfile, HttpRequests or the device type.
-		GameObject engine = new GameObject("MEngine");
-		engine.AddComponent<MEngine>();
-		engine.AddComponent<MEProfile>();
-		new GameObject(Const.BEEngine_NAME);
+		Activate(Make("MEngine", null, typeof(MEngine), typeof(MEProfile)));
+		Activate(Make(Const.BEEngine_NAME, null));
 
 		// The view containers the screens are placed under, with their managers.
-		GameObject views = new GameObject("InterfaceView");
-		foreach (string name in new[] { "BEMenu", "BEPopup", "BEHud", "BELoading" })
-			new GameObject(name).transform.parent = views.transform;
-		views.AddComponent<InterfaceView>();
-		GameObject.Find("BEMenu").AddComponent<MenuManager>();
-		GameObject.Find("BEPopup").AddComponent<PopupManager>();
-		GameObject.Find("BEHud").AddComponent<HudManager>();
-		GameObject.Find("BELoading").AddComponent<LoadingManager>();
-		MenuManager.instance.m_chickenDisplayerPlayer = Displayer("ChickenDisplayerPlayer");
-		MenuManager.instance.m_chickenDisplayerOpponent = Displayer("ChickenDisplayerOpponent");
+		GameObject views = Make("InterfaceView", null, typeof(InterfaceView));
+		Make("BEMenu", null, typeof(MenuManager)).transform.parent = views.transform;
+		Make("BEPopup", null, typeof(PopupManager)).transform.parent = views.transform;
+		Make("BEHud", null, typeof(HudManager)).transform.parent = views.transform;
+		Make("BELoading", null, typeof(LoadingManager)).transform.parent = views.transform;
+		MenuManager menus = views.GetComponentsInChildren<MenuManager>(true)[0];
+		menus.m_chickenDisplayerPlayer = Activate(Make("ChickenDisplayerPlayer", null, typeof(ChickenGraphicsSWF)));
+		menus.m_chickenDisplayerOpponent = Activate(Make("ChickenDisplayerOpponent", null, typeof(ChickenGraphicsSWF)));
+		foreach (Transform child in views.transform) Activate(child.gameObject);
+		Activate(views);
+
+		// MEMenu and the pages whose names the code hands to GUIManager.GotoMenu; their Awake runs with MEMenu's.
+		GameObject menu = Make("MEMenu", "MEMenu", typeof(MEMenu));
+		menu.GetComponent<MEMenu>().m_startPage = "Title";
 
 		// CFMain before ChickenManager, whose Awake subscribes to it.
-		GameObject scene = new GameObject("BEScene");
-		scene.tag = Const.BEScene_TAG;
-		CFMain main = new GameObject("ChickenFight").AddComponent<CFMain>();
-		scene.AddComponent<RayCastManager>();
-		scene.AddComponent<PickingContext>();
-		scene.AddComponent<BulkyFacebook>();
-
-		// MEMenu and the pages whose names the code hands to GUIManager.GotoMenu.
-		GameObject menu = new GameObject("MEMenu");
-		menu.tag = "MEMenu";
-		menu.AddComponent<MEMenu>().m_startPage = "Title";
+		GameObject cfMain = Make("ChickenFight", null, typeof(CFMain));
+		CFMain main = cfMain.GetComponent<CFMain>();
 		main.m_authenticatedPage = Page(menu, "Poulailler");
 		main.m_createAccountPage = Page(menu, "CreateUser");
 		main.m_LoginPage = Page(menu, "ConnectionPage");
 		main.m_create_associate_fb_account = main.m_create_associate_mobile_fb_account = Page(menu, "CreateAssociate");
+		Activate(cfMain);
+		Activate(Make("BEScene", Const.BEScene_TAG, typeof(RayCastManager), typeof(PickingContext), typeof(BulkyFacebook)));
 
-		GameObject game = new GameObject("Game");
-		game.AddComponent<ChickenClipsProvider>();
-		game.AddComponent<ChickenManager>();
-		ChickenFight fight = game.AddComponent<ChickenFight>();
+		GameObject game = Make("Game", null, typeof(ChickenClipsProvider), typeof(ChickenManager), typeof(ChickenFight), typeof(SelectOpponent),
+			typeof(ChickenTutorials), typeof(FriendsManager), typeof(ChickenPillManager), typeof(ChickenAccessoryManager), typeof(ChickenPayment),
+			typeof(MEInAppPurchase), typeof(MEAds), typeof(ChickenCommunity));
+		ChickenFight fight = game.GetComponent<ChickenFight>();
 		fight.m_mainPage = Page(menu, "Main");
 		fight.m_loadingPage = Page(menu, "Chargement");
 		fight.m_loadingFightPage = Page(menu, "ChargementCombat");
 		fight.m_fightingPage = Page(menu, "FightingPage");
 		fight.m_needCreationChicken = Page(menu, "Evolution");
-		SelectOpponent opponents = game.AddComponent<SelectOpponent>();
+		SelectOpponent opponents = game.GetComponent<SelectOpponent>();
 		opponents.m_fightManager = fight;
 		opponents.m_loadingPage = fight.m_loadingPage;
-		game.AddComponent<ChickenTutorials>().m_challengeFriendPage = Page(menu, "ChallengeFriends");
-		game.AddComponent<FriendsManager>();
-		game.AddComponent<ChickenPillManager>();
-		game.AddComponent<ChickenAccessoryManager>();
-		game.AddComponent<ChickenPayment>();
-		game.AddComponent<MEInAppPurchase>();
-		game.AddComponent<MEAds>();
-		game.AddComponent<ChickenCommunity>();
-		BluetoothFight bluetooth = new GameObject("BluetoothFight").AddComponent<BluetoothFight>();
-		bluetooth.m_selection = Page(menu, "ChickenBTConnection");
-		bluetooth.m_challenge = Page(menu, "ChickenBTChallenge");
-		bluetooth.m_outPage = fight.m_mainPage;
-		new GameObject("ads").AddComponent<ChickenAds>();
+		game.GetComponent<ChickenTutorials>().m_challengeFriendPage = Page(menu, "ChallengeFriends");
+		GameObject bluetooth = Make("BluetoothFight", null, typeof(BluetoothFight));
+		bluetooth.GetComponent<BluetoothFight>().m_selection = Page(menu, "ChickenBTConnection");
+		bluetooth.GetComponent<BluetoothFight>().m_challenge = Page(menu, "ChickenBTChallenge");
+		bluetooth.GetComponent<BluetoothFight>().m_outPage = fight.m_mainPage;
+		Activate(game);
+		Activate(bluetooth);
+		Activate(Make("ads", null, typeof(ChickenAds)));
+		Activate(menu);
 	}
 
-	static GameObject Displayer(string name)
+	// An inactive object with its components; Awake waits for Activate, as for a scene being loaded.
+	static GameObject Make(string name, string tag, params Type[] components)
 	{
-		GameObject displayer = new GameObject(name);
-		displayer.AddComponent<ChickenGraphicsSWF>();
-		return displayer;
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (tag != null) go.tag = tag;
+		foreach (Type type in components) go.AddComponent(type);
+		return go;
+	}
+
+	// A scene's serialized fields are never null: unset strings are empty and unset arrays have no element.
+	static GameObject Activate(GameObject go)
+	{
+		foreach (Component component in go.GetComponents<Component>())
+			foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+				if (field.GetValue(component) == null && (field.FieldType == typeof(string) || field.FieldType.IsArray))
+					field.SetValue(component, field.FieldType == typeof(string) ? "" : Array.CreateInstance(field.FieldType.GetElementType(), 0));
+		go.SetActive(true);
+		return go;
 	}
 
 	static MEPage Page(GameObject menu, string name)
 	{
 		Transform existing = menu.transform.Find(name);
 		if (existing != null) return existing.GetComponent<MEPage>();
-		GameObject page = new GameObject(name);
+		GameObject page = Make(name, null, typeof(MEPage));
 		page.transform.parent = menu.transform;
-		return page.AddComponent<MEPage>();
+		Activate(page);
+		return page.GetComponent<MEPage>();
 	}
 }
