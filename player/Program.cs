@@ -9,18 +9,15 @@ using System.Reflection;
 using BulkyPix.Unity;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	const float StepAfterCommand = 1f;
-	static GameObject s_prefabs;
 	static readonly HashSet<InterfaceBase> s_shown = new HashSet<InterfaceBase>();
 
 	static int Main(string[] args)
 	{
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--save") PlayerPrefs.SaveFolder = args[i + 1];
-		Resources.MissingPrefab = MissingView;
-		UMovieClip.OnPlaceholderCreated = element => { if (element.name.StartsWith("btn_")) element.gameObject.AddComponent<GUIButton>(); };
 		Scene.Build();
 		Run(StepAfterCommand);
 		string line;
@@ -35,17 +32,6 @@ static class Program
 		}
 		PlayerPrefs.Save();
 		return 0;
-	}
-
-	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
-	static GameObject MissingView(string path)
-	{
-		if (!path.StartsWith("Models/")) return null;
-		if (s_prefabs == null) { s_prefabs = new GameObject("Prefabs"); s_prefabs.SetActive(false); }
-		GameObject view = new GameObject(System.IO.Path.GetFileName(path));
-		view.transform.parent = s_prefabs.transform;
-		view.AddComponent<UMovieClip>();
-		return view;
 	}
 
 	static void Command(string line)
@@ -84,8 +70,8 @@ static class Program
 		{
 			s_shown.Add(screen);
 			Console.WriteLine("opened: " + Describe(screen));
-			string title = Text(screen, "Title"), message = Text(screen, "Message");
-			if (title != null || message != null) Console.WriteLine("  popup: " + title + " | " + message);
+			string texts = string.Join(" | ", Texts(screen));
+			if (texts.Length > 0) Console.WriteLine("  " + texts);
 		}
 	}
 
@@ -108,10 +94,12 @@ static class Program
 		return screen.GetType().Name + " (" + typeof(InterfaceBase).GetField("m_assetName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen) + ")";
 	}
 
-	static string Text(InterfaceBase screen, string tag)
+	// The texts set on a screen's clips, each named after the element that holds it.
+	static IEnumerable<string> Texts(InterfaceBase screen)
 	{
-		UMovieClipText text = View(screen).GetComponentsInChildren<UMovieClipText>(true).FirstOrDefault(t => t.name == tag || t.tagInstance == tag);
-		return text == null ? null : text.Text;
+		foreach (UMovieClipText text in View(screen).GetComponentsInChildren<UMovieClipText>(true))
+			if (!string.IsNullOrEmpty(text.Text))
+				yield return (text.name == "txt" && text.transform.parent != null ? text.transform.parent.name : text.name) + ": " + text.Text;
 	}
 
 	static void Show()
@@ -119,8 +107,7 @@ static class Program
 		foreach (InterfaceBase screen in Open())
 		{
 			Console.WriteLine(Describe(screen));
-			foreach (UMovieClipText text in View(screen).GetComponentsInChildren<UMovieClipText>(true))
-				if (!string.IsNullOrEmpty(text.Text)) Console.WriteLine("  " + text.name + ": " + text.Text);
+			foreach (string text in Texts(screen)) Console.WriteLine("  " + text);
 			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName).Distinct()));
 		}
 	}

@@ -2,12 +2,19 @@
 // classes in an order that lets every Awake find what it needs, and the serialized fields the code dereferences.
 using System;
 using System.Reflection;
+using BulkyPix.Unity;
 using UnityEngine;
 
-static class Scene
+public static class Scene
 {
+	static GameObject s_prefabs;
+
+	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
 	{
+		Resources.MissingPrefab = MissingView;
+		UMovieClip.OnPlaceholderCreated = element => { if (element.name.StartsWith("btn_")) element.gameObject.AddComponent<GUIButton>(); };
+
 		// GUIManager.Awake (inside CFMain.Awake) needs an active camera tagged "BulkyCamera".
 		Activate(Make("BulkyCamera", "BulkyCamera", typeof(Camera)));
 		Activate(Make("Main Camera", "MainCamera", typeof(Camera), typeof(MEView)));
@@ -63,6 +70,17 @@ static class Scene
 		Activate(bluetooth);
 		Activate(Make("ads", null, typeof(ChickenAds)));
 		Activate(menu);
+	}
+
+	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
+	static GameObject MissingView(string path)
+	{
+		if (!path.StartsWith("Models/")) return null;
+		if (s_prefabs == null) { s_prefabs = new GameObject("Prefabs"); s_prefabs.SetActive(false); }
+		GameObject view = new GameObject(System.IO.Path.GetFileName(path));
+		view.transform.parent = s_prefabs.transform;
+		view.AddComponent<UMovieClip>();
+		return view;
 	}
 
 	// An inactive object with its components; Awake waits for Activate, as for a scene being loaded.
