@@ -1,5 +1,5 @@
 // The server stand-in's answers on the account path, read by the client's own HttpRequests and CFMain, through
-// MEServerDialog and the engine stand-in's WWW (UNITY_HOST_MAP points the game's server host at the stand-in).
+// MEServerDialog and the engine stand-in's WWW in the start's scene (UNITY_HOST_MAP points the server host at the stand-in).
 using System;
 using System.Threading;
 using UnityEngine;
@@ -15,14 +15,9 @@ public class ServerTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
 		EngineLoop.Reset();
 		MEServerDialog.m_sessid = "";
-		new GameObject("Camera").tag = "BulkyCamera";
-		GameObject engine = new GameObject("MEngine");
-		engine.AddComponent<MEngine>();
-		GameObject scene = new GameObject("BEScene");
-		scene.tag = "Scene";
-		scene.AddComponent<BulkyFacebook>();
-		engine.AddComponent<Client>();
-		EngineLoop.Frame();
+		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "server-test-" + Guid.NewGuid());
+		Scene.Build();
+		EngineLoop.Run(1f);
 	}
 
 	public void Dispose()
@@ -50,15 +45,9 @@ public class ServerTests : IDisposable
 		return Answer(done => HttpRequests.Suscribe("Unknown", "Unknown", login, login + "@mail.test", "secret", done, done));
 	}
 
-	// CFMain's own login, as BulkyLogin runs it once its loading popup is up (the popups need the start's views).
-	class Client : CFMain
-	{
-		public void LogIn(string login, string password) { _loggin(login, password, false, false); }
-	}
-
 	static void LogIn(string login)
 	{
-		((Client)CFMain.Instance).LogIn(login, "secret");
+		CFMain.Instance.BulkyLogin(login, "secret", false);
 		Until(() => MEServerDialog.m_sessid.Length > 0);
 	}
 
@@ -90,8 +79,7 @@ public class ServerTests : IDisposable
 		Assert.True(CFMain.checkErrorAndShowPopUpAccordingly(answer, false));
 	}
 
-	// HttpRequests shows the session-lost popup before it disconnects; popups need the start's blank views.
-	[Fact(Skip = "awaits the start's hook for missing views (branch player)")]
+	[Fact]
 	public void LostSessionDisconnectsTheClient()
 	{
 		Create("dave");
