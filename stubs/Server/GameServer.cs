@@ -169,6 +169,11 @@ public class GameServer
 				if (!mine) return "error";
 				Set(chicken, command == "update_last_match" ? "last_match" : "last_evolution_timestamp", command == "update_last_match" ? F(f, "date_match") : DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
 				return Saved(me);
+			case "unEquipItem":
+				if (!mine) return "error";
+				foreach (XmlElement worn in chicken.ChildNodes.OfType<XmlElement>().Where(w => (w.Name == "weapon" || w.Name == "accessory") && w.GetAttribute("id") == F(f, "id_accessory")).ToList())
+					chicken.RemoveChild(worn);
+				return Saved(me);
 			case "update_chicken_picture": return "ok";
 			case "get_slots": return me.Slots + "" + R1 + me.MultXp + R1 + me.MultFeather + R1 + string.Join(R2, me.Arenas);
 			case "add_slot": me.Slots++; return "ok";
@@ -415,7 +420,7 @@ public class GameServer
 
 	static string Root(IEnumerable<XmlElement> chickens) { return "<root>" + string.Concat(chickens.Select(c => c.OuterXml)) + "</root>"; }
 
-	// A player's fighters: its chickens with a server id, living.
+	// A player's fighters: its chickens with a server id, living (rip 1 dead, 2 abandoned).
 	static IEnumerable<XmlElement> Fighters(Account a) { return a.Chickens.Where(c => Id(c) > 0 && Int(c, "rip", 0) == 0); }
 
 	Account Find(int id) { return m_accounts.FirstOrDefault(a => a.Id == id); }
