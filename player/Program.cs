@@ -28,7 +28,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			if (line == "quit") break;
 			try { Command(line); }
-			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+			catch (Exception e) { Debug.LogException(e); }
 		}
 		PlayerPrefs.Save();
 		return 0;

@@ -52,6 +52,10 @@ public static class Scene
 		GameObject game = Make("Game", null, typeof(ChickenClipsProvider), typeof(ChickenManager), typeof(ChickenFight), typeof(SelectOpponent),
 			typeof(ChickenTutorials), typeof(FriendsManager), typeof(ChickenPillManager), typeof(ChickenAccessoryManager), typeof(ChickenPayment),
 			typeof(MEInAppPurchase), typeof(MEAds), typeof(ChickenCommunity));
+		// The chicken models are art that is missing: blank movie-clip prefabs stand in for them.
+		ChickenClipsProvider clips = game.GetComponent<ChickenClipsProvider>();
+		foreach (FieldInfo field in typeof(ChickenClipsProvider).GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (field.FieldType == typeof(GameObject)) field.SetValue(clips, BlankPrefab(field.Name.TrimStart('_')));
 		ChickenFight fight = game.GetComponent<ChickenFight>();
 		fight.m_mainPage = Page(menu, "Main");
 		fight.m_loadingPage = Page(menu, "Chargement");
@@ -75,12 +79,17 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		if (!path.StartsWith("Models/")) return null;
+		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
+	}
+
+	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.
+	static GameObject BlankPrefab(string name)
+	{
 		if (s_prefabs == null) { s_prefabs = new GameObject("Prefabs"); s_prefabs.SetActive(false); }
-		GameObject view = new GameObject(System.IO.Path.GetFileName(path));
-		view.transform.parent = s_prefabs.transform;
-		view.AddComponent<UMovieClip>();
-		return view;
+		GameObject prefab = new GameObject(name);
+		prefab.transform.parent = s_prefabs.transform;
+		prefab.AddComponent<UMovieClip>();
+		return prefab;
 	}
 
 	// An inactive object with its components; Awake waits for Activate, as for a scene being loaded.

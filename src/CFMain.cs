@@ -92,7 +92,7 @@ public class CFMain : MonoBehaviour
 		MEMenu.AddPopup( UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__PleaseWait"),  MEPopupType.Load  , (MEAction)null);
 
 
-		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
 		{			
 			
 #if UNITY_WEBPLAYER			
