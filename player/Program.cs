@@ -34,7 +34,7 @@ public static class Program
 		return 0;
 	}
 
-	static void Command(string line)
+	public static void Command(string line)
 	{
 		string[] words = line.Split(' ', 2);
 		string arg = words.Length > 1 ? words[1] : "";
@@ -76,7 +76,7 @@ public static class Program
 	}
 
 	// The open screens, top first: loading over popups over the HUD over menus, then the newest first.
-	static InterfaceBase[] Open()
+	public static InterfaceBase[] Open()
 	{
 		return UnityEngine.Object.FindObjectsOfType<InterfaceBase>()
 			.Where(s => View(s) != null && View(s).activeInHierarchy)
@@ -95,7 +95,7 @@ public static class Program
 	}
 
 	// The texts set on a screen's clips, each named after the element that holds it.
-	static IEnumerable<string> Texts(InterfaceBase screen)
+	public static IEnumerable<string> Texts(InterfaceBase screen)
 	{
 		foreach (UMovieClipText text in View(screen).GetComponentsInChildren<UMovieClipText>(true))
 			if (!string.IsNullOrEmpty(text.Text))
