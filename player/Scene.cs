@@ -8,6 +8,12 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
+	static readonly System.Collections.Generic.Dictionary<string, string[]> s_viewButtons = new System.Collections.Generic.Dictionary<string, string[]>
+	{
+		// The custo screen's part buttons and arrows, which MenuEvolution keeps from InitButton and reads every frame.
+		{ "CLIP_mc_ecran_custo_prefab", new[] { "btn_body", "btn_eyes", "btn_bec", "btn_crete", "btn_pattes", "btn_fleches_barbes01",
+			"btn_fleches_barbes02", "btn_fleche_crete01", "btn_fleche_crete02", "btn_fleche_pattes01", "btn_fleche_pattes02" } },
+	};
 
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
@@ -51,7 +57,7 @@ public static class Scene
 
 		GameObject game = Make("Game", null, typeof(ChickenClipsProvider), typeof(ChickenManager), typeof(ChickenFight), typeof(SelectOpponent),
 			typeof(ChickenTutorials), typeof(FriendsManager), typeof(ChickenPillManager), typeof(ChickenAccessoryManager), typeof(ChickenPayment),
-			typeof(MEInAppPurchase), typeof(MEAds), typeof(ChickenCommunity));
+			typeof(MEInAppPurchase), typeof(MEAds), typeof(ChickenCommunity), typeof(MEColorManager));
 		// The chicken models are art that is missing: blank movie-clip prefabs stand in for them.
 		ChickenClipsProvider clips = game.GetComponent<ChickenClipsProvider>();
 		foreach (FieldInfo field in typeof(ChickenClipsProvider).GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -79,7 +85,18 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
+		if (!path.StartsWith("Models/")) return null;
+		GameObject view = BlankPrefab(System.IO.Path.GetFileName(path));
+		string[] buttons;
+		if (s_viewButtons.TryGetValue(System.IO.Path.GetFileName(path), out buttons))
+			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+		// The hatch popup's egg, whose crack animations the popup times.
+		if (view.name == "mc_popup_eclosion_oeuf")
+		{
+			UMovieClip egg = (UMovieClip)((UMovieClip)view.GetComponent<UMovieClip>().FindByTag("oeuf")).FindByTag("mc_oeuf_poulet");
+			egg.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "etat_anim", length = 0.5f };
+		}
+		return view;
 	}
 
 	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.

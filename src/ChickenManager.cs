@@ -3504,6 +3504,7 @@ public class ChickenManager: MonoBehaviour {
         {
             HttpRequests.createChicken("_new", 0, (string a_result) =>
             {
+                PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Chargement);
                 if (a_result != "not_slot_available")
                 {
 					EraseFromDistantSave(true, GUIConstants.MenuType.Evolution);
@@ -3519,6 +3520,7 @@ public class ChickenManager: MonoBehaviour {
 
             ReloadPossibilities();
             
+            PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Chargement);
             GUIManager.GotoMenu(GUIConstants.MenuType.Evolution);
         }
 	}

@@ -28,7 +28,8 @@ namespace UnityEngine
         public void Rewind() { foreach (AnimationState s in m_states) s.time = 0; } public void Rewind(string n) { AnimationState st = this[n]; if (st != null) st.time = 0; }
         public int GetClipCount() { return m_states.Count; }
         public AnimationState PlayQueued(string n) { AnimationState st = this[n]; if (st != null && !isPlaying) Play(n); return st; }
-        public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
+        // The default clip is one of the states, also in a copy made by Instantiate (which copies the clip only).
+        public IEnumerator GetEnumerator() { if (clip != null && this[clip.name] == null) AddClip(clip, clip.name); return m_states.ToArray().GetEnumerator(); }
     }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public class AnimationState : TrackedReference {
