@@ -110,6 +110,12 @@ public static class Program
 			foreach (string text in Texts(screen)) Console.WriteLine("  " + text);
 			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName).Distinct()));
 		}
+		// The coop's chickens (the creation egg left out) and the player's money.
+		if (ChickenManager.Instance != null)
+			Console.WriteLine("coop: " + string.Join(", ", ChickenManager.Instance.m_chickenList.Where(c => !c.IsACreationEgg()).Select(c =>
+				$"{c.m_name} (id {c.ID}, {c.CATEGORY}, level {c.LEVEL}, xp {c.m_stats[ChickenStat.xp]}, HP {c.m_stats[ChickenStat.HP]}, strength {c.m_stats[ChickenStat.strength]}, "
+				+ $"stamina {c.m_stats[ChickenStat.stamina]}, evolved {c.HasAlreadyEvolved(c.CATEGORY)}, rip {c.m_stats[ChickenStat.rip]})"))
+				+ $" | feathers {ChickenManager.GetLowMoney()}, eggs {ChickenManager.GetHighMoney()}");
 	}
 
 	// Presses and releases a button of the top open screen through the calls the picking makes.

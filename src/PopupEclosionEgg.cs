@@ -130,14 +130,15 @@ public class PopupEclosionEgg : PopupBase
 
     void ShowChicken()
     {
-        // Resets the chicken to level 1 in the young category before showing it. CheckLvlUp is
-        // called twice, as written.
+        // Resets the chicken to level 1 in the young category and saves it before showing it.
+        // CheckLvlUp is called twice, as written.
         ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.level] = 1;
         ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.last_level] = 1;
         ChickenManager.Instance.CurrentChicken.EvolveCategory(Category.YOUNG);
         ChickenManager.Instance.CurrentChicken.ReinitXPFromCategory(Category.YOUNG);
         ChickenManager.Instance.CurrentChicken.CheckLvlUp(true);
         ChickenManager.Instance.CurrentChicken.CheckLvlUp(true);
+        ChickenManager.Instance.UpdateChickenProfile(true, false);
 
         GameObject chicken_object = new GameObject();
         m_viewer = chicken_object.AddComponent<ChickenViewer>();
