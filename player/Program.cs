@@ -114,7 +114,7 @@ public static class Program
 		if (ChickenManager.Instance != null)
 			Console.WriteLine("coop: " + string.Join(", ", ChickenManager.Instance.m_chickenList.Where(c => !c.IsACreationEgg()).Select(c =>
 				$"{c.m_name} (id {c.ID}, {c.CATEGORY}, level {c.LEVEL}, xp {c.m_stats[ChickenStat.xp]}, HP {c.m_stats[ChickenStat.HP]}, strength {c.m_stats[ChickenStat.strength]}, "
-				+ $"stamina {c.m_stats[ChickenStat.stamina]}, evolved {c.HasAlreadyEvolved(c.CATEGORY)}, rip {c.m_stats[ChickenStat.rip]})"))
+				+ $"stamina {c.m_stats[ChickenStat.stamina]}, evolved {c.HasAlreadyEvolved(c.CATEGORY)}, beak {c.m_typeBeak}, rip {c.m_stats[ChickenStat.rip]})"))
 				+ $" | feathers {ChickenManager.GetLowMoney()}, eggs {ChickenManager.GetHighMoney()}");
 	}
 
