@@ -2270,6 +2270,8 @@ public class ChickenManager: MonoBehaviour {
 				
 				m_chickenList.Add(newChick);
 				
+				// this confirmation closes first, or the abandon's one (same type) would not open
+				GUIManager.ClosePopup(GUIConstants.PopupType.Confirm.ToString());
 				Abandon();
 				GUIManager.GotoMenu(GUIConstants.MenuType.Poulailler);
 			}

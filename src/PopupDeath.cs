@@ -5,6 +5,7 @@ public class PopupDeath : PopupBase
 
     const string BTN_JESUS = "btn_ressucite";
     const string BTN_DIIIIE = "btn_adieu";
+    const string BTN_PUSH_HARD = "btn_pondre";
 
     int m_reproducePrice = 1;
     int m_resurrectPrice = 200;
@@ -46,6 +47,11 @@ public class PopupDeath : PopupBase
                 break;
             case BTN_DIIIIE:
                 _button.SetCallBack(OnBtnDiiiie);
+                break;
+            case BTN_PUSH_HARD:
+                // Laying an egg that replaces the dead chicken needs 1 of the second currency.
+                _button.SetCallBack(OnBtnPushHard, CanReproduce);
+                Utils.SetClipText(_button.GetMovieClip(), "mc_txt_mort_price", m_reproducePrice.ToString());
                 break;
         }
 
