@@ -11,7 +11,7 @@ namespace BulkyPix.Unity
 
 	//! The game's text table by language: Resources/text/Texts.txt, tab-separated, a first line
 	//! "key<TAB>fr<TAB>en..." then one line per key; "\n" in a text is a line break.
-	//! A key the table lacks (or has no text for in the current language) comes back as written.
+	//! A key the table lacks (or has no text for in the current language) comes back as "@key@".
 	public static class UTextManager
 	{
 		const string TABLE_PATH = "text/Texts";
@@ -58,7 +58,7 @@ namespace BulkyPix.Unity
 			// reading CurrentLanguage loads the table on first use
 			if(CurrentLanguage != null && m_texts.TryGetValue(a_key, out text))
 				return text;
-			return a_key;
+			return "@" + a_key + "@";
 		}
 	}
 }

@@ -29,7 +29,7 @@ public class FrameworkTests
 			UTextManager.SetLanguage("en");
 			Assert.Equal("en", UTextManager.CurrentLanguage.code2);
 			Assert.Equal("Loading", UTextManager.GetText("txt__Loading"));
-			Assert.Equal("txt__NotInTheTable", UTextManager.GetText("txt__NotInTheTable"));
+			Assert.Equal("@txt__NotInTheTable@", UTextManager.GetText("txt__NotInTheTable"));
 		}
 		finally { UTextManager.SetLanguage("fr"); }
 	}
