@@ -89,6 +89,7 @@ public static class Scene
 		GameObject prefab = new GameObject(name);
 		prefab.transform.parent = s_prefabs.transform;
 		prefab.AddComponent<UMovieClip>();
+		ViewArt.Place(prefab);
 		return prefab;
 	}
 

@@ -1,0 +1,21 @@
+// The part of the views' missing art that screens dereference before any lookup: the buttons a view holds and a
+// screen keeps from its InitButton (e.g. paging arrows). Each is placed in the blank view as the renderer
+// stand-in places a looked-up element, so InterfaceBase.Init finds and wires it.
+using System.Collections.Generic;
+using BulkyPix.Unity;
+using UnityEngine;
+
+public static class ViewArt
+{
+	static readonly Dictionary<string, string[]> s_buttons = new Dictionary<string, string[]>
+	{
+		["CLIP_mc_selection_monnaie_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02", "btn_gratos",
+			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
+	};
+
+	public static void Place(GameObject view)
+	{
+		if (s_buttons.TryGetValue(view.name, out string[] buttons))
+			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+	}
+}
