@@ -272,6 +272,7 @@ public class ChickenPayment : MonoBehaviour
 			MEInAppPurchase.Instance.m_IphoneProducts.Add(data.m_product_id, data);
 			MEInAppPurchase.Instance.m_IphoneProductsIDs.Add(data.m_product_id);
 			MEInAppPurchase.Instance.m_iosIds.Add(data);
+			MEInAppPurchase.Instance.m_FBCreditsIds.Add(data);
 		}
 		
 	}

@@ -226,8 +226,7 @@ public class MenuChat : MenuBase
     Chicken chicken = ChickenManager.Instance.Opponent;
 
 
-    // The id sent is taken from CurrentChicken, not from the opponent read above.
-    playerId = ChickenManager.Instance.CurrentChicken.m_user_id;
+    playerId = chicken.m_user_id;
 
 
     // A negative id sends nothing, but the popup still closes.

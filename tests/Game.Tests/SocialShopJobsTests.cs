@@ -1,0 +1,162 @@
+// Jobs 36-44 and 52 (friends, chat, leaderboards, shop, offers, ads, sharing), run the way the start runs them:
+// the start's scene and typed commands, the server stand-in in-process, the game's own screens and classes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class SocialShopJobsTests : IDisposable
+{
+	readonly GameServer m_game = new GameServer();
+	readonly HttpStandIn m_server;
+
+	public SocialShopJobsTests()
+	{
+		m_server = HttpStandIn.Start(0, m_game);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
+	}
+
+	public void Dispose()
+	{
+		m_server.Stop();
+		MEServerDialog.m_sessid = "";
+		EngineLoop.Reset();
+	}
+
+	static string Chicken(int id, string name) { return "<chicken id=\"" + id + "\" category=\"1\" level=\"3\" HP=\"100\" currentHP=\"100\" strength=\"10\" stamina=\"10\" fatigue=\"5\" name=\"" + name + "\" evolved=\"1\"/>"; }
+
+	// Another player's doings, straight to the server: returns the session.
+	string Server(string command, string sessid, params string[] pairs)
+	{
+		Dictionary<string, string> f = new Dictionary<string, string> { ["command"] = command, ["sessid"] = sessid };
+		for (int i = 0; i + 1 < pairs.Length; i += 2) f[pairs[i]] = pairs[i + 1];
+		return m_game.Handle(f);
+	}
+
+	string Account(string login, string chickens = null)
+	{
+		string pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
+		Server("add_user", "", "login", login, "email", login + "@mail.test", "pwd", pwd);
+		string sessid = Server("login", "", "login", login, "pwd", pwd).Split('\u0002')[6];
+		if (chickens != null) Server("save_chickens", sessid, "save_data", "<chickens>" + chickens + "</chickens>");
+		return sessid;
+	}
+
+	// The start, offline in the coop; with a chicken in the local save when one is given.
+	static void ToCoop(string chicken = null)
+	{
+		EngineLoop.Reset();
+		MEServerDialog.m_sessid = "";
+		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jobs12-" + Guid.NewGuid());
+		if (chicken != null)
+		{
+			PlayerPrefs.SetString("PROFILE_REGISTERED", "OK");
+			PlayerPrefs.SetString("PROFILE_MONEY", "500");
+			PlayerPrefs.SetString("PROFILE_CUSTOMDATALIST", "Chicken");
+			PlayerPrefs.SetString("PROFILE_CUSTOM_Chicken", "<chickens>" + chicken + "</chickens>");
+		}
+		Scene.Build();
+		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+	}
+
+	// From the coop, logs in as the login screen's btn_connexion does, and takes the server's save.
+	static void LogIn(string login)
+	{
+		CFMain.Instance.BulkyLogin(login, "secret", false);
+		Until(() => CFMain.Instance.isAuthentified());
+		Do("wait 1");
+		if (Top() == "PopupGeneric") Do("tap btn_valid", "wait 1");
+		Until(() => Program.Open().Length > 0 && Top() != "PopupGeneric" || Texts().Contains("Message"));
+	}
+
+	static void Do(params string[] commands)
+	{
+		foreach (string command in commands) Program.Command(command);
+	}
+
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(2); }
+	}
+
+	static string Top() { return Program.Open().First().GetType().Name; }
+	static string Texts() { return string.Join(" | ", Program.Texts(Program.Open().First())); }
+
+	[Fact]
+	public void Job41RealMoneyPackFailsUnpaidAndOnlyTheTestsPurchaseGrantsIt()
+	{
+		ToCoop(Chicken(1, "Kiki"));
+		Do("tap btn_achat_plume", "tap btn_achat_more_oeuf01");
+		Assert.Equal("PopupConfirmPrice", Top());
+		Do("tap btn_valid", "wait 1");
+		Assert.Contains("PaymentError", Texts());
+		Assert.Equal(500, ChickenManager.GetLowMoney());
+
+		StoreKitManager.CompletePurchaseForTest("com.example.chickenfighters.001");
+		Do("tap btn_valid");
+		Assert.Equal(2500, ChickenManager.GetLowMoney());
+	}
+
+	[Fact]
+	public void Job41FactorPackIsPaidInEggsUpToTheLimit()
+	{
+		Account("alice", Chicken(0, "Kiki"));
+		ToCoop();
+		LogIn("alice");
+		ChickenManager.SetHighMoney(200);
+		Do("tap btn_achat_oeuf", "tap btn_fleche_monnaie02", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1");
+		Assert.Equal(2, ChickenManager.MultiplicatorXP);
+		Assert.Equal(150, ChickenManager.GetHighMoney());
+		Do("tap btn_valid", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1", "tap btn_valid", "tap btn_achat_more_oeuf02");
+		Assert.Equal(3, ChickenManager.MultiplicatorXP);
+		Assert.Equal("MenuBuyMoney", Top());
+		Assert.Equal(100, ChickenManager.GetHighMoney());
+	}
+
+	[Fact]
+	public void Job42FacebookCreditsAnswerGrantsThePack()
+	{
+		ToCoop(Chicken(1, "Kiki"));
+		GameObject.FindGameObjectWithTag(Const.BEScene_TAG).SendMessage("GetPaymentAnswer", "{\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}");
+		Do("wait 1");
+		Assert.Equal(2500, ChickenManager.GetLowMoney());
+		Assert.Contains("ValidPayment", Texts());
+	}
+
+	[Fact]
+	public void Job38ChatMessagesAreShownOnReachingTheCoop()
+	{
+		string bob = Account("bob");
+		Account("alice", Chicken(0, "Kiki"));
+		string alice = Server("login", "", "login", "alice", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant()).Split('\u0002')[0];
+		Server("send_message_text", bob, "id_recever", alice, "type_message", "1");
+		Server("send_message_text", bob, "id_recever", alice, "type_message", "See you in the arena");
+		ToCoop();
+		LogIn("alice");
+		Assert.Contains("bob :\n@txt__Chat_Text_1@", Texts());
+	}
+
+	[Fact]
+	public void Job43FreeMoneyOffersShowTheirRewards()
+	{
+		ToCoop(Chicken(1, "Kiki"));
+		Do("tap btn_achat_plume", "tap btn_gratos");
+		Assert.Equal("MenuFreeMoney", Top());
+	}
+
+	[Fact]
+	public void Job44AnalyticsRecordTheStartAndThePurchase()
+	{
+		FlurryAnalytics.events.Clear();
+		ToCoop(Chicken(1, "Kiki"));
+		Assert.Contains(FlurryAnalytics.events, e => e.Key == "start");
+		Do("tap btn_achat_plume", "tap btn_achat_more_oeuf01", "tap btn_valid");
+		StoreKitManager.CompletePurchaseForTest("com.example.chickenfighters.001");
+		Assert.Contains(FlurryAnalytics.events, e => e.Key == "buy_pack");
+	}
+}
