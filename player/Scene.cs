@@ -8,6 +8,11 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
+	static readonly System.Collections.Generic.Dictionary<string, string[]> s_viewButtons = new System.Collections.Generic.Dictionary<string, string[]>
+	{
+		{ "CLIP_mc_ecran_selection_arme_prefab", new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 } },
+		{ "mc_popup_astuces_prefab", new[] { "btn_passer" } },
+	};
 
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
@@ -30,8 +35,16 @@ public static class Scene
 		Make("BEHud", null, typeof(HudManager)).transform.parent = views.transform;
 		Make("BELoading", null, typeof(LoadingManager)).transform.parent = views.transform;
 		MenuManager menus = views.GetComponentsInChildren<MenuManager>(true)[0];
+		// The two fighters' displayers face each other; the fight page shows them (inactive until then).
 		menus.m_chickenDisplayerPlayer = Activate(Make("ChickenDisplayerPlayer", null, typeof(ChickenGraphicsSWF)));
 		menus.m_chickenDisplayerOpponent = Activate(Make("ChickenDisplayerOpponent", null, typeof(ChickenGraphicsSWF)));
+		ChickenGraphicsSWF player = menus.m_chickenDisplayerPlayer.GetComponent<ChickenGraphicsSWF>();
+		ChickenGraphicsSWF opponent = menus.m_chickenDisplayerOpponent.GetComponent<ChickenGraphicsSWF>();
+		player.m_opponent = opponent;
+		opponent.m_opponent = player;
+		opponent.opponent = true;
+		menus.m_chickenDisplayerPlayer.SetActive(false);
+		menus.m_chickenDisplayerOpponent.SetActive(false);
 		foreach (Transform child in views.transform) Activate(child.gameObject);
 		Activate(views);
 
@@ -55,7 +68,12 @@ public static class Scene
 		// The chicken models are art that is missing: blank movie-clip prefabs stand in for them.
 		ChickenClipsProvider clips = game.GetComponent<ChickenClipsProvider>();
 		foreach (FieldInfo field in typeof(ChickenClipsProvider).GetFields(BindingFlags.Public | BindingFlags.Instance))
-			if (field.FieldType == typeof(GameObject)) field.SetValue(clips, BlankPrefab(field.Name.TrimStart('_')));
+			if (field.FieldType == typeof(GameObject))
+			{
+				GameObject model = BlankPrefab(field.Name.TrimStart('_'));
+				model.AddComponent<Timeline>();
+				field.SetValue(clips, model);
+			}
 		ChickenFight fight = game.GetComponent<ChickenFight>();
 		fight.m_mainPage = Page(menu, "Main");
 		fight.m_loadingPage = Page(menu, "Chargement");
@@ -79,7 +97,14 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
+		if (!path.StartsWith("Models/")) return null;
+		GameObject view = BlankPrefab(System.IO.Path.GetFileName(path));
+		// Buttons of the art that the screen's code relies on before any tap: the weapon selection's potions
+		// (its EndInitInterface) and the fight loading's skip button (askToClose).
+		string[] buttons;
+		if (s_viewButtons.TryGetValue(System.IO.Path.GetFileName(path), out buttons))
+			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+		return view;
 	}
 
 	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.
@@ -121,5 +146,27 @@ public static class Scene
 		page.transform.parent = menu.transform;
 		Activate(page);
 		return page.GetComponent<MEPage>();
+	}
+}
+
+// The chicken models' animations are art that is missing: as a model's timeline would, the state it is set to
+// (or rewound in) plays its clip for a second; the fight replay waits for the strikes' animations to end.
+public class Timeline : MonoBehaviour
+{
+	static AnimationClip s_second;
+	int m_state = -1;
+
+	void LateUpdate()
+	{
+		UMovieClip root = GetComponent<UMovieClip>();
+		if (root.CurrentState == m_state && root.AnimationTime != 0) return;
+		m_state = root.CurrentState;
+		root.SetAnimationTime(1);
+		if (m_state >= ChickenClips.CLIP_TAG.Length) return;
+		GameObject state = root.FindByTag(ChickenClips.CLIP_TAG[m_state]).gameObject;
+		Animation animation = state.GetComponent<Animation>() ?? state.AddComponent<Animation>();
+		animation.clip = s_second ?? (s_second = new AnimationClip { name = "state", length = 1, wrapMode = WrapMode.Once });
+		animation.Stop();
+		animation.Play();
 	}
 }

@@ -107,7 +107,9 @@ public class FightBenefits
 		m_lowPrice *= a_multiplicatorFeather;
 		clampValues();
 
-		AffectBenefits(a_chicken,minimize);
+		// Only the player's own chicken: the opponent's benefits go into the fight for its side, not this wallet.
+		if(a_chicken == ChickenManager.Instance.CurrentChicken)
+			AffectBenefits(a_chicken,minimize);
 	}
 
 	public void AffectBenefits(Chicken _chicken, bool _synchServer=true)

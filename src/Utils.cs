@@ -32,7 +32,8 @@ public static class Utils
 
 	public static void SetClipText(UMovieClip a_clip, string a_childTag, string a_text)
 	{
-		SetClipText(a_clip.FindByTag(a_childTag), a_text);
+		if(a_clip != null)
+			SetClipText(a_clip.FindByTag(a_childTag), a_text);
 	}
 
 	public static void SetClipVisible(UMovieClip a_clip, string a_childTag, bool a_visible)
