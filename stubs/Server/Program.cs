@@ -8,7 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-public static class Program
+static class Program
 {
 	public static void Main(string[] args)
 	{
