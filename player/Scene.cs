@@ -8,12 +8,6 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
-	static readonly System.Collections.Generic.Dictionary<string, string[]> s_viewButtons = new System.Collections.Generic.Dictionary<string, string[]>
-	{
-		{ "CLIP_mc_ecran_selection_arme_prefab", new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 } },
-		{ "mc_popup_astuces_prefab", new[] { "btn_passer" } },
-	};
-
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
 	{
@@ -97,14 +91,7 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		if (!path.StartsWith("Models/")) return null;
-		GameObject view = BlankPrefab(System.IO.Path.GetFileName(path));
-		// Buttons of the art that the screen's code relies on before any tap: the weapon selection's potions
-		// (its EndInitInterface) and the fight loading's skip button (askToClose).
-		string[] buttons;
-		if (s_viewButtons.TryGetValue(System.IO.Path.GetFileName(path), out buttons))
-			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
-		return view;
+		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
 	}
 
 	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.

@@ -13,6 +13,8 @@ public static class ViewArt
 			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
 		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier", "btn_aimer", "btn_suivre", "btn_daily_connexion" },
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
+		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
+		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
 	};
 
 	public static void Place(GameObject view)
