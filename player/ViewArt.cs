@@ -15,6 +15,7 @@ public static class ViewArt
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
+		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01", "btn_affronter" },
 	};
 
 	public static void Place(GameObject view)

@@ -1,0 +1,115 @@
+// Jobs 29 (death), 30-35 (fights against other players, tournaments, bluetooth) run the way the start runs them:
+// the start's scene and typed commands, the server stand-in in-process with a second player's account, the
+// game's own screens and classes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class OnlineFightJobsTests : IDisposable
+{
+	readonly GameServer m_game = new GameServer();
+	readonly HttpStandIn m_server;
+	string m_sess;
+	static readonly string s_pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
+
+	public OnlineFightJobsTests()
+	{
+		m_server = HttpStandIn.Start(0, m_game);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
+	}
+
+	public void Dispose()
+	{
+		m_server.Stop();
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_USER_ID", null);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+		MEServerDialog.m_sessid = "";
+		EngineLoop.Reset();
+	}
+
+	// A grown chicken (a rooster by default) of the given level and strength, rested.
+	static string Chicken(string name, int level, int strength, int category = 3)
+	{
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		return "<chicken id=\"0\" category=\"" + category + "\" level=\"" + level + "\" last_level=\"" + level + "\" HP=\"40\" currentHP=\"40\" strength=\"" + strength
+			+ "\" stamina=\"10\" speed=\"10\" agility=\"10\" intelligence=\"8\" weight=\"100\" moral=\"80\" fatigue=\"10\" creation_timestamp=\"" + (now - 3000000)
+			+ "\" last_evolution_timestamp=\"" + (now - 1000000) + "\" rest_timestamp=\"" + now + "\" name=\"" + name + "\" evolved=\"" + category + "\"/>";
+	}
+
+	string Server(string command, string sessid, params string[] pairs)
+	{
+		Dictionary<string, string> f = new Dictionary<string, string> { ["command"] = command, ["sessid"] = sessid };
+		for (int i = 0; i + 1 < pairs.Length; i += 2) f[pairs[i]] = pairs[i + 1];
+		return m_game.Handle(f);
+	}
+
+	// An account with its chicken on the server, linked to a Facebook id; returns the session.
+	string Account(string login, string chicken, string fbId)
+	{
+		Server("add_user", "", "login", login, "email", login + "@mail.test", "pwd", s_pwd);
+		Server("associate_fb", "", "login", login, "pwd", s_pwd, "fb_id", fbId);
+		string sessid = Server("login", "", "login", login, "pwd", s_pwd).Split('\u0002')[6];
+		Server("save_chickens", sessid, "save_data", "<chickens>" + chicken + "</chickens>");
+		return sessid;
+	}
+
+	// The start from the title to the coop offline, then logged in as alice (as the login screen's button does),
+	// signed in to Facebook with bob as a friend who plays, and on her chicken's hub.
+	void AliceOnHub(string aliceChicken, string bobChicken)
+	{
+		Account("bob", bobChicken, "fb-bob");
+		m_sess = Account("alice", aliceChicken, "fb-alice");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
+		EngineLoop.Reset();
+		MEServerDialog.m_sessid = "";
+		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fights-online-" + Guid.NewGuid());
+		Scene.Build();
+		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+		CFMain.Instance.BulkyLogin("alice", "secret", false);
+		Until(() => CFMain.Instance.isAuthentified());
+		Do("wait 1");
+		if (Top() == "PopupGeneric") Do("tap btn_valid", "wait 1");
+		Until(() => Top() == "MenuPoulailler");
+		BulkyFacebook.Instance.Login(null);
+		Do("tap btn_choice");
+		Assert.Equal("MenuEcranPerso", Top());
+	}
+
+	static void Do(params string[] commands)
+	{
+		foreach (string command in commands) Program.Command(command);
+	}
+
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(2); }
+	}
+
+	static string Top() { return Program.Open().First().GetType().Name; }
+	static string Texts() { return string.Join(" | ", Program.Texts(Program.Open().First())); }
+
+	[Fact]
+	public void Job30FriendlyFightAgainstAFriendsChicken()
+	{
+		AliceOnHub(Chicken("Alix", 15, 30), Chicken("Bobby", 15, 5));
+		Do("tap btn_go_arenes", "tap btn_multi_friendly");
+		Assert.Equal("MenuEcranPerso", Top());
+		Do("tap btn_defi_ami", "wait 1");
+		Assert.Equal("MenuFriendsFacebook", Top());
+		Do("tap mc_ligne_facebook_defi_01", "tap btn_affronter");
+		Assert.Equal("MenuPrepareFight", Top());
+		Do("tap btn_combat_go");
+		Until(() => Top() == "MenuFightLoading");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Console.WriteLine("DBG " + Texts() + " money=" + ChickenManager.GetLowMoney() + " xp=" + ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false) + " fat=" + ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false) + " server=" + Server("get_money", m_sess));
+	}
+}
