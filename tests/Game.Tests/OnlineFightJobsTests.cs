@@ -15,7 +15,7 @@ public class OnlineFightJobsTests : IDisposable
 {
 	readonly GameServer m_game = new GameServer();
 	readonly HttpStandIn m_server;
-	string m_sess;
+	string m_alice;
 	static readonly string s_pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
 
 	public OnlineFightJobsTests()
@@ -65,7 +65,7 @@ public class OnlineFightJobsTests : IDisposable
 	void AliceOnHub(string aliceChicken, string bobChicken)
 	{
 		Account("bob", bobChicken, "fb-bob");
-		m_sess = Account("alice", aliceChicken, "fb-alice");
+		m_alice = Account("alice", aliceChicken, "fb-alice");
 		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
 		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
 		EngineLoop.Reset();
@@ -95,6 +95,18 @@ public class OnlineFightJobsTests : IDisposable
 
 	static string Top() { return Program.Open().First().GetType().Name; }
 	static string Texts() { return string.Join(" | ", Program.Texts(Program.Open().First())); }
+	static string Text(string name)
+	{
+		return Program.Texts(Program.Open().First()).First(t => t.StartsWith(name + ": ")).Substring(name.Length + 2);
+	}
+
+	// From weapon selection, the fight the server sends is replayed to its end.
+	static void FightToItsEnd()
+	{
+		Do("tap btn_combat_go");
+		Until(() => Top() == "MenuFightLoading");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+	}
 
 	[Fact]
 	public void Job30FriendlyFightAgainstAFriendsChicken()
@@ -106,10 +118,36 @@ public class OnlineFightJobsTests : IDisposable
 		Assert.Equal("MenuFriendsFacebook", Top());
 		Do("tap mc_ligne_facebook_defi_01", "tap btn_affronter");
 		Assert.Equal("MenuPrepareFight", Top());
-		Do("tap btn_combat_go");
-		Until(() => Top() == "MenuFightLoading");
-		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		FightToItsEnd();
 		Assert.Equal("PopupVictory", Top());
-		Console.WriteLine("DBG " + Texts() + " money=" + ChickenManager.GetLowMoney() + " xp=" + ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false) + " fat=" + ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false) + " server=" + Server("get_money", m_sess));
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
+		Assert.Equal("0\u0001" + Text("mc_txt_recompense_plume"), Server("get_money", m_alice));
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_xp")), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
+		Assert.Equal(Const.ENERGY_MAX - 1, ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false));
+	}
+
+	[Fact]
+	public void Job31And29DeathFightLostKillsTheChickenAndShowsTheDeath()
+	{
+		AliceOnHub(Chicken("Alix", 15, 1), Chicken("Bobby", 15, 60));
+		Do("tap btn_go_arenes", "tap btn_multi_death", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter");
+		Assert.Equal("MenuPrepareFight", Top());
+		FightToItsEnd();
+		Assert.Equal("PopupDeath", Top());
+		Assert.True(ChickenManager.Instance.CurrentChicken.isComa());
+		Assert.Contains("rip=\"1\"", Server("get_chickens", m_alice));
+	}
+
+	[Fact]
+	public void Job31DeathFightNeedsARoosterAndOffersOnlyFriendsChickensOfLevel15()
+	{
+		AliceOnHub(Chicken("Alix", 15, 10), Chicken("Bobby", 14, 10));
+		ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.category] = 2;
+		Do("tap btn_go_arenes", "tap btn_multi_death");
+		Assert.Contains("MustGrow", Texts());
+		Do("tap btn_valid");
+		ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.category] = 3;
+		Do("tap btn_go_arenes", "tap btn_multi_death", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter");
+		Assert.Equal("MenuFriendsFacebook", Top());
 	}
 }
