@@ -118,9 +118,10 @@ public static class Program
 		InterfaceBase screen = Open().FirstOrDefault();
 		if (screen == null) { Console.WriteLine("no screen is open"); return; }
 		GUIButton button = View(screen).GetComponentsInChildren<GUIButton>(true).FirstOrDefault(b => b.buttonName == name);
-		if (button == null)
+		// A button the screen made after its InitButtons pass (a blank element looked up late) is wired now.
+		if (button == null || !(bool)typeof(GUIButton).GetField("m_mouseUpListener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button))
 		{
-			UMovieClipBase element = screen.guiMovieClip.FindByTag(name);
+			UMovieClipBase element = button != null ? button.GetComponent<UMovieClipBase>() : screen.guiMovieClip.FindByTag(name);
 			button = element.GetComponent<GUIButton>() ?? element.gameObject.AddComponent<GUIButton>();
 			button.rootMovieClip = screen.guiMovieClip;
 			button.menu = screen.guiType;
