@@ -268,7 +268,7 @@ public static class GUIConstants
 	};
 	
 	/// <summary>
-	/// Popup counterpart of MenuIntegrated; Tips, TrainingResult and None are not listed.
+	/// Popup counterpart of MenuIntegrated; Tips and None are not listed.
 	/// </summary>
 	public static readonly PopupType[] PopupIntegrated = new PopupType[]
 	{
@@ -295,7 +295,8 @@ public static class GUIConstants
 		PopupType.SendChatMsg,
 		PopupType.ConfirmPrice,
 		PopupType.Gift,
-		PopupType.DailyReward
+		PopupType.DailyReward,
+		PopupType.TrainingResult
 	};
 	
 	public static readonly HudType[] HudIntegrated = new HudType[]
