@@ -571,7 +571,7 @@ public class ChickenManager: MonoBehaviour {
         
         if (amountEggReward > 0 || amountFeatherReward > 0)
         {
-            AddHighMoney(amountFeatherReward);
+            AddLowMoney(amountFeatherReward);
             AddHighMoney(amountEggReward);
 
             PopupBase.PopupConfig config = new PopupBase.PopupConfig();

@@ -13,7 +13,7 @@ public class CareJobsTests : IDisposable
 	public void Dispose() { EngineLoop.Reset(); }
 
 	// A save with one chicken of that growth stage whose look is chosen, then the start up to its hub.
-	static Chicken Hub(int category = 2, int feathers = 2000, int eggs = 10)
+	static Chicken Hub(int category = 2, int feathers = 2000, int eggs = 10, int firePotions = 0)
 	{
 		EngineLoop.Reset();
 		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "care-test-" + Guid.NewGuid());
@@ -22,7 +22,7 @@ public class CareJobsTests : IDisposable
 		PlayerPrefs.SetString("PROFILE_MONEY", feathers.ToString());
 		foreach (string potion in new[] { "HULK", "FIRE", "RESURECT" })
 		{
-			PlayerPrefs.SetString("PROFILE_POTION_" + potion, "0");
+			PlayerPrefs.SetString("PROFILE_POTION_" + potion, potion == "FIRE" ? firePotions.ToString() : "0");
 			PlayerPrefs.SetString("PROFILE_POTION_" + potion + "_ENABLE", "0");
 		}
 		PlayerPrefs.SetString("PROFILE_DAILY_RANK", "0");
@@ -90,5 +90,87 @@ public class CareJobsTests : IDisposable
 		Do("tap btn_equiper");
 		Assert.Equal(5, chicken.GetActualAccessory(typeAccessory.HELMET));
 		Assert.Equal(0, ChickenManager.Instance.MyHelmets[5].m_nbFree);
+	}
+
+	[Fact]
+	public void PhysicalTrainingIsPaidAndOpensRunChickenRun()
+	{
+		Hub();
+		Do("tap btn_entrainement");
+		Assert.Equal("MenuTraining", Top());
+		Do("tap btn_encart_training_physique");
+		Assert.Equal(2000 - 50, ChickenManager.GetLowMoney());
+		Assert.Equal("MenuMiniGame", Top());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<RunChickenRun>());
+	}
+
+	[Fact]
+	public void TrainingNeedsMoreFeathersThanItsPrice()
+	{
+		Hub(feathers: 50);
+		Do("tap btn_entrainement", "tap btn_encart_training_cerebral");
+		Assert.Equal("PopupGeneric", Top());
+		Assert.Equal(50, ChickenManager.GetLowMoney());
+	}
+
+	[Fact]
+	public void TheTrainingResultPopupIsBuiltByThePopupManager()
+	{
+		Hub();
+		GUIManager.OpenPopup(GUIConstants.PopupType.TrainingResult, false, ChickenManager.Instance.CurrentChicken,
+			new System.Collections.Generic.Dictionary<ChickenStat, int> { { ChickenStat.speed, 2 } }, new System.Collections.Generic.Dictionary<ChickenStat, int>());
+		Do("wait 1");
+		Assert.Equal("PopupTrainingResult", Top());
+	}
+
+	[Fact]
+	public void AnOwnedPotionIsArmedForTheNextFightWhenTheScreenCloses()
+	{
+		Hub(firePotions: 1);
+		Do("tap btn_potion01");
+		Assert.False(MEProfile.IsPotionTypeEnable(typePotion.FIRE));
+		Do("tap btn_laboratoire");
+		Assert.True(MEProfile.IsPotionTypeEnable(typePotion.FIRE));
+		Assert.False(MEProfile.IsPotionTypeEnable(typePotion.HULK));
+	}
+
+	[Fact]
+	public void WithoutAPotionItsButtonOffersTheLaboratory()
+	{
+		Hub();
+		Do("tap btn_potion01");
+		Assert.Equal("PopupGeneric", Top());
+		Do("tap btn_valid");
+		Assert.Equal("MenuSeedsPills", Top());
+		Assert.False(MEProfile.IsPotionTypeEnable(typePotion.FIRE));
+	}
+
+	[Fact]
+	public void TheCapacitiesScreenDescribesTheTappedAbility()
+	{
+		Hub();
+		Do("tap btn_capacites", "tap btn_capacites3");
+		Assert.Equal("MenuCapacity", Top());
+		Assert.Contains("mc_txt_info_capacites: txt__DescriptionARTSMARTIAUX", Start.Texts(Start.Open().First()));
+		Assert.Equal(17, ChickenFight.Instance.m_currentCapacity.m_id);
+	}
+
+	// The daily reward a day after the last save: the next rank's eggs and feathers; after a longer absence, rank 0.
+	[Fact]
+	public void TheDailyRewardFollowsTheRank()
+	{
+		Hub(feathers: 100, eggs: 1);
+		System.Reflection.MethodInfo verify = typeof(ChickenManager).GetMethod("VerifyDailyReward", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		verify.Invoke(ChickenManager.Instance, new object[] { 2, DateTime.Now.AddDays(-1) });
+		Do("wait 1");
+		Assert.Equal("PopupDailyReward", Top());
+		Assert.Equal(100 + Const.DAILY_FEATHER_GAIN[3], ChickenManager.GetLowMoney());
+		Assert.Equal(1 + Const.DAILY_EGG_GAIN[3], ChickenManager.GetHighMoney());
+		Assert.Equal(3, MEProfile.DailyRank);
+		verify.Invoke(ChickenManager.Instance, new object[] { 6, DateTime.Now.AddDays(-1) });
+		Assert.Equal(6, MEProfile.DailyRank);
+		verify.Invoke(ChickenManager.Instance, new object[] { 6, DateTime.Now.AddDays(-5) });
+		Assert.Equal(0, MEProfile.DailyRank);
+		Assert.Equal(1 + Const.DAILY_EGG_GAIN[3] + Const.DAILY_EGG_GAIN[6], ChickenManager.GetHighMoney());
 	}
 }
