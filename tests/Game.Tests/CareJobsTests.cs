@@ -1,11 +1,9 @@
 // Jobs 17-27 (care, equipment, training, potions, daily reward, capacities) run from the start: a save holding one
 // chicken, the title, "no" to the account popup, the coop, then the hub's buttons.
-extern alias player;
 using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Start = player::Program;
 
 [Collection("engine")]
 public class CareJobsTests : IDisposable
@@ -33,14 +31,14 @@ public class CareJobsTests : IDisposable
 			+ " intelligence=\"6\" speed=\"6\" agility=\"6\" fatigue=\"5\" name=\"Cocotte\" rgbSkin=\"FFAA00\" rgbEyes=\"0000FF\"/></root>");
 		Scene.Build();
 		foreach (string command in new[] { "wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2", "tap btn_choice", "wait 1" })
-			Start.Command(command);
+			Program.Command(command);
 		Assert.Equal("MenuEcranPerso", Top());
 		return ChickenManager.Instance.CurrentChicken;
 	}
 
-	static string Top() { return Start.Open().First().GetType().Name; }
+	static string Top() { return Program.Open().First().GetType().Name; }
 
-	static void Do(params string[] commands) { foreach (string command in commands) Start.Command(command); }
+	static void Do(params string[] commands) { foreach (string command in commands) Program.Command(command); }
 
 	[Fact]
 	public void FeedingASeedPaysItsPriceAndRaisesItsStats()
@@ -151,7 +149,7 @@ public class CareJobsTests : IDisposable
 		Hub();
 		Do("tap btn_capacites", "tap btn_capacites3");
 		Assert.Equal("MenuCapacity", Top());
-		Assert.Contains("mc_txt_info_capacites: @txt__DescriptionARTSMARTIAUX@", Start.Texts(Start.Open().First()));
+		Assert.Contains("mc_txt_info_capacites: @txt__DescriptionARTSMARTIAUX@", Program.Texts(Program.Open().First()));
 		Assert.Equal(17, ChickenFight.Instance.m_currentCapacity.m_id);
 	}
 
