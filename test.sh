@@ -7,7 +7,7 @@ set +e
 dotnet test Game.slnx --no-build -nologo 2>&1 | tee /tmp/game-test-output.txt
 rc=${PIPESTATUS[0]}
 set -e
-passed=$(grep -oE 'Passed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
-failed=$(grep -oE 'Failed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
+passed=$(grep -aoE 'Passed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
+failed=$(grep -aoE 'Failed: +[0-9]+' /tmp/game-test-output.txt | awk '{s+=$2} END{print s+0}')
 echo "tests: $passed passed, $failed failed"
 exit $rc
