@@ -1,7 +1,7 @@
 // The start: plays the engine's part for the game's first scene (no scene file exists). It creates the scene's
 // root objects with the game's own classes, sets the serialized fields the code reads, runs the engine stand-in's
 // frame loop and reads typed commands from standard input, one a line:
-//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | show | quit
+//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | send <object> <method> | show | quit
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,6 +51,9 @@ public static class Program
 			Input.SetMouseButton(0, true); Run(Time.fixedDeltaTime); Input.SetMouseButton(0, false); break;
 		case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
 		case "show": Show(); return;
+		case "send": // a message from outside the game (a web page's SendMessage): send <object> <method>
+			string[] target = arg.Split(' ');
+			GameObject.Find(target[0]).SendMessage(target[1]); break;
 		default: Console.WriteLine("unknown command: " + words[0]); return;
 		}
 		Run(StepAfterCommand);

@@ -1,6 +1,7 @@
 // The start's part of the first scene: the root objects the game's code looks up, created with the game's own
 // classes in an order that lets every Awake find what it needs, and the serialized fields the code dereferences.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using BulkyPix.Unity;
 using UnityEngine;
@@ -8,6 +9,13 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
+	// The text fields a view's art holds: the screen's code makes their editors when it opens, before any tap.
+	static readonly Dictionary<string, string[]> s_viewFields = new Dictionary<string, string[]>
+	{
+		{ "CLIP_mc_login_prefab", new[] { "btn_login", "btn_mdp" } },
+		{ "CLIP_mc_creation_compte_prefab", new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" } },
+		{ "CLIP_mc_login_facebook_prefab", new[] { "btn_login", "btn_login_facebook", "btn_mdp" } },
+	};
 
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
@@ -79,7 +87,12 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
+		if (!path.StartsWith("Models/")) return null;
+		GameObject view = BlankPrefab(System.IO.Path.GetFileName(path));
+		string[] fields;
+		if (s_viewFields.TryGetValue(view.name, out fields))
+			foreach (string field in fields) view.GetComponent<UMovieClip>().FindByTag(field);
+		return view;
 	}
 
 	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.

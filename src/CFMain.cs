@@ -168,7 +168,7 @@ public class CFMain : MonoBehaviour
 	public void Loggout()
 	{		
 		// no error handling	
-		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
 		{
 			MEProfile.lastName				= string.Empty;
 			MEProfile.firstName				= string.Empty;
@@ -184,7 +184,7 @@ public class CFMain : MonoBehaviour
 	public void setDisconnectOnConnect()
 	{		
 		// no error handling	
-		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
 		{
 			MEProfile.id				= m_oldID;
 			MEProfile.lastName			= m_oldlastName;

@@ -891,7 +891,8 @@ public class MEMenu : MonoBehaviour {
 
     public static void RemovePopup(string a_title, bool forceIfDisplayed = false )
     {
-        GUIManager.ClosePopup(a_title);
+        // Bulky popups are known by type: the loading title names the Load popup.
+        GUIManager.ClosePopup(a_title == UTextManager.GetText("txt__Loading") ? MEPopupType.Load.ToString() : a_title);
 		// Titles are matched by substring here. GetPopup matches titles exactly.
 		List<MEPopup> popupsFound  = m_popupList.FindAll(popup => popup.title.text.Contains(a_title));
 

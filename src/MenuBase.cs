@@ -34,7 +34,7 @@ public abstract class MenuBase : InterfaceBase
     private UMovieClip m_clipFeather = null;
     private UMovieClip m_clipEggs = null;
 
-    protected GUIConstants.MenuType m_backMenu;
+    protected GUIConstants.MenuType m_backMenu = GUIConstants.MenuType.InterfaceGameWndNormal;
 
 	// Constructor
 	public MenuBase(GUIConstants.MenuType typeMenu, string strAssetName) : base((int)typeMenu, strAssetName, GUIManager.GUI_ELEM_TYPE.NONE) {}
