@@ -9,12 +9,13 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
-	// The text fields a view's art holds: the screen's code makes their editors when it opens, before any tap.
+	// Elements a view's art holds that its screen's code uses as it opens, before any tap (text fields, slots).
 	static readonly Dictionary<string, string[]> s_viewFields = new Dictionary<string, string[]>
 	{
 		{ "CLIP_mc_login_prefab", new[] { "btn_login", "btn_mdp" } },
 		{ "CLIP_mc_creation_compte_prefab", new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" } },
 		{ "CLIP_mc_login_facebook_prefab", new[] { "btn_login", "btn_login_facebook", "btn_mdp" } },
+		{ "CLIP_mc_ecran_facebook_prefab", new[] { "btn_opposants01" } },
 	};
 
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>

@@ -546,6 +546,7 @@ public class CFMain : MonoBehaviour
 							MEProfile.firstName			= BulkyFacebook.Instance.myUser.firstName;
 							MEProfile.lastName			= BulkyFacebook.Instance.myUser.lastName;
 							m_fb_state 					= CF_FB_STATE_GLOBAL.NOT_ASSOCIATED;
+							PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 															
 							if ( BulkyFacebook.status == BulkyFacebook.FacebookStatus_t.FACEBOOK_WEBPAGE )
 							{
