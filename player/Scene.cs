@@ -1,7 +1,6 @@
 // The start's part of the first scene: the root objects the game's code looks up, created with the game's own
 // classes in an order that lets every Awake find what it needs, and the serialized fields the code dereferences.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using BulkyPix.Unity;
 using UnityEngine;
@@ -9,15 +8,6 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
-	// Elements a view's art holds that its screen's code uses as it opens, before any tap (text fields, slots).
-	static readonly Dictionary<string, string[]> s_viewFields = new Dictionary<string, string[]>
-	{
-		{ "CLIP_mc_login_prefab", new[] { "btn_login", "btn_mdp" } },
-		{ "CLIP_mc_creation_compte_prefab", new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" } },
-		{ "CLIP_mc_login_facebook_prefab", new[] { "btn_login", "btn_login_facebook", "btn_mdp" } },
-		{ "CLIP_mc_ecran_facebook_prefab", new[] { "btn_opposants01" } },
-	};
-
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
 	{
@@ -39,8 +29,16 @@ public static class Scene
 		Make("BEHud", null, typeof(HudManager)).transform.parent = views.transform;
 		Make("BELoading", null, typeof(LoadingManager)).transform.parent = views.transform;
 		MenuManager menus = views.GetComponentsInChildren<MenuManager>(true)[0];
+		// The two fighters' displayers face each other; the fight page shows them (inactive until then).
 		menus.m_chickenDisplayerPlayer = Activate(Make("ChickenDisplayerPlayer", null, typeof(ChickenGraphicsSWF)));
 		menus.m_chickenDisplayerOpponent = Activate(Make("ChickenDisplayerOpponent", null, typeof(ChickenGraphicsSWF)));
+		ChickenGraphicsSWF player = menus.m_chickenDisplayerPlayer.GetComponent<ChickenGraphicsSWF>();
+		ChickenGraphicsSWF opponent = menus.m_chickenDisplayerOpponent.GetComponent<ChickenGraphicsSWF>();
+		player.m_opponent = opponent;
+		opponent.m_opponent = player;
+		opponent.opponent = true;
+		menus.m_chickenDisplayerPlayer.SetActive(false);
+		menus.m_chickenDisplayerOpponent.SetActive(false);
 		foreach (Transform child in views.transform) Activate(child.gameObject);
 		Activate(views);
 
@@ -64,7 +62,12 @@ public static class Scene
 		// The chicken models are art that is missing: blank movie-clip prefabs stand in for them.
 		ChickenClipsProvider clips = game.GetComponent<ChickenClipsProvider>();
 		foreach (FieldInfo field in typeof(ChickenClipsProvider).GetFields(BindingFlags.Public | BindingFlags.Instance))
-			if (field.FieldType == typeof(GameObject)) field.SetValue(clips, BlankPrefab(field.Name.TrimStart('_')));
+			if (field.FieldType == typeof(GameObject))
+			{
+				GameObject model = BlankPrefab(field.Name.TrimStart('_'));
+				model.AddComponent<Timeline>();
+				field.SetValue(clips, model);
+			}
 		ChickenFight fight = game.GetComponent<ChickenFight>();
 		fight.m_mainPage = Page(menu, "Main");
 		fight.m_loadingPage = Page(menu, "Chargement");
@@ -88,12 +91,7 @@ public static class Scene
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
 	static GameObject MissingView(string path)
 	{
-		if (!path.StartsWith("Models/")) return null;
-		GameObject view = BlankPrefab(System.IO.Path.GetFileName(path));
-		string[] fields;
-		if (s_viewFields.TryGetValue(view.name, out fields))
-			foreach (string field in fields) view.GetComponent<UMovieClip>().FindByTag(field);
-		return view;
+		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
 	}
 
 	// A prefab without art: a blank movie clip, kept under an inactive holder as an asset is kept out of the scene.
@@ -103,6 +101,7 @@ public static class Scene
 		GameObject prefab = new GameObject(name);
 		prefab.transform.parent = s_prefabs.transform;
 		prefab.AddComponent<UMovieClip>();
+		ViewArt.Place(prefab);
 		return prefab;
 	}
 
@@ -135,5 +134,27 @@ public static class Scene
 		page.transform.parent = menu.transform;
 		Activate(page);
 		return page.GetComponent<MEPage>();
+	}
+}
+
+// The chicken models' animations are art that is missing: as a model's timeline would, the state it is set to
+// (or rewound in) plays its clip for a second; the fight replay waits for the strikes' animations to end.
+public class Timeline : MonoBehaviour
+{
+	static AnimationClip s_second;
+	int m_state = -1;
+
+	void LateUpdate()
+	{
+		UMovieClip root = GetComponent<UMovieClip>();
+		if (root.CurrentState == m_state && root.AnimationTime != 0) return;
+		m_state = root.CurrentState;
+		root.SetAnimationTime(1);
+		if (m_state >= ChickenClips.CLIP_TAG.Length) return;
+		GameObject state = root.FindByTag(ChickenClips.CLIP_TAG[m_state]).gameObject;
+		Animation animation = state.GetComponent<Animation>() ?? state.AddComponent<Animation>();
+		animation.clip = s_second ?? (s_second = new AnimationClip { name = "state", length = 1, wrapMode = WrapMode.Once });
+		animation.Stop();
+		animation.Play();
 	}
 }

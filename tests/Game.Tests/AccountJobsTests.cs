@@ -1,6 +1,5 @@
 // Jobs 1-7 and 55 (title, accounts, save restore, log out) from the start, through the game's screens, against the
 // server stand-in on a free port.
-extern alias player;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +8,6 @@ using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 using Xunit;
-using Player = player::Program;
 
 [Collection("engine")]
 public class AccountJobsTests : IDisposable
@@ -52,10 +50,10 @@ public class AccountJobsTests : IDisposable
 			"PROFILE_DATE_SAVE", DateTime.UtcNow.AddHours(hoursAhead).ToString() };
 	}
 
-	static void Do(params string[] commands) { foreach (string c in commands) Player.Command(c); }
-	static string[] Open() { return Player.Open().Select(s => s.GetType().Name).ToArray(); }
-	static string Top() { return string.Join(" | ", Player.Texts(Player.Open()[0])); }
-	static string All() { return string.Join(" || ", Player.Open().Select(o => o.GetType().Name + ": " + string.Join(" | ", Player.Texts(o)))); }
+	static void Do(params string[] commands) { foreach (string c in commands) Program.Command(c); }
+	static string[] Open() { return Program.Open().Select(s => s.GetType().Name).ToArray(); }
+	static string Top() { return string.Join(" | ", Program.Texts(Program.Open()[0])); }
+	static string All() { return string.Join(" || ", Program.Open().Select(o => o.GetType().Name + ": " + string.Join(" | ", Program.Texts(o)))); }
 
 	static void LogIn(string login, string password = "secret")
 	{

@@ -1,0 +1,30 @@
+// The part of the views' missing art that screens dereference before any lookup: the buttons a view holds and a
+// screen keeps from its InitButton (e.g. paging arrows). Each is placed in the blank view as the renderer
+// stand-in places a looked-up element, so InterfaceBase.Init finds and wires it.
+using System.Collections.Generic;
+using BulkyPix.Unity;
+using UnityEngine;
+
+public static class ViewArt
+{
+	static readonly Dictionary<string, string[]> s_buttons = new Dictionary<string, string[]>
+	{
+		["CLIP_mc_selection_monnaie_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02", "btn_gratos",
+			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
+		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier", "btn_aimer", "btn_suivre", "btn_daily_connexion" },
+		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
+		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
+		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
+		// The text fields and slot whose editors or buttons a screen makes as it opens.
+		["CLIP_mc_login_prefab"] = new[] { "btn_login", "btn_mdp" },
+		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
+		["CLIP_mc_login_facebook_prefab"] = new[] { "btn_login", "btn_login_facebook", "btn_mdp" },
+		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01" },
+	};
+
+	public static void Place(GameObject view)
+	{
+		if (s_buttons.TryGetValue(view.name, out string[] buttons))
+			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+	}
+}
