@@ -130,7 +130,7 @@ public class AccountJobsTests : IDisposable
 		Assert.False(CFMain.Instance.isAuthentified());
 		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:1");
 		Do("tap btn_valid", "tap btn_connexion_compte", "wait 3");
-		Assert.StartsWith("PopupGeneric: mc_txt_titre: txt__CreateAccountPopupTitle", All());
+		Assert.StartsWith("PopupGeneric: mc_txt_titre: @txt__CreateAccountPopupTitle", All());
 	}
 
 	[Fact]
