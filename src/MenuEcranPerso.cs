@@ -820,7 +820,7 @@ public class MenuEcranPerso : MenuBase
 
 	private bool OnGotoFightMultyFriendly(GUIButton _button)
 	{
-		SelectOpponent.Instance.GoToFightSelection(FightType.MULTI, GUIConstants.MenuType.ChallengeFriends, GUIConstants.MenuType.SeedsWindow);
+		SelectOpponent.Instance.GoToFightSelection(FightType.MULTI, GUIConstants.MenuType.FighterSelection, GUIConstants.MenuType.SeedsWindow);
 		return true;
 	}
 

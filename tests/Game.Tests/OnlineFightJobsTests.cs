@@ -150,4 +150,18 @@ public class OnlineFightJobsTests : IDisposable
 		Do("tap btn_go_arenes", "tap btn_multi_death", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter");
 		Assert.Equal("MenuFriendsFacebook", Top());
 	}
+
+	[Fact]
+	public void Job32MatchmakingFightsARandomPlayersChicken()
+	{
+		AliceOnHub(Chicken("Alix", 15, 30), Chicken("Bobby", 15, 5));
+		Do("tap btn_multi_friendly", "wait 1");
+		Assert.Equal("MenuFighterSelection", Top());
+		Assert.Equal("Bobby", ChickenManager.Instance.Opponent.m_name);
+		Do("tap btn_combat_go");
+		FightToItsEnd();
+		Assert.Equal("PopupVictory", Top());
+		Assert.True(ChickenFight.m_opp_HP <= 0);
+		Assert.Contains("Alix", Server("top_friendlyfight", m_alice, "start", "0"));
+	}
 }
