@@ -20,6 +20,9 @@ public static class ViewArt
 		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
 		["CLIP_mc_login_facebook_prefab"] = new[] { "btn_login", "btn_login_facebook", "btn_mdp" },
 		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01", "btn_affronter" },
+		// The tournament bracket's match slots, read as the view opens.
+		["CLIP_mc_ecran_tournoi_prefab"] = new[] { "btn_vs1", "btn_vs2", "btn_vs3", "btn_vs4", "btn_vs5", "btn_vs6", "btn_vs7", "btn_vs8",
+			"btn_quart_finale1", "btn_quart_finale2", "btn_quart_finale3", "btn_quart_finale4", "btn_demi_finale1", "btn_demi_finale2", "btn_finale1" },
 	};
 
 	public static void Place(GameObject view)

@@ -23,9 +23,10 @@ public class Chicken
 	static readonly Chicken m_egg = new Chicken(false);
 	public static Chicken EGG { get { return m_egg; } }
 
+	// An empty preview (no chicken, e.g. a bracket slot not yet reached) shows no level.
 	public static string GetLevelTxt(Chicken a_chicken)
 	{
-		return UTextManager.GetText("txt__Stats_Level") + " " + a_chicken.LEVEL;
+		return a_chicken == null ? string.Empty : UTextManager.GetText("txt__Stats_Level") + " " + a_chicken.LEVEL;
 	}
 
 	public Utils.StringHolder m_nameHolder = new Utils.StringHolder(string.Empty);

@@ -164,4 +164,49 @@ public class OnlineFightJobsTests : IDisposable
 		Assert.True(ChickenFight.m_opp_HP <= 0);
 		Assert.Contains("Alix", Server("top_friendlyfight", m_alice, "start", "0"));
 	}
+
+	// Fifteen other players' chickens in the tournament that alice's chicken then joins as its sixteenth.
+	void FifteenSubscribed()
+	{
+		for (int i = 0; i < 15; i++)
+		{
+			string sessid = Account("player" + i, Chicken("Coq" + i, 15, 5), "fb-" + i);
+			Server("subscribe_tmt", sessid, "id_chicken", Server("get_chickens", sessid).Split("id=\"")[1].Split('"')[0]);
+		}
+	}
+
+	[Fact]
+	public void Job33JoiningTheTournamentShowsItsBracket()
+	{
+		AliceOnHub(Chicken("Alix", 15, 60), Chicken("Bobby", 15, 5));
+		FifteenSubscribed();
+		Do("tap btn_tounois", "wait 1");
+		Assert.Contains("askForTournamentSubscription", Texts());
+		Do("tap btn_valid", "wait 1");
+		Assert.Equal("MenuTournament", Top());
+		Assert.Contains(ChickenManager.Instance.m_tournamentChickens.Values, c => c.m_name == "Alix");
+		Assert.Equal(16, ChickenManager.Instance.m_tournamentChickens.Count);
+	}
+
+	[Fact]
+	public void Job34WatchTheLastMatchThenLeaveWithTheWinnings()
+	{
+		AliceOnHub(Chicken("Alix", 15, 60), Chicken("Bobby", 15, 5));
+		FifteenSubscribed();
+		Do("tap btn_tounois", "wait 1", "tap btn_valid", "wait 1");
+		Do("tap btn_regarder_combat");
+		Until(() => Top() == "MenuFightLoading");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Assert.Equal("Alix", ChickenManager.Instance.m_ChickenPlayer.m_name);
+		Do("tap btn_retour_poulailler", "tap btn_tounois", "wait 1");
+		Assert.Contains("TournamentENDED", Texts());
+		Do("tap btn_valid");
+		Assert.Equal("MenuTournament", Top());
+		Do("tap btn_quit", "wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Assert.Equal("400", Text("mc_txt_recompense_plume"));
+		Assert.Equal("no_tournament_available", Server("get_my_tmt", m_alice, "id_chicken", ChickenManager.Instance.CurrentChicken.ID.ToString()));
+		Assert.False(ChickenManager.Instance.IsTournamentAvalaible());
+	}
 }
