@@ -2,6 +2,7 @@
 // root objects with the game's own classes, sets the serialized fields the code reads, runs the engine stand-in's
 // frame loop and reads typed commands from standard input, one a line:
 //   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | show | quit
+//   send <object> <method> [arg]: a message delivered to a scene object as an outside caller's would be
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,6 +52,7 @@ public static class Program
 			Input.SetMouseButton(0, true); Run(Time.fixedDeltaTime); Input.SetMouseButton(0, false); break;
 		case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
 		case "show": Show(); return;
+		case "send": Send(arg.Split(' ', 3)); break;
 		default: Console.WriteLine("unknown command: " + words[0]); return;
 		}
 		Run(StepAfterCommand);
@@ -108,8 +110,17 @@ public static class Program
 		{
 			Console.WriteLine(Describe(screen));
 			foreach (string text in Texts(screen)) Console.WriteLine("  " + text);
-			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName).Distinct()));
+			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName + (b.Visible ? "" : "(hidden)")).Distinct()));
 		}
+	}
+
+	// Delivers a message to a scene object by name, as the engine does for an outside caller, and prints its answer.
+	static void Send(string[] words)
+	{
+		GameObject target = GameObject.Find(words[0]);
+		if (target == null) { Console.WriteLine("no object " + words[0]); return; }
+		target.SendMessage(words[1], words.Length > 2 ? words[2] : null);
+		if (GameObject.lastMessageResult != null) Console.WriteLine("  returned: " + GameObject.lastMessageResult.ToString().Replace("\n", " | "));
 	}
 
 	// Presses and releases a button of the top open screen through the calls the picking makes.
@@ -126,6 +137,7 @@ public static class Program
 			button.menu = screen.guiType;
 			typeof(InterfaceBase).GetMethod("InitButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { button });
 		}
+		if (!button.Visible) { Console.WriteLine(name + " is hidden"); return; }
 		button.On();
 		button.MouseDown();
 		Run(Time.fixedDeltaTime);

@@ -111,9 +111,11 @@ namespace UnityEngine
         }
         internal static void Send(IEnumerable<GameObject> objects, string name, object v, SendMessageOptions o) {
             bool received = false;
+            object first = null;
             foreach (GameObject g in objects)
                 if (g.activeInHierarchy) foreach (Component c in g.m_components.ToArray())
-                    if (c is MonoBehaviour && !c.m_destroyed) received |= CallWith(c, name, v, out _);
+                    if (c is MonoBehaviour && !c.m_destroyed && CallWith(c, name, v, out object r)) { received = true; first ??= r; }
+            GameObject.lastMessageResult = first;
             if (!received && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
     }

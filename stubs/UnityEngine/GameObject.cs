@@ -119,6 +119,8 @@ namespace UnityEngine
         }
 
         // Messages by name reach every MonoBehaviour of the object, public method or not.
+        /// <summary>What the receiver of the last message returned: the engine drops it, the start prints it.</summary>
+        public static object lastMessageResult;
         public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }

@@ -15,7 +15,7 @@ namespace UnityEngine
     internal class LocalPlatform : ISocialPlatform { public ILocalUser localUser { get; } = new LocalUser(); }
     internal class LocalUser : ILocalUser {
         public string userName => ""; public string id => ""; public bool isFriend => false; public UserState state => UserState.Offline; public Texture2D image => null;
-        public void Authenticate(Action<bool> cb) { cb?.Invoke(false); } public void LoadFriends(Action<bool> cb) { cb?.Invoke(false); }
+        public void Authenticate(Action<bool> cb) { Debug.Log("Game Center: sign-in asked, not signed in"); cb?.Invoke(false); } public void LoadFriends(Action<bool> cb) { cb?.Invoke(false); }
         public IUserProfile[] friends => new IUserProfile[0]; public bool authenticated => false; public bool underage => false;
     }
     internal class LocalLeaderboard : ILeaderboard {
