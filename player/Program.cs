@@ -20,6 +20,8 @@ public static class Program
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--save") PlayerPrefs.SaveFolder = args[i + 1];
 		Scene.Build();
+		// The debug scene's mini-game launcher, drawn over the title.
+		if (args.Contains("--launcher")) new GameObject("MainMenuGame").AddComponent<MainMenuGame>();
 		Run(StepAfterCommand);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -30,6 +32,7 @@ public static class Program
 			if (line == "quit") break;
 			try { Command(line); }
 			catch (Exception e) { Debug.LogException(e); }
+			if (Application.quitRequested) { Console.WriteLine("the game quit"); break; }
 		}
 		PlayerPrefs.Save();
 		return 0;
