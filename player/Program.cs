@@ -109,6 +109,8 @@ public static class Program
 
 	static void Show()
 	{
+		if (MEMenu.pageActive != null)
+			Console.WriteLine("page " + MEMenu.pageActive.name + ": " + string.Join(" | ", MEMenu.pageActive.m_elementsList.Select(e => e.type + " " + e.name + " " + e.rect + " " + e.dynamicText.TrimStart('\0'))));
 		foreach (InterfaceBase screen in Open())
 		{
 			Console.WriteLine(Describe(screen));

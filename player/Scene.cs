@@ -72,7 +72,14 @@ public static class Scene
 		bluetooth.GetComponent<BluetoothFight>().m_outPage = fight.m_mainPage;
 		Activate(game);
 		Activate(bluetooth);
-		Activate(Make("ads", null, typeof(ChickenAds)));
+		GameObject ads = Activate(Make("ads", null, typeof(ChickenAds)));
+		// A legacy page, reached by name ("Options" is no Bulky menu): a title, and a button whose action asks
+		// for the daily offer walls.
+		MEPage options = Page(menu, "Options");
+		options.m_elementsList.Add(new MEGUIElement("_Options", new Rect(412, 200, 200, 40)) { type = ELEMENT_TYPE_t.TEXT });
+		MEGUIElement daily = new MEGUIElement("_DailyGift", new Rect(412, 300, 200, 50));
+		daily.actions.Add(new MEAction(ads.GetComponent<ChickenAds>()) { method = typeof(ChickenAds).GetMethod("showDailyOfferwalls") });
+		options.m_elementsList.Add(daily);
 		Activate(menu);
 	}
 
