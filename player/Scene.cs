@@ -8,7 +8,6 @@ using UnityEngine;
 public static class Scene
 {
 	static GameObject s_prefabs;
-
 	/// <summary>Creates the first scene; the title screen opens on the first frames.</summary>
 	public static void Build()
 	{
@@ -30,8 +29,16 @@ public static class Scene
 		Make("BEHud", null, typeof(HudManager)).transform.parent = views.transform;
 		Make("BELoading", null, typeof(LoadingManager)).transform.parent = views.transform;
 		MenuManager menus = views.GetComponentsInChildren<MenuManager>(true)[0];
+		// The two fighters' displayers face each other; the fight page shows them (inactive until then).
 		menus.m_chickenDisplayerPlayer = Activate(Make("ChickenDisplayerPlayer", null, typeof(ChickenGraphicsSWF)));
 		menus.m_chickenDisplayerOpponent = Activate(Make("ChickenDisplayerOpponent", null, typeof(ChickenGraphicsSWF)));
+		ChickenGraphicsSWF player = menus.m_chickenDisplayerPlayer.GetComponent<ChickenGraphicsSWF>();
+		ChickenGraphicsSWF opponent = menus.m_chickenDisplayerOpponent.GetComponent<ChickenGraphicsSWF>();
+		player.m_opponent = opponent;
+		opponent.m_opponent = player;
+		opponent.opponent = true;
+		menus.m_chickenDisplayerPlayer.SetActive(false);
+		menus.m_chickenDisplayerOpponent.SetActive(false);
 		foreach (Transform child in views.transform) Activate(child.gameObject);
 		Activate(views);
 
@@ -55,7 +62,12 @@ public static class Scene
 		// The chicken models are art that is missing: blank movie-clip prefabs stand in for them.
 		ChickenClipsProvider clips = game.GetComponent<ChickenClipsProvider>();
 		foreach (FieldInfo field in typeof(ChickenClipsProvider).GetFields(BindingFlags.Public | BindingFlags.Instance))
-			if (field.FieldType == typeof(GameObject)) field.SetValue(clips, BlankPrefab(field.Name.TrimStart('_')));
+			if (field.FieldType == typeof(GameObject))
+			{
+				GameObject model = BlankPrefab(field.Name.TrimStart('_'));
+				model.AddComponent<Timeline>();
+				field.SetValue(clips, model);
+			}
 		ChickenFight fight = game.GetComponent<ChickenFight>();
 		fight.m_mainPage = Page(menu, "Main");
 		fight.m_loadingPage = Page(menu, "Chargement");
@@ -96,6 +108,7 @@ public static class Scene
 		GameObject prefab = new GameObject(name);
 		prefab.transform.parent = s_prefabs.transform;
 		prefab.AddComponent<UMovieClip>();
+		ViewArt.Place(prefab);
 		return prefab;
 	}
 
@@ -128,5 +141,27 @@ public static class Scene
 		page.transform.parent = menu.transform;
 		Activate(page);
 		return page.GetComponent<MEPage>();
+	}
+}
+
+// The chicken models' animations are art that is missing: as a model's timeline would, the state it is set to
+// (or rewound in) plays its clip for a second; the fight replay waits for the strikes' animations to end.
+public class Timeline : MonoBehaviour
+{
+	static AnimationClip s_second;
+	int m_state = -1;
+
+	void LateUpdate()
+	{
+		UMovieClip root = GetComponent<UMovieClip>();
+		if (root.CurrentState == m_state && root.AnimationTime != 0) return;
+		m_state = root.CurrentState;
+		root.SetAnimationTime(1);
+		if (m_state >= ChickenClips.CLIP_TAG.Length) return;
+		GameObject state = root.FindByTag(ChickenClips.CLIP_TAG[m_state]).gameObject;
+		Animation animation = state.GetComponent<Animation>() ?? state.AddComponent<Animation>();
+		animation.clip = s_second ?? (s_second = new AnimationClip { name = "state", length = 1, wrapMode = WrapMode.Once });
+		animation.Stop();
+		animation.Play();
 	}
 }
