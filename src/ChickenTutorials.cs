@@ -519,8 +519,9 @@ public class ChickenTutorials : MonoBehaviour
 
             popupTitle = "txt_" + popupTitle;
             string popupTitleTrad = BulkyPix.Unity.UTextManager.GetText(popupTitle);
+            popupTitle = "@" + popupTitle + "@";
 
-            // When a key has no translation the text manager returns the key itself.
+            // When a key has no translation the text manager seems to return it wrapped in '@'.
             // The slide is then treated as the end of its sequence and no popup is shown.
             bool a_verifier = popupTitleTrad != popupTitle;
             // The slide is saved before the translation check, so a missing final slide is still
