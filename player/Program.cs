@@ -142,7 +142,6 @@ public static class Program
 			button.menu = screen.guiType;
 			typeof(InterfaceBase).GetMethod("InitButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { button });
 		}
-		if (!button.Visible) { Console.WriteLine(name + " is hidden"); return; }
 		button.On();
 		button.MouseDown();
 		Run(Time.fixedDeltaTime);

@@ -50,6 +50,8 @@ public class GuidanceJobsTests : IDisposable
 
 	static InterfaceBase Top() { return Open().First(); }
 
+	static GUIButton Arrow(string name) { return Top().guiMovieClip.GetComponentsInChildren<GUIButton>(true).First(b => b.buttonName == name); }
+
 	static string Texts() { return string.Join(" | ", TextsOf(Top())); }
 
 	[Fact]
@@ -127,12 +129,15 @@ public class GuidanceJobsTests : IDisposable
 		ToCoopPastTutorial();
 		Command("tap btn_regle");
 		Assert.Contains("Raise your chicken", Texts());
-		Command("tap btn_fleche_regle_gauche");
-		Assert.Contains("Raise your chicken", Texts());
-		for (int i = 0; i < 4; i++) Command("tap btn_fleche_regle_droite");
+		for (int i = 0; i < 3; i++) Command("tap btn_fleche_regle_droite");
 		Assert.Contains("Win fights", Texts());
+		Assert.False(Arrow("btn_fleche_regle_droite").Visible);
 		Command("tap btn_fleche_regle_gauche");
 		Assert.Contains("Equip it", Texts());
+		Command("tap btn_fleche_regle_gauche");
+		Command("tap btn_fleche_regle_gauche");
+		Assert.Contains("Raise your chicken", Texts());
+		Assert.False(Arrow("btn_fleche_regle_gauche").Visible);
 	}
 
 	[Fact]

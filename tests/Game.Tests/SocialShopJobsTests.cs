@@ -62,6 +62,8 @@ public class SocialShopJobsTests : IDisposable
 		}
 		Scene.Build();
 		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+		// An empty save gets the first tutorial's two slides.
+		if (chicken == null) Do("tap btn_valid", "tap btn_valid");
 	}
 
 	// From the coop, logs in as the login screen's btn_connexion does, and takes the server's save.
