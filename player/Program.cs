@@ -1,7 +1,7 @@
 // The start: plays the engine's part for the game's first scene (no scene file exists). It creates the scene's
 // root objects with the game's own classes, sets the serialized fields the code reads, runs the engine stand-in's
 // frame loop and reads typed commands from standard input, one a line:
-//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | send <object> <method> | show | quit
+//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | send <object> <method> [arg] | show | quit
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,8 @@ public static class Program
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--save") PlayerPrefs.SaveFolder = args[i + 1];
 		Scene.Build();
+		// The debug scene's mini-game launcher, drawn over the title.
+		if (args.Contains("--launcher")) new GameObject("MainMenuGame").AddComponent<MainMenuGame>();
 		Run(StepAfterCommand);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -29,6 +31,7 @@ public static class Program
 			if (line == "quit") break;
 			try { Command(line); }
 			catch (Exception e) { Debug.LogException(e); }
+			if (Application.quitRequested) { Console.WriteLine("the game quit"); break; }
 		}
 		PlayerPrefs.Save();
 		return 0;
@@ -51,9 +54,7 @@ public static class Program
 			Input.SetMouseButton(0, true); Run(Time.fixedDeltaTime); Input.SetMouseButton(0, false); break;
 		case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
 		case "show": Show(); return;
-		case "send": // a message from outside the game (a web page's SendMessage): send <object> <method>
-			string[] target = arg.Split(' ');
-			GameObject.Find(target[0]).SendMessage(target[1]); break;
+		case "send": Send(arg.Split(' ', 3)); break; // a message from outside the game (a web page's SendMessage)
 		default: Console.WriteLine("unknown command: " + words[0]); return;
 		}
 		Run(StepAfterCommand);
@@ -107,12 +108,23 @@ public static class Program
 
 	static void Show()
 	{
+		if (MEMenu.pageActive != null)
+			Console.WriteLine("page " + MEMenu.pageActive.name + ": " + string.Join(" | ", MEMenu.pageActive.m_elementsList.Select(e => e.type + " " + e.name + " " + e.rect + " " + e.dynamicText.TrimStart('\0'))));
 		foreach (InterfaceBase screen in Open())
 		{
 			Console.WriteLine(Describe(screen));
 			foreach (string text in Texts(screen)) Console.WriteLine("  " + text);
-			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName).Distinct()));
+			Console.WriteLine("  buttons: " + string.Join(" ", View(screen).GetComponentsInChildren<GUIButton>(true).Select(b => b.buttonName + (b.Visible ? "" : "(hidden)")).Distinct()));
 		}
+	}
+
+	// Delivers a message to a scene object by name, as the engine does for an outside caller, and prints its answer.
+	static void Send(string[] words)
+	{
+		GameObject target = GameObject.Find(words[0]);
+		if (target == null) { Console.WriteLine("no object " + words[0]); return; }
+		target.SendMessage(words[1], words.Length > 2 ? words[2] : null);
+		if (GameObject.lastMessageResult != null) Console.WriteLine("  returned: " + GameObject.lastMessageResult.ToString().Replace("\n", " | "));
 	}
 
 	// Presses and releases a button of the top open screen through the calls the picking makes.
