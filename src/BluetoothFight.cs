@@ -171,6 +171,7 @@ public class BluetoothFight : MonoBehaviour
 				{
 					m_game_state = BTFIGHT_GAMESTATE_t.WAITING;
 					m_game       = BTFIGHT_GAME_t.DEATH_FIGHT;
+					acceptChallenge();
 				}
 				else
 				{
@@ -184,6 +185,7 @@ public class BluetoothFight : MonoBehaviour
 				{
 					m_game_state = BTFIGHT_GAMESTATE_t.WAITING;
 					m_game       = BTFIGHT_GAME_t.FRIEND_FIGHT;
+					acceptChallenge();
 				}
 				else
 				{
@@ -444,8 +446,7 @@ public class BluetoothFight : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The challenger marks itself as server and waits for the peer's answer. No death-fight
-	/// request is sent; the peer receives "acceptDeathFight" directly.
+	/// The challenger marks itself as server, sends its challenge and waits for the peer's answer.
 	/// </summary>
 	public void challengeOnDeathFight()
 	{
@@ -455,7 +456,7 @@ public class BluetoothFight : MonoBehaviour
 			m_game       = BTFIGHT_GAME_t.DEATH_FIGHT;
 			m_game_state = BTFIGHT_GAMESTATE_t.WAITING;
 			MEMenu.AddPopup(UTextManager.GetText("txt__Loading"), UTextManager.GetText("txt__Message_Challenge_BT_Send"), MEPopupType.Load, null, null, null, 0f);
-			GameKitBinding.sendData(gameObject.name, "onMessageReceived", "acceptDeathFight", false);
+			GameKitBinding.sendData(gameObject.name, "onMessageReceived", "deathFight", false);
 		}
 	}
 
@@ -466,7 +467,7 @@ public class BluetoothFight : MonoBehaviour
 			m_server     = true;
 			m_game       = BTFIGHT_GAME_t.FRIEND_FIGHT;
 			m_game_state = BTFIGHT_GAMESTATE_t.WAITING;
-			GameKitBinding.sendData(gameObject.name, "onMessageReceived", "acceptFight", false);
+			GameKitBinding.sendData(gameObject.name, "onMessageReceived", "friendFight", false);
 		}
 	}
 

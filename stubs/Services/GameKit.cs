@@ -1,6 +1,7 @@
 // Stands in for the GameKit Bluetooth peer-to-peer plugin (GameKitBinding, GameKitManager): a device with no
-// peers. Only a test connects one (GameKitManager.ConnectPeerForTest); then sendData delivers each message,
-// on the next frame, to the named object and method (GameObject.Find + SendMessage), as the peer's device would.
+// peers. Only a test connects one (GameKitManager.ConnectPeerForTest) and plays the peer's device: what this
+// device sends goes to GameKitManager.sent, and the peer's messages (ReceiveForTest) are delivered on the next
+// frame to the named object and method (GameObject.Find + SendMessage), as the plugin delivers them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,7 +21,7 @@ public static class GameKitBinding
 	{
 		if (s_peers.Count == 0)
 			return "no peer connected";
-		GameKitManager.Deliver(gameObjectName, methodName, data);
+		GameKitManager.sent.Add(data);
 		return null;
 	}
 }
@@ -31,7 +32,11 @@ public class GameKitManager : PluginManager<GameKitManager>
 	public static event Action<string> peerDisconnectedEvent;
 	public static event Action peerPickerCancelledEvent;
 
-	internal static void Deliver(string gameObjectName, string methodName, string data)
+	/// <summary>The messages this device sent to its peer, in order.</summary>
+	public static readonly List<string> sent = new List<string>();
+
+	/// <summary>For tests only: a message from the peer's device.</summary>
+	public static void ReceiveForTest(string gameObjectName, string methodName, string data)
 	{
 		Later(() =>
 		{
@@ -45,6 +50,9 @@ public class GameKitManager : PluginManager<GameKitManager>
 	public static void ConnectPeerForTest(string peerId)
 	{
 		GameKitBinding.s_peers.Add(peerId);
-		peerConnectedEvent?.Invoke(peerId);
+		// Only the scene's live objects hear it (a test rebuilds the scene, a device never does).
+		foreach (Action<string> handler in peerConnectedEvent?.GetInvocationList() ?? new Delegate[0])
+			if (!(handler.Target is UnityEngine.Object target) || target != null)
+				handler(peerId);
 	}
 }

@@ -15,7 +15,7 @@ public class OnlineFightJobsTests : IDisposable
 {
 	readonly GameServer m_game = new GameServer();
 	readonly HttpStandIn m_server;
-	string m_alice;
+	string m_alice, m_bob;
 	static readonly string s_pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
 
 	public OnlineFightJobsTests()
@@ -64,7 +64,7 @@ public class OnlineFightJobsTests : IDisposable
 	// signed in to Facebook with bob as a friend who plays, and on her chicken's hub.
 	void AliceOnHub(string aliceChicken, string bobChicken)
 	{
-		Account("bob", bobChicken, "fb-bob");
+		m_bob = Account("bob", bobChicken, "fb-bob");
 		m_alice = Account("alice", aliceChicken, "fb-alice");
 		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
 		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
@@ -72,7 +72,8 @@ public class OnlineFightJobsTests : IDisposable
 		MEServerDialog.m_sessid = "";
 		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fights-online-" + Guid.NewGuid());
 		Scene.Build();
-		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+		// The empty local save gets the first tutorial's two slides.
+		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2", "tap btn_valid", "tap btn_valid");
 		CFMain.Instance.BulkyLogin("alice", "secret", false);
 		Until(() => CFMain.Instance.isAuthentified());
 		Do("wait 1");
@@ -80,7 +81,7 @@ public class OnlineFightJobsTests : IDisposable
 		Until(() => Top() == "MenuPoulailler");
 		BulkyFacebook.Instance.Login(null);
 		Do("tap btn_choice");
-		Assert.Equal("MenuEcranPerso", Top());
+		Assert.True(Top() == "MenuEcranPerso", Texts());
 	}
 
 	static void Do(params string[] commands)
@@ -208,5 +209,47 @@ public class OnlineFightJobsTests : IDisposable
 		Assert.Equal("400", Text("mc_txt_recompense_plume"));
 		Assert.Equal("no_tournament_available", Server("get_my_tmt", m_alice, "id_chicken", ChickenManager.Instance.CurrentChicken.ID.ToString()));
 		Assert.False(ChickenManager.Instance.IsTournamentAvalaible());
+	}
+
+	// ChallengeFriends -> the bluetooth page; a test's peer (bob's phone) connects and sends its chicken.
+	void BluetoothChallengeWithBob()
+	{
+		AliceOnHub(Chicken("Alix", 15, 30), Chicken("Bobby", 15, 5));
+		GameKitManager.sent.Clear();
+		Do("tap btn_go_arenes", "tap btn_multi_friendly", "tap btn_defi_ami_bluethooh");
+		GameKitManager.ConnectPeerForTest("bob-phone");
+		Assert.Equal(new[] { "GetYourInfo" }, GameKitManager.sent);
+		string bob = Server("get_chickens", m_bob);
+		GameKitManager.ReceiveForTest("BluetoothFight", "onMessageReceived", "MyInfo\u0001" + bob);
+		Do("wait 1");
+		Assert.Equal("Bobby", ChickenManager.Instance.Opponent.m_name);
+	}
+
+	[Fact]
+	public void Job35BluetoothChallengerSendsTheChallengeAndPlaysTheFightItGenerates()
+	{
+		BluetoothChallengeWithBob();
+		Do("tap btn_affronter_ami_bluetooth");
+		Assert.Equal("friendFight", GameKitManager.sent.Last());
+		GameKitManager.ReceiveForTest("BluetoothFight", "onMessageReceived", "acceptFight");
+		Until(() => Top() == "MenuFightLoading");
+		Assert.StartsWith("sendFight\u0001", GameKitManager.sent.Last());
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+	}
+
+	[Fact]
+	public void Job35BluetoothChallengedAcceptsAndPlaysThePeersFight()
+	{
+		BluetoothChallengeWithBob();
+		GameKitManager.ReceiveForTest("BluetoothFight", "onMessageReceived", "friendFight");
+		Do("wait 1");
+		Assert.Equal("acceptFight", GameKitManager.sent.Last());
+		string alix = ChickenManager.Instance.CurrentChicken.ID.ToString();
+		string fight = Server("friendlyFight", m_bob, "id_chicken", ChickenManager.Instance.Opponent.ID.ToString(), "id_chicken_oponent", alix);
+		GameKitManager.ReceiveForTest("BluetoothFight", "onMessageReceived", "sendFight\u0001" + fight);
+		Until(() => Top() == "MenuFightLoading");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
 	}
 }
