@@ -949,6 +949,8 @@ public class CFMain : MonoBehaviour
 	// manage a list of messages
 	public void ManageChat(bool _unUsedDelegateParam = false)
 	{		
+		// the answered chat popup goes first: the popup manager refuses a second one while it is current
+		PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.ChatPopup);
 		if (m_chatMessageList.Count > 0)
 		{
 			CFMain.ChatMessage _chat = m_chatMessageList[0];

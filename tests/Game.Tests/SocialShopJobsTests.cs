@@ -139,6 +139,8 @@ public class SocialShopJobsTests : IDisposable
 		ToCoop();
 		LogIn("alice");
 		Assert.Contains("bob :\n@txt__Chat_Text_1@", Texts());
+		Do("tap btn_valid", "wait 1");
+		Assert.Contains("bob :\nSee you in the arena", Texts());
 	}
 
 	[Fact]
