@@ -23,8 +23,11 @@ public class Chicken
 	static readonly Chicken m_egg = new Chicken(false);
 	public static Chicken EGG { get { return m_egg; } }
 
+	// empty for no chicken (an emptied preview)
 	public static string GetLevelTxt(Chicken a_chicken)
 	{
+		if(a_chicken == null)
+			return string.Empty;
 		return UTextManager.GetText("txt__Stats_Level") + " " + a_chicken.LEVEL;
 	}
 

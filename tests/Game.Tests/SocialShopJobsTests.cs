@@ -143,6 +143,32 @@ public class SocialShopJobsTests : IDisposable
 		Assert.Contains("bob :\nSee you in the arena", Texts());
 	}
 
+	static string[] Names() { return Program.Texts(Program.Open().First()).Where(t => t.StartsWith("mc_txt_name_poulet04: ")).Select(t => t.Substring(22)).ToArray(); }
+
+	[Fact]
+	public void Job40LeaderboardPagesByThreeFindsMyChickenAndTellsAnUnrankedOne()
+	{
+		Account("alice", Chicken(0, "Kiki"));
+		string bob = Account("bob", Chicken(0, "Rocky").Replace("strength=\"10\"", "strength=\"500\""));
+		foreach (string name in new[] { "carol", "dave" }) Account(name, Chicken(0, name));
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "1");
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "3");
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "4");
+		ToCoop();
+		LogIn("alice");
+		Do("tap btn_choice", "tap btn_classement", "wait 1");
+		Assert.Equal(new[] { "Rocky", "Kiki", "carol" }, Names());
+		Assert.Contains("mc_txt_nbre_victoire: 3", Texts());
+		Do("tap btn_fleche_monnaie02", "wait 1");
+		Assert.Equal("dave", Names()[0]);
+		Do("tap btn_mon_classement", "wait 1");
+		Assert.Equal(new[] { "Kiki", "carol", "dave" }, Names());
+		Do("tap btn_multi_friendly", "wait 1");
+		Assert.Contains("LEADERBOARDERROR", Texts());
+		Do("tap btn_valid", "tap btn_mon_classement", "wait 1");
+		Assert.Contains("leaderboard_no_player_info", Texts());
+	}
+
 	[Fact]
 	public void Job43FreeMoneyOffersShowTheirRewards()
 	{
