@@ -2,6 +2,7 @@
 // screen keeps from its InitButton (e.g. paging arrows). Each is placed in the blank view as the renderer
 // stand-in places a looked-up element, so InterfaceBase.Init finds and wires it.
 using System.Collections.Generic;
+using System.Linq;
 using BulkyPix.Unity;
 using UnityEngine;
 
@@ -11,7 +12,9 @@ public static class ViewArt
 	{
 		["CLIP_mc_selection_monnaie_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02", "btn_gratos",
 			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
-		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier", "btn_aimer", "btn_suivre", "btn_daily_connexion" },
+		// "button/element": the button's element that holds a text field (the offers' gain labels).
+		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier/mc_gain_oeuf_offert", "btn_aimer/mc_gain_oeuf_offert",
+			"btn_suivre/mc_gain_oeuf_offert", "btn_daily_connexion/mc_gain_oeuf_offert" },
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
@@ -25,6 +28,10 @@ public static class ViewArt
 	public static void Place(GameObject view)
 	{
 		if (s_buttons.TryGetValue(view.name, out string[] buttons))
-			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+			foreach (string[] path in buttons.Select(b => b.Split('/')))
+			{
+				UMovieClip clip = (UMovieClip)view.GetComponent<UMovieClip>().FindByTag(path[0]);
+				if (path.Length > 1) new GameObject("txt").AddComponent<UMovieClipText>().transform.parent = clip.FindByTag(path[1]).transform;
+			}
 	}
 }

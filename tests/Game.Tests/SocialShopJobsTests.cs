@@ -175,6 +175,7 @@ public class SocialShopJobsTests : IDisposable
 		ToCoop(Chicken(1, "Kiki"));
 		Do("tap btn_achat_plume", "tap btn_gratos");
 		Assert.Equal("MenuFreeMoney", Top());
+		Assert.Contains("mc_gain_oeuf_offert: X1 | mc_gain_oeuf_offert: X2 | mc_gain_oeuf_offert: X3 | mc_gain_oeuf_offert: X4", Texts());
 	}
 
 	[Fact]
