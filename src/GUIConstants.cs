@@ -268,7 +268,7 @@ public static class GUIConstants
 	};
 	
 	/// <summary>
-	/// Popup counterpart of MenuIntegrated; Tips and None are not listed.
+	/// Popup counterpart of MenuIntegrated; Tips, None and Ask (its typed answer needs the MEPopup's field) are not listed.
 	/// </summary>
 	public static readonly PopupType[] PopupIntegrated = new PopupType[]
 	{
@@ -282,7 +282,6 @@ public static class GUIConstants
 		PopupType.Notif,
 		PopupType.Load,
 		PopupType.Chargement,
-		PopupType.Ask,
 		PopupType.Action,
 		PopupType.Tuto,
 		PopupType.lvlUP,

@@ -170,6 +170,47 @@ public class SocialShopJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void Job37FriendsInvitedByNameAndByIdAcceptedCancelledAndRemoved()
+	{
+		string bob = Account("bob", Chicken(0, "Rocky")), carol = Account("carol");
+		string alice = Account("alice", Chicken(0, "Kiki"));
+		Server("invite_friend", bob, "friend_name", "alice");
+		ToCoop();
+		LogIn("alice");
+		FriendsManager friends = FriendsManager.Instance;
+		// The Ask popup takes the nickname; its OK button closes it and answers.
+		friends.inviteFriend();
+		MEPopup ask = MEMenu.m_popupList.Last();
+		ask.m_field = "carol";
+		MEMenu.ClosePopup(ask, true);
+		friends.onInvitationFriend(true);
+		Do("wait 1");
+		Assert.Contains("alice", Server("get_invitations", carol));
+		// The legacy page draws the two request lists (selecting their first rows), then answers.
+		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_REQUEST);
+		Do("wait 1");
+		friends.OnGUIShowFriendList(new Rect(0, 0, 200, 200));
+		friends.OnGUIShowFriendsChicken(new Rect(0, 0, 200, 200));
+		friends.acceptInvitation();
+		friends.cancelInvitation();
+		Do("wait 1");
+		Assert.Equal("", Server("get_invitations", carol));
+		Assert.Contains("Rocky", Server("get_friend_chicks", alice));
+		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_INTERNAL);
+		Do("wait 1");
+		friends.removeFriend();
+		Do("wait 1");
+		Assert.Equal("", Server("get_friend_chicks", alice));
+		// After a fight, the opponent's owner is invited by id once the player confirms.
+		Chicken opponent = new Chicken(true) { m_user_id = 1, m_name = "Rocky" };
+		ChickenManager.Instance.Opponent = opponent;
+		ChickenManager.Instance.inviteCurrentOpponent();
+		Do("tap btn_valid", "wait 1");
+		Assert.Contains("alice", Server("get_invitations", bob));
+		Assert.Contains("FriendsInvitationOK", Texts());
+	}
+
+	[Fact]
 	public void Job43FreeMoneyOffersShowTheirRewards()
 	{
 		ToCoop(Chicken(1, "Kiki"));
