@@ -396,9 +396,6 @@ public class SelectOpponent : MonoBehaviour {
                     break;
                 case FightType.DEATH_FRIENDS:
                 case FightType.MULTI_FRIENDLY:
-                    m_currentFightType = a_type;
-                    GUIManager.GotoMenu(a_page);
-                    break;
                 case FightType.BLUETOOTH:
                     m_currentFightType = a_type;
                     GUIManager.GotoMenu(a_page);
