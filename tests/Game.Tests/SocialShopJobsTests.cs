@@ -24,6 +24,9 @@ public class SocialShopJobsTests : IDisposable
 	public void Dispose()
 	{
 		m_server.Stop();
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_USER_ID", null);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 		MEServerDialog.m_sessid = "";
 		EngineLoop.Reset();
 	}
@@ -167,6 +170,29 @@ public class SocialShopJobsTests : IDisposable
 		Assert.Contains("LEADERBOARDERROR", Texts());
 		Do("tap btn_valid", "tap btn_mon_classement", "wait 1");
 		Assert.Contains("leaderboard_no_player_info", Texts());
+	}
+
+	[Fact]
+	public void Job36FacebookSignInThenFriendsWhoPlayListedAndInvited()
+	{
+		Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki"));
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob;fb-zed=Zed");
+		FB.appRequests.Clear();
+		ToCoop();
+		LogIn("alice");
+		string[] toFriends = { "tap btn_choice", "tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1" };
+		Do(toFriends);
+		Assert.Equal("MenuFriendsFacebook", Top());
+		// Not signed in: the invite button offers the sign-in, which links the account and goes back to the coop.
+		Do("tap btn_amis_facebook", "tap btn_valid", "wait 2");
+		Assert.Equal("MenuPoulailler", Top());
+		Do(toFriends);
+		Assert.Equal("mc_txt_defi_nom_joueur2: bob", Texts());
+		Do("tap btn_amis_facebook");
+		Assert.Single(FB.appRequests);
 	}
 
 	[Fact]
