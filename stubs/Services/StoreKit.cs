@@ -55,9 +55,12 @@ public class StoreKitManager : PluginManager<StoreKitManager>
 	internal static void PurchaseFailed(string error) { Later(() => purchaseFailedEvent?.Invoke(error)); }
 	internal static void RestoreFinished() { Later(() => restoreTransactionsFinishedEvent?.Invoke()); }
 
-	/// <summary>For tests only: reports the product as bought, at once.</summary>
+	/// <summary>For tests only: reports the product as bought, at once, to the listeners of the scene still running
+	/// (a reset scene's listeners stay subscribed to these static events).</summary>
 	public static void CompletePurchaseForTest(string productId)
 	{
-		purchaseSuccessfulEvent?.Invoke(new StoreKitTransaction { productIdentifier = productId, base64EncodedTransactionReceipt = "" });
+		foreach (Action<StoreKitTransaction> listener in purchaseSuccessfulEvent?.GetInvocationList() ?? new Delegate[0])
+			if (!(listener.Target is UnityEngine.Object o) || o != null)
+				listener(new StoreKitTransaction { productIdentifier = productId, base64EncodedTransactionReceipt = "" });
 	}
 }
