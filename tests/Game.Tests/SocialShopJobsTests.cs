@@ -198,6 +198,28 @@ public class SocialShopJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void Job39TypedChatToTheOpponentAfterAFriendFight()
+	{
+		string bob = Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki").Replace("strength=\"10\"", "strength=\"500\""));
+		Server("associate_fb", "", "login", "alice", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
+		ToCoop();
+		LogIn("alice");
+		BulkyFacebook.Instance.Login(null);
+		Do("tap btn_choice", "tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter", "tap btn_combat_go");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Do("tap btn_envoi_message", "wait 1");
+		Assert.Equal("mc_txt_name_friend: bob", Texts());
+		Do("type See you", "tap btn_envoyer", "wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Assert.Equal("<messages><message type_message=\"-1\" message_text=\"See you\" sender_name=\"alice\" /></messages>", Server("check_message", bob));
+	}
+
+	[Fact]
 	public void Job37FriendsInvitedByNameAndByIdAcceptedCancelledAndRemoved()
 	{
 		string bob = Account("bob", Chicken(0, "Rocky")), carol = Account("carol");
