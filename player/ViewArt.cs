@@ -18,6 +18,8 @@ public static class ViewArt
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
+		// The victory popup's share button, which arms the share on close (PopupBase.InitButton).
+		["mc_popup_victoire_prefab"] = new[] { PopupBase.BTN_SHARE },
 		// The text fields and slot whose editors or buttons a screen makes as it opens.
 		["CLIP_mc_login_prefab"] = new[] { "btn_login", "btn_mdp" },
 		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },

@@ -132,7 +132,7 @@ public abstract class PopupBase: InterfaceBase
         /// Turning sharing on cannot be undone on this config; later calls only replace the command
         /// and texts.
         /// </summary>
-        public void SetShare(string _command, string _title, string _text = null)
+        public void SetShare(string _command, string _title, string _text = "")
         {
             m_FacebookShare = true;
             m_ShareCommand = _command;

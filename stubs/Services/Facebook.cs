@@ -2,7 +2,7 @@
 // a plain sign-in. Login signs in the local user named by the settings FB_USER_ID and FB_USER_NAME
 // (environment variables), and fails when FB_USER_ID is not set. API("me") answers that user as JSON, the
 // friends query answers the friends listed in FB_FRIENDS ("id=name;id=name", none when not set), and the
-// app requests and posts are recorded and answered empty. Answers come back at once.
+// app requests and posts are recorded, logged and answered empty. Answers come back at once.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -66,6 +66,7 @@ public sealed class FB : ScriptableObject
 		else if (method == Facebook.HttpMethod.POST)
 		{
 			posts.Add(new KeyValuePair<string, WWWForm>(query, formData));
+			Debug.Log("Facebook: posted " + query + (formData != null ? " " + System.Text.Encoding.UTF8.GetString(formData.data) : ""));
 			result = new FBResult("", null);
 		}
 		else if (query == "me")
@@ -92,6 +93,7 @@ public sealed class FB : ScriptableObject
 	public static void AppRequest(string message)
 	{
 		appRequests.Add(message);
+		Debug.Log("Facebook: app request \"" + message + "\"");
 	}
 
 	/// <summary>The SDK's loader: a platform's subclass names the component that plays the SDK.</summary>
