@@ -220,6 +220,26 @@ public class SocialShopJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void Job52ClosingTheVictoryOverAFacebookFriendPostsTheBeat()
+	{
+		string pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
+		Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", pwd, "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki").Replace("strength=\"10\"", "strength=\"500\""));
+		Server("associate_fb", "", "login", "alice", "pwd", pwd, "fb_id", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
+		FB.posts.Clear();
+		ToCoop();
+		Do("tap btn_connexion", "tap btn_connexion_facebook", "wait 2", "tap btn_valid", "wait 1");
+		Do("tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter", "tap btn_combat_go");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Do("tap btn_retour_poulailler");
+		Assert.Equal("/me/chickenfightersdev:beat?fb:explicitly_shared=false", Assert.Single(FB.posts).Key);
+	}
+
+	[Fact]
 	public void Job37FriendsInvitedByNameAndByIdAcceptedCancelledAndRemoved()
 	{
 		string bob = Account("bob", Chicken(0, "Rocky")), carol = Account("carol");
