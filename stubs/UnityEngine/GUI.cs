@@ -30,7 +30,9 @@ namespace UnityEngine
         static string[] Lines(GUIContent c) { return (c == null || c.text == null ? "" : c.text).Split('\n'); }
         public Vector2 CalcSize(GUIContent c) {
             float w = 0, h = 0; string[] lines = Lines(c);
-            if (c != null && !string.IsNullOrEmpty(c.text)) { foreach (string l in lines) w = Mathf.Max(w, l.Length * CharW); h = lines.Length * LineH; }
+            // An empty text still measures one line high, as in the engine.
+            if (c != null && !string.IsNullOrEmpty(c.text)) foreach (string l in lines) w = Mathf.Max(w, l.Length * CharW);
+            if (c == null || c.image == null) h = lines.Length * LineH;
             if (c != null && c.image != null && imagePosition != ImagePosition.TextOnly) { w += c.image.width; h = Mathf.Max(h, c.image.height); }
             return new Vector2(fixedWidth > 0 ? fixedWidth : w + padding.horizontal, fixedHeight > 0 ? fixedHeight : h + padding.vertical);
         }
@@ -125,11 +127,15 @@ namespace UnityEngine
             return lastRect = r;
         }
         internal static Rect Next(GUIContent c, GUIStyle s, GUILayoutOption[] o) { return Next((s ?? GUIStyle.none).CalcSize(c), s, o); }
+        // A text field whose style stretches fills the width of the column it is in.
+        internal static Rect Field(GUIContent c, GUIStyle s, GUILayoutOption[] o) { s = s ?? GUIStyle.none; Vector2 z = s.CalcSize(c); if (s.stretchWidth && !Top.horizontal) z.x = Mathf.Max(z.x, Top.rect.width - s.margin.horizontal); return Next(z, s, o); }
         internal static void Space(float f) { Top.used += f; }
         internal static void Begin(bool horizontal, GUIStyle s, GUILayoutOption[] o) {
             Group p = Top; RectOffset pad = s != null ? s.padding : new RectOffset();
             float x = p.rect.x + (p.horizontal ? p.used : 0), y = p.rect.y + (p.horizontal ? 0 : p.used);
-            clips[clips.Count - 1].groups.Add(new Group { rect = new Rect(x + pad.left, y + pad.top, 0, 0), horizontal = horizontal, options = o, style = s });
+            // A group is as wide as its options ask, else it takes the room its parent has left.
+            float w = Fit(Vector2.zero, o).x; if (w <= 0) w = Mathf.Max(0, p.rect.width - (p.horizontal ? p.used : 0) - pad.horizontal);
+            clips[clips.Count - 1].groups.Add(new Group { rect = new Rect(x + pad.left, y + pad.top, w, 0), horizontal = horizontal, options = o, style = s });
         }
         internal static void End() {
             Event e = E; List<Group> gs = clips[clips.Count - 1].groups; if (gs.Count <= 1) return;
@@ -202,8 +208,8 @@ namespace UnityEngine
         public static void Box(string t, params GUILayoutOption[] o) { R(C(t), S.box, o); } public static void Box(Texture t, params GUILayoutOption[] o) { R(C(t), S.box, o); } public static void Box(GUIContent c, params GUILayoutOption[] o) { R(c, S.box, o); } public static void Box(string t, GUIStyle s, params GUILayoutOption[] o) { R(C(t), s, o); } public static void Box(Texture t, GUIStyle s, params GUILayoutOption[] o) { R(C(t), s, o); } public static void Box(GUIContent c, GUIStyle s, params GUILayoutOption[] o) { R(c, s, o); }
         public static bool Button(string t, params GUILayoutOption[] o) { return GUIState.Click(R(C(t), S.button, o)); } public static bool Button(Texture t, params GUILayoutOption[] o) { return GUIState.Click(R(C(t), S.button, o)); } public static bool Button(GUIContent c, params GUILayoutOption[] o) { return GUIState.Click(R(c, S.button, o)); } public static bool Button(string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Click(R(C(t), s, o)); } public static bool Button(Texture t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Click(R(C(t), s, o)); } public static bool Button(GUIContent c, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Click(R(c, s, o)); }
         public static bool Toggle(bool v, string t, params GUILayoutOption[] o) { return GUIState.Toggle(R(C(t), S.toggle, o), v); } public static bool Toggle(bool v, Texture t, params GUILayoutOption[] o) { return GUIState.Toggle(R(C(t), S.toggle, o), v); } public static bool Toggle(bool v, GUIContent c, params GUILayoutOption[] o) { return GUIState.Toggle(R(c, S.toggle, o), v); } public static bool Toggle(bool v, string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Toggle(R(C(t), s, o), v); } public static bool Toggle(bool v, Texture t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Toggle(R(C(t), s, o), v); } public static bool Toggle(bool v, GUIContent c, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Toggle(R(c, s, o), v); }
-        public static string TextField(string t, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), S.textField, o), t, -1, false); } public static string TextField(string t, int m, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), S.textField, o), t, m, false); } public static string TextField(string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), s, o), t, -1, false); } public static string TextField(string t, int m, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), s, o), t, m, false); }
-        public static string TextArea(string t, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), S.textArea, o), t, -1, true); } public static string TextArea(string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(R(C(t), s, o), t, -1, true); }
+        public static string TextField(string t, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), S.textField, o), t, -1, false); } public static string TextField(string t, int m, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), S.textField, o), t, m, false); } public static string TextField(string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), s, o), t, -1, false); } public static string TextField(string t, int m, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), s, o), t, m, false); }
+        public static string TextArea(string t, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), S.textArea, o), t, -1, true); } public static string TextArea(string t, GUIStyle s, params GUILayoutOption[] o) { return GUIState.Text(GUIState.Field(C(t), s, o), t, -1, true); }
         public static void BeginHorizontal(params GUILayoutOption[] o) { GUIState.Begin(true, null, o); } public static void BeginHorizontal(GUIStyle s, params GUILayoutOption[] o) { GUIState.Begin(true, s, o); } public static void BeginHorizontal(string t, GUIStyle s, params GUILayoutOption[] o) { GUIState.Begin(true, s, o); } public static void EndHorizontal() { GUIState.End(); }
         public static void BeginVertical(params GUILayoutOption[] o) { GUIState.Begin(false, null, o); } public static void BeginVertical(GUIStyle s, params GUILayoutOption[] o) { GUIState.Begin(false, s, o); } public static void BeginVertical(string t, GUIStyle s, params GUILayoutOption[] o) { GUIState.Begin(false, s, o); } public static void EndVertical() { GUIState.End(); }
         public static void BeginArea(Rect r) { GUIState.Push(r.position, new Rect(0, 0, r.width, r.height)); } public static void BeginArea(Rect r, string t) { BeginArea(r); } public static void BeginArea(Rect r, GUIStyle s) { BeginArea(r); } public static void BeginArea(Rect r, GUIContent c, GUIStyle s) { BeginArea(r); } public static void EndArea() { GUIState.Pop(); }

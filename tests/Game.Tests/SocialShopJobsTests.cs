@@ -248,13 +248,8 @@ public class SocialShopJobsTests : IDisposable
 		ToCoop();
 		LogIn("alice");
 		FriendsManager friends = FriendsManager.Instance;
-		// The Ask popup takes the nickname; its OK button closes it and answers.
-		friends.inviteFriend();
-		MEPopup ask = MEMenu.m_popupList.Last();
-		ask.m_field = "carol";
-		MEMenu.ClosePopup(ask, true);
-		friends.onInvitationFriend(true);
-		Do("wait 1");
+		// The legacy Ask popup (drawn by OnGUI) takes the nickname in its field; its OK button answers.
+		Do("send Game inviteFriend", "click 500 110", "type carol", "click 108 125", "wait 1");
 		Assert.Contains("alice", Server("get_invitations", carol));
 		// The legacy page draws the two request lists (selecting their first rows), then answers.
 		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_REQUEST);
