@@ -46,6 +46,9 @@ public static class Scene
 		GameObject menu = Make("MEMenu", "MEMenu", typeof(MEMenu));
 		menu.GetComponent<MEMenu>().m_startPage = "Title";
 
+		// The scene's BEScene before CFMain, whose GUIManager finds it by name (else makes a second one, which outside
+		// callers' messages to BEScene reach).
+		Activate(Make("BEScene", Const.BEScene_TAG, typeof(RayCastManager), typeof(PickingContext), typeof(BulkyFacebook)));
 		// CFMain before ChickenManager, whose Awake subscribes to it.
 		GameObject cfMain = Make("ChickenFight", null, typeof(CFMain));
 		CFMain main = cfMain.GetComponent<CFMain>();
@@ -54,7 +57,6 @@ public static class Scene
 		main.m_LoginPage = Page(menu, "ConnectionPage");
 		main.m_create_associate_fb_account = main.m_create_associate_mobile_fb_account = Page(menu, "CreateAssociate");
 		Activate(cfMain);
-		Activate(Make("BEScene", Const.BEScene_TAG, typeof(RayCastManager), typeof(PickingContext), typeof(BulkyFacebook)));
 
 		GameObject game = Make("Game", null, typeof(ChickenClipsProvider), typeof(ChickenManager), typeof(ChickenFight), typeof(SelectOpponent),
 			typeof(ChickenTutorials), typeof(FriendsManager), typeof(ChickenPillManager), typeof(ChickenAccessoryManager), typeof(ChickenPayment),

@@ -1,5 +1,5 @@
 // Stands in for the Flurry analytics and ads plugin (FlurryAnalytics, FlurryManager): the calls are recorded
-// (session, user, events) and nothing is shown or sent; no ad ever arrives, so FlurryManager raises nothing.
+// (session, user, events) and the events logged; nothing is shown or sent; no ad ever arrives, so FlurryManager raises nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,8 +18,8 @@ public static class FlurryAnalytics
 	public static void setSessionReportsOnCloseEnabled(bool b) { sessionReportsOnClose = b; }
 	public static void setSessionReportsOnPauseEnabled(bool b) { sessionReportsOnPause = b; }
 	public static void setUserId(string id) { userId = id; }
-	public static void logEvent(string e, bool timed) { events.Add(new KeyValuePair<string, Dictionary<string, string>>(e, null)); }
-	public static void logEventWithParameters(string e, Dictionary<string, string> p, bool timed) { events.Add(new KeyValuePair<string, Dictionary<string, string>>(e, new Dictionary<string, string>(p))); }
+	public static void logEvent(string e, bool timed) { events.Add(new KeyValuePair<string, Dictionary<string, string>>(e, null)); Debug.Log("Flurry: event " + e); }
+	public static void logEventWithParameters(string e, Dictionary<string, string> p, bool timed) { events.Add(new KeyValuePair<string, Dictionary<string, string>>(e, new Dictionary<string, string>(p))); Debug.Log("Flurry: event " + e + " " + string.Join(",", p)); }
 	public static void endTimedEvent(string e) { endedEvents.Add(e); }
 }
 

@@ -127,8 +127,7 @@ public class SocialShopJobsTests : IDisposable
 	public void Job42FacebookCreditsAnswerGrantsThePack()
 	{
 		ToCoop(Chicken(1, "Kiki"));
-		GameObject.FindGameObjectWithTag(Const.BEScene_TAG).SendMessage("GetPaymentAnswer", "{\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}");
-		Do("wait 1");
+		Do("send BEScene GetPaymentAnswer {\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}", "wait 1");
 		Assert.Equal(2500, ChickenManager.GetLowMoney());
 		Assert.Contains("ValidPayment", Texts());
 	}
