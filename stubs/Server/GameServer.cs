@@ -237,7 +237,7 @@ public class GameServer
 				if (!mine || opponent == null || opponentOwner == me) return "error";
 				if (Int(chicken, "fatigue", 1) < 1) return "not_enough_energy";
 				bool death = command == "deathFight";
-				string fight = Fight(chicken, opponent, death ? 2 : 1, death ? 2 : 1, out _);
+				string fight = Fight(chicken, opponent, death ? 2 : 1, death ? 2 : 1, out _, me);
 				Saved(opponentOwner);
 				Saved(me);
 				return fight;
@@ -317,10 +317,15 @@ public class GameServer
 
 	// A fight decided here, from the two chickens' stats, in the fight XML that ChickenFight.ReadFight replays.
 	// Both owners get their benefits; in a death fight the loser dies. Returns the winner's id.
-	string Fight(XmlElement c0, XmlElement c1, int fightType, int board, out int winner)
+	// The player's armed resurrection potion is spent by the fight (as FightBenefits spends it) and, as in
+	// ChickenFight.GenerateActions, brings c0 back once with full HP when an action leaves it at 0; the replay
+	// revives fighter 0 on the same flag and then shows the HP written in the next actions.
+	string Fight(XmlElement c0, XmlElement c1, int fightType, int board, out int winner, Account player = null)
 	{
 		XmlElement[] c = { c0, c1 };
 		int[] hp = c.Select(x => Math.Max(1, Int(x, "currentHP", Int(x, "HP", 50)))).ToArray();
+		bool resurrect = player != null && player.Potions[5] == 1 && player.Potions[2] > 0;
+		if (resurrect && --player.Potions[2] == 0) player.Potions[5] = 0;
 		StringBuilder actions = new StringBuilder();
 		int turn = Int(c1, "speed", 0) + Int(c1, "agility", 0) > Int(c0, "speed", 0) + Int(c0, "agility", 0) ? 1 : 0;
 		for (int n = 0; n < 200 && hp[0] > 0 && hp[1] > 0; n++, turn = 1 - turn)
@@ -333,6 +338,7 @@ public class GameServer
 			else if (roll < Math.Min(40, dodge) + Math.Min(30, block)) { defense = 2; damage /= 2; }
 			hp[1 - turn] = Math.Max(0, hp[1 - turn] - damage);
 			actions.Append("<action fighter=\"" + turn + "\"><attack defense=\"" + defense + "\" damage=\"" + damage + "\" opponentHP=\"" + hp[1 - turn] + "\" /></action>");
+			if (hp[0] == 0 && resurrect) { hp[0] = Math.Max(1, Int(c0, "HP", 50)); resurrect = false; }
 		}
 		int w = hp[0] >= hp[1] ? 0 : 1;
 		winner = Id(c[w]);

@@ -139,6 +139,22 @@ public class OnlineFightJobsTests : IDisposable
 		Assert.Contains("rip=\"1\"", Server("get_chickens", m_alice));
 	}
 
+	// Armed on the hub, the resurrection brings her back once on the server as in the replay: she outlasts Bobby.
+	[Fact]
+	public void Job29DeathFightWithTheResurrectionPotionSpendsItAndTheReplayEndsAsTheServerDecided()
+	{
+		AliceOnHub(Chicken("Alix", 15, 20), Chicken("Bobby", 15, 30));
+		Server("add_potions", m_alice, "resurect", "1");
+		ChickenManager.Instance.ActualisePotions();
+		Until(() => MEProfile.PotionResurect == 1);
+		Do("tap btn_potion03", "tap btn_go_arenes", "tap btn_multi_death", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter");
+		Assert.Equal("0\u00010\u00011\u00010\u00010\u00011", Server("get_potions", m_alice));
+		FightToItsEnd();
+		Assert.Equal("PopupVictory", Top());
+		Assert.DoesNotContain("rip=\"1\"", Server("get_chickens", m_alice));
+		Assert.Equal("0\u00010\u00010\u00010\u00010\u00010", Server("get_potions", m_alice));
+	}
+
 	[Fact]
 	public void Job31DeathFightNeedsARoosterAndOffersOnlyFriendsChickensOfLevel15()
 	{
