@@ -117,6 +117,9 @@ public static class Program
 	{
 		InterfaceBase screen = Open().FirstOrDefault();
 		if (screen == null) { Console.WriteLine("no screen is open"); return; }
+		// A mini-game's button is pressed as its own hit test presses it once the pointer is on it.
+		MiniGameButton gameButton = View(screen).GetComponentsInChildren<MiniGameButton>(true).FirstOrDefault(b => b.name == name);
+		if (gameButton != null) { gameButton.SendMessage("OnPressed"); return; }
 		GUIButton button = View(screen).GetComponentsInChildren<GUIButton>(true).FirstOrDefault(b => b.buttonName == name);
 		// A button the screen made after its InitButtons pass (a blank element looked up late) is wired now.
 		if (button == null || !(bool)typeof(GUIButton).GetField("m_mouseUpListener", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button))

@@ -1,6 +1,7 @@
 // The part of the views' missing art that screens dereference before any lookup: the buttons a view holds and a
-// screen keeps from its InitButton (e.g. paging arrows). Each is placed in the blank view as the renderer
-// stand-in places a looked-up element, so InterfaceBase.Init finds and wires it.
+// screen keeps from its InitButton (e.g. paging arrows), and what a mini-game finds with FindAllByTag or by name
+// (a pause popup's buttons, the worms in their layer). Each is placed in the blank view as the renderer stand-in
+// places a looked-up element, so InterfaceBase.Init finds and wires it; "a/b" is b inside a, "layer_*" a layer.
 using System.Collections.Generic;
 using BulkyPix.Unity;
 using UnityEngine;
@@ -15,11 +16,19 @@ public static class ViewArt
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
+		["minijeu_course_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02" },
+		["chicken_amyne_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02",
+			"layer_worms/mc_worms/mc_anim_worms_bad", "layer_worms/mc_worms/mc_anim_worms_good" },
 	};
 
 	public static void Place(GameObject view)
 	{
 		if (s_buttons.TryGetValue(view.name, out string[] buttons))
-			foreach (string button in buttons) view.GetComponent<UMovieClip>().FindByTag(button);
+			foreach (string path in buttons)
+			{
+				UMovieClip clip = view.GetComponent<UMovieClip>();
+				foreach (string name in path.Split('/'))
+					clip = name.StartsWith("layer_") ? clip.GetLayer(name) : (UMovieClip)clip.FindByTag(name);
+			}
 	}
 }
