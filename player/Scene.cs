@@ -89,8 +89,10 @@ public static class Scene
 	}
 
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
-	static GameObject MissingView(string path)
+	// The run mini-game's terrain is missing too: blank terrain data is flat ground.
+	static UnityEngine.Object MissingView(string path)
 	{
+		if (path == "Minigame1TerrainData") return new TerrainData { name = path };
 		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
 	}
 

@@ -51,7 +51,7 @@ namespace UnityEngine
             s_coroutines.RemoveAll(c => c.m_done);
         }
 
-        /// <summary>Runs one frame: Start (for components not yet started), FixedUpdate, Update, coroutines, invokes,
+        /// <summary>Runs one frame: Start (for components not yet started), FixedUpdate, physics, Update, coroutines, invokes,
         /// LateUpdate, OnGUI, end-of-frame coroutines, pending destroys; then Time advances by one step.</summary>
         public static void Frame() {
             s_frameClock.Restart();
@@ -63,6 +63,7 @@ namespace UnityEngine
                 if (Messages.Invoke(m, Messages.Find(m.GetType(), "Start", 0), null, out object r) && r is IEnumerator e) StartCoroutine(m, e, null);
             }
             Each("FixedUpdate");
+            Physics.Step(Time.deltaTime);
             StepCoroutines(Phase.Fixed);
             Each("Update");
             StepCoroutines(Phase.Update);
@@ -93,7 +94,7 @@ namespace UnityEngine
             for (int round = 0; round < 10 && s_objects.Count > 0; round++)
                 foreach (GameObject g in s_objects.ToArray()) if (g.transform.parent is null) Object.DestroyImmediate(g);
             s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
-            Time.Reset(); Input.Reset(); Resources.Reset(); PlayerPrefs.Reset(); Application.Reset();
+            Time.Reset(); Physics.Reset(); Input.Reset(); Resources.Reset(); PlayerPrefs.Reset(); Application.Reset();
         }
     }
 }

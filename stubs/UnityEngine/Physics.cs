@@ -1,20 +1,68 @@
 // Engine stand-in: plays the part of the game engine (Unity 4.x API) for the game's scripts.
-// Area: physics and terrain. There is no physics simulation: rays hit nothing; colliders, bodies and
-// terrain keep what is set on them.
+// Area: physics and terrain. Rays hit nothing. Each frame, after FixedUpdate, a plain step moves the bodies
+// (gravity, velocity, frozen axes), stands a body's solid box on a terrain's ground (the edge's height beyond
+// it), and tells a trigger box and a box it overlaps (one of them on a body) when they start and stop touching
+// (OnTriggerEnter/OnTriggerExit).
 using System;
+using System.Collections.Generic;
 namespace UnityEngine
 {
     public static class Physics {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+        internal static void Step(float dt) {
+            var colliders = new List<Collider>(); var terrains = new List<Terrain>();
+            foreach (Object o in EngineLoop.SceneObjects(false)) {
+                if (o is Collider c && c.enabled) colliders.Add(c); else if (o is Terrain t && t.terrainData != null) terrains.Add(t);
+                if (!(o is Rigidbody b) || b.isKinematic) continue;
+                Vector3 v = b.velocity + (b.useGravity ? gravity * dt : Vector3.zero);
+                if ((b.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+                if ((b.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+                if ((b.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+                b.velocity = v;
+                if (v != Vector3.zero) b.transform.position += v * dt;
+            }
+            foreach (Terrain t in terrains) foreach (Collider c in colliders) {
+                Rigidbody b = c.attachedRigidbody;
+                if (c.isTrigger || b == null || b.isKinematic) continue;
+                float below = t.transform.position.y + t.SampleHeight(c.transform.position) - c.bounds.min.y;
+                if (below > 0) { b.transform.position += new Vector3(0, below, 0); if (b.velocity.y < 0) b.velocity = new Vector3(b.velocity.x, 0, b.velocity.z); }
+            }
+            var touching = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++) for (int j = i + 1; j < colliders.Count; j++) {
+                Collider a = colliders[i], c = colliders[j];
+                if ((a.isTrigger || c.isTrigger) && (a.attachedRigidbody != null || c.attachedRigidbody != null) && a.bounds.Intersects(c.bounds)) touching.Add((a, c));
+            }
+            foreach (var pair in touching) if (!s_touching.Contains(pair)) Tell("OnTriggerEnter", pair);
+            foreach (var pair in s_touching) if (!touching.Contains(pair) && pair.Item1 && pair.Item2) Tell("OnTriggerExit", pair);
+            s_touching = touching;
+        }
+        static void Tell(string message, (Collider, Collider) pair) {
+            pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
+            if (pair.Item2) pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
+        }
+        internal static void Reset() { s_touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
         public static bool Raycast(Ray r, out RaycastHit h) { h = new RaycastHit(); return false; } public static bool Raycast(Ray r, out RaycastHit h, float d) { h = new RaycastHit(); return false; } public static bool Raycast(Ray r, out RaycastHit h, float d, int m) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h, float dist) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d) { return false; } public static bool Raycast(Vector3 o, Vector3 d, float dist) { return false; } public static bool Raycast(Ray r) { return false; } public static bool Raycast(Ray r, float d) { return false; }
         public static RaycastHit[] RaycastAll(Ray r) { return new RaycastHit[0]; } public static RaycastHit[] RaycastAll(Ray r, float d) { return new RaycastHit[0]; }
     }
-    public class Collider : Component { public bool enabled = true, isTrigger; public Bounds bounds; public bool Raycast(Ray r, out RaycastHit h, float d) { h = new RaycastHit(); return false; } public Rigidbody attachedRigidbody; public PhysicMaterial material, sharedMaterial; }
+    public class Collider : Component {
+        public bool enabled = true, isTrigger; public bool Raycast(Ray r, out RaycastHit h, float d) { h = new RaycastHit(); return false; } public PhysicMaterial material, sharedMaterial;
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+    }
     public class PhysicMaterial : Object {}
-    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+    public class BoxCollider : Collider {
+        public Vector3 center, size = Vector3.one;
+        // The box's corners in the world.
+        public override Bounds bounds { get {
+            Bounds w = new Bounds(transform.TransformPoint(center - size / 2), Vector3.zero);
+            for (int i = 1; i < 8; i++) w.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size / 2, new Vector3((i & 1) != 0 ? 1 : -1, (i & 2) != 0 ? 1 : -1, (i & 4) != 0 ? 1 : -1))));
+            return w;
+        } }
+    }
     public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
     public class MeshCollider : Collider { public Mesh sharedMesh; }
-    // Forces change the velocity at once (as over one fixed step); nothing moves the body.
+    // Forces change the velocity at once (as over one fixed step); the frame's physics step moves the body.
     public class Rigidbody : Component {
         public Vector3 velocity, angularVelocity, position, centerOfMass; public Quaternion rotation = Quaternion.identity; public float mass = 1, drag, angularDrag = 0.05f; public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true; public RigidbodyConstraints constraints;
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }

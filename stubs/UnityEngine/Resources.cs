@@ -32,8 +32,8 @@ namespace UnityEngine
             return s_loaded[key] = Placeholder(Path.GetFileName(p), t);
         }
         /// <summary>Set by the start, which plays the scene's part: the placeholder for a missing asset asked
-        /// without a type, when the start knows it for a prefab (the game's views), or null.</summary>
-        public static Func<string, GameObject> MissingPrefab;
+        /// without a type, when the start knows what it is (the game's views, a mini-game's terrain), or null.</summary>
+        public static Func<string, Object> MissingPrefab;
         static Object Placeholder(string name, Type t) {
             if (t == typeof(Object) || t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) {
                 var go = new GameObject(name);
