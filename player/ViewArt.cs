@@ -19,6 +19,11 @@ public static class ViewArt
 		["minijeu_course_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02" },
 		["chicken_amyne_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02",
 			"layer_worms/mc_worms/mc_anim_worms_bad", "layer_worms/mc_worms/mc_anim_worms_good" },
+		// The text fields and slot whose editors or buttons a screen makes as it opens.
+		["CLIP_mc_login_prefab"] = new[] { "btn_login", "btn_mdp" },
+		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
+		["CLIP_mc_login_facebook_prefab"] = new[] { "btn_login", "btn_login_facebook", "btn_mdp" },
+		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01" },
 	};
 
 	public static void Place(GameObject view)
