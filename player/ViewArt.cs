@@ -23,7 +23,7 @@ public static class ViewArt
 		["CLIP_mc_login_prefab"] = new[] { "btn_login", "btn_mdp" },
 		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
 		["CLIP_mc_login_facebook_prefab"] = new[] { "btn_login", "btn_login_facebook", "btn_mdp" },
-		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01" },
+		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01", "btn_affronter" },
 	};
 
 	public static void Place(GameObject view)

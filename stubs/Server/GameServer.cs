@@ -50,6 +50,8 @@ public class GameServer
 	readonly List<Tournament> m_tournaments = new List<Tournament>();
 	readonly Random m_random = new Random();
 	int m_nextId = 1;
+	/// <summary>The server's clock (UTC) for the dates it stamps; a test may set it back, as for a save made a day earlier.</summary>
+	public Func<DateTime> Clock = () => DateTime.UtcNow;
 
 	public string Handle(Dictionary<string, string> f)
 	{
@@ -398,7 +400,7 @@ public class GameServer
 
 	string Saved(Account a) { a.SaveDate = Date(); return "ok"; }
 
-	static string Date() { return DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); }
+	string Date() { return Clock().ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture); }
 
 	// Messages and gifts are dropped once delivered.
 	static string Deliver(List<string> items, string root)

@@ -1,16 +1,37 @@
 // Jobs 20-21, 23-24 and the online halves of 18, 25, 26 from the start: the two mini-games played to their end from
-// MenuTraining; gifts, potions and the daily reward against the server stand-in.
+// MenuTraining; gifts, potions and the daily reward against the server stand-in on a free port, logged in with
+// Facebook (two accounts, friends on Facebook).
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
 public class TrainingGiftsJobsTests : IDisposable
 {
-	public void Dispose() { EngineLoop.Reset(); }
+	readonly GameServer m_game = new GameServer();
+	readonly HttpStandIn m_server;
 
-	// A save with one young chicken, then the start up to its hub.
+	public TrainingGiftsJobsTests()
+	{
+		m_server = HttpStandIn.Start(0, m_game);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
+	}
+
+	public void Dispose()
+	{
+		m_server.Stop();
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_USER_ID", null);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+		MEServerDialog.m_sessid = "";
+		EngineLoop.Reset();
+	}
+
+	// A save with one young chicken, then the start up to its hub, offline.
 	static Chicken Hub()
 	{
 		EngineLoop.Reset();
@@ -25,8 +46,43 @@ public class TrainingGiftsJobsTests : IDisposable
 		return ChickenManager.Instance.CurrentChicken;
 	}
 
+	string Server(string command, params string[] fields)
+	{
+		Dictionary<string, string> f = new Dictionary<string, string> { { "command", command } };
+		for (int i = 0; i + 1 < fields.Length; i += 2) f[fields[i]] = fields[i + 1];
+		return m_game.Handle(f);
+	}
+
+	// An account linked to a Facebook id, with one chicken, 1000 feathers and 20 eggs; gives its session.
+	string Account(string login, string fbId)
+	{
+		string pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
+		Server("add_user", "login", login, "email", login + "@mail.test", "pwd", pwd);
+		string sessid = Server("login", "login", login, "pwd", pwd).Split('\x02')[6];
+		Server("save_chickens", "sessid", sessid, "save_data", "<root><chicken id=\"0\" category=\"2\" evolved=\"2\" level=\"3\" last_level=\"3\" name=\"" + login + "\"/></root>");
+		Server("associate_auth_fb", "sessid", sessid, "fb_id", fbId);
+		Server("win_money", "sessid", sessid, "plume", "1000", "eggs", "20");
+		return sessid;
+	}
+
+	// A run of the start whose save remembers a Facebook login of that account: the title logs in by itself.
+	static void LogIn(int id, string fbId, string saveFolder = null, DateTime? lastSave = null)
+	{
+		EngineLoop.Reset();
+		MEServerDialog.m_sessid = "";
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_USER_ID", fbId);
+		PlayerPrefs.SaveFolder = saveFolder ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gifts-test-" + Guid.NewGuid());
+		foreach (var pref in new Dictionary<string, string> { { "PROFILE_REGISTERED", "OK" }, { "PROFILE_ID", id.ToString() }, { "PROFILE_FB_ID", fbId }, { "PROFILE_IS_FB_LAST_CONNECTION", "True" } })
+			PlayerPrefs.SetString(pref.Key, pref.Value);
+		if (lastSave != null) PlayerPrefs.SetString("PROFILE_DATE_SAVE", lastSave.ToString());
+		Scene.Build();
+		Do("wait 1", "tap btn_start", "wait 3");
+	}
+
 	static void Do(params string[] commands) { foreach (string command in commands) Program.Command(command); }
 	static string Top() { return Program.Open().First().GetType().Name; }
+	static string All() { return string.Join(" || ", Program.Open().Select(s => s.GetType().Name + ": " + string.Join(" | ", Program.Texts(s)))); }
 	// The two gains the end popup shows.
 	static int[] Gains() { return Program.Texts(Program.Open().First()).Where(t => t.StartsWith("mc_txt_recompense: +")).Select(t => int.Parse(t.Substring(20))).ToArray(); }
 
@@ -81,5 +137,71 @@ public class TrainingGiftsJobsTests : IDisposable
 		Assert.Equal(6 + gains[1], chicken.GetStat(ChickenStat.intelligence, false));
 		Do("tap btn_retour");
 		Assert.Equal("MenuTraining", Top());
+	}
+
+	[Fact]
+	public void AnUnwornHelmetIsGivenToAFacebookFriend()
+	{
+		Account("ann", "5001");
+		string ben = Account("ben", "5002");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "5002=Ben");
+		LogIn(1, "5001");
+		Do("tap btn_choice", "tap btn_equipement", "tap btn_casque", "tap btn_achat", "tap btn_desequiper", "tap btn_offrir", "wait 2");
+		Assert.Equal("MenuFriendsFacebook", Top());
+		Do("tap mc_ligne_facebook_01");
+		Assert.StartsWith("PopupGeneric: mc_txt_titre: Cadeau envoye", All());
+		Assert.Equal(0, ChickenManager.Instance.MyHelmets[5].m_nbTotal);
+		Assert.Equal("<gifts><gift gift_id=\"5\" sender_name=\"ann\" /></gifts>", Server("get_gifts", "sessid", ben));
+	}
+
+	// The gift shows at the next log-in and is added to the inventory; the server hands it over once.
+	[Fact]
+	public void AGiftArrivesOnceAtLogIn()
+	{
+		string ann = Account("ann", "5001");
+		Account("ben", "5002");
+		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "5");
+		string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gifts-test-" + Guid.NewGuid());
+		LogIn(2, "5002", save);
+		Assert.StartsWith("PopupGift: mc_txt_titre: @txt__FreeGifts@ | mc_txt_standard: @txt__ChatMessageFrom@ ann", All());
+		Do("tap btn_valid");
+		Assert.Equal("MenuPoulailler", Top());
+		Assert.Equal(1, ChickenManager.Instance.MyHelmets[5].m_nbFree);
+		LogIn(2, "5002", save);
+		Assert.Equal("MenuPoulailler", Top());
+	}
+
+	[Fact]
+	public void APotionBoughtOnlineIsAddedOnTheServer()
+	{
+		string ann = Account("ann", "5001");
+		LogIn(1, "5001");
+		Do("tap btn_choice", "tap btn_laboratoire", "tap btn_fleche_blue02", "tap btn_fleche_blue02", "tap btn_fleche_blue02", "tap btn_fleche_blue02", "tap btn_achat");
+		Assert.Equal("15\u00011000", Server("get_money", "sessid", ann));
+		Assert.Equal("0\u00011\u00010\u00010\u00010\u00010", Server("get_potions", "sessid", ann));
+	}
+
+	[Fact]
+	public void APotionArmedOnlineIsEnabledOnTheServer()
+	{
+		string ann = Account("ann", "5001");
+		Server("add_potions", "sessid", ann, "fire", "1");
+		LogIn(1, "5001");
+		Do("tap btn_choice", "tap btn_potion01", "tap btn_laboratoire");
+		Assert.Equal("0\u00011\u00010\u00010\u00011\u00010", Server("get_potions", "sessid", ann));
+	}
+
+	// Saved yesterday on the server at rank 2: the log-in credits rank 3's reward there and keeps the new rank.
+	[Fact]
+	public void TheDailyRewardOnlineIsCreditedAndItsRankKeptOnTheServer()
+	{
+		m_game.Clock = () => DateTime.UtcNow.AddDays(-1);
+		string ann = Account("ann", "5001");
+		Server("set_daily_rank", "sessid", ann, "dailyRank", "2");
+		m_game.Clock = () => DateTime.UtcNow;
+		LogIn(1, "5001", lastSave: DateTime.UtcNow.AddDays(-1));
+		Assert.Equal("PopupDailyReward", Top());
+		Assert.Equal((20 + Const.DAILY_EGG_GAIN[3]) + "\u0001" + (1000 + Const.DAILY_FEATHER_GAIN[3]), Server("get_money", "sessid", ann));
+		Assert.Equal("3", Server("get_daily_rank", "sessid", ann));
 	}
 }
