@@ -55,6 +55,9 @@ public class StoreKitManager : PluginManager<StoreKitManager>
 	internal static void PurchaseFailed(string error) { Later(() => purchaseFailedEvent?.Invoke(error)); }
 	internal static void RestoreFinished() { Later(() => restoreTransactionsFinishedEvent?.Invoke()); }
 
+	/// <summary>For tests only: forgets every subscriber, as the next run of the program starts with none.</summary>
+	public static void ResetForTest() { productListReceivedEvent = null; productListRequestFailedEvent = null; purchaseSuccessfulEvent = null; purchaseFailedEvent = null; purchaseCancelledEvent = null; restoreTransactionsFailedEvent = null; restoreTransactionsFinishedEvent = null; }
+
 	/// <summary>For tests only: reports the product as bought, at once.</summary>
 	public static void CompletePurchaseForTest(string productId)
 	{

@@ -29,6 +29,9 @@ public class TrainingGiftsJobsTests : IDisposable
 		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 		MEServerDialog.m_sessid = "";
 		EngineLoop.Reset();
+		// The shop's product list, answered here, left the game's in-app purchase subscribed to static events.
+		MEAbstractConnection.m_onConnection = null;
+		StoreKitManager.ResetForTest();
 	}
 
 	// A save with one young chicken, then the start up to its hub, offline.
@@ -125,7 +128,6 @@ public class TrainingGiftsJobsTests : IDisposable
 	public void EatThemAllIsPlayedToItsEndAndItsGainsGoToTheChicken()
 	{
 		Chicken chicken = Hub();
-		UnityEngine.Random.seed = 10;
 		Do("tap btn_entrainement", "tap btn_encart_training_cerebral");
 		EatThemAll game = UnityEngine.Object.FindObjectOfType<EatThemAll>();
 		// The worm comes out in the middle of the screen; the player taps there once a second.
