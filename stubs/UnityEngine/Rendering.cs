@@ -150,7 +150,8 @@ namespace UnityEngine
     public class Renderer : Component {
         Material[] m_mats = new Material[0];
         public Material sharedMaterial { get { return m_mats.Length > 0 ? m_mats[0] : null; } set { if (m_mats.Length == 0) m_mats = new Material[1]; m_mats[0] = value; } }
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        // A renderer given no material gets an instance of the default one when its material is asked for.
+        public Material material { get { return sharedMaterial ??= new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse (Instance)" }; } set { sharedMaterial = value; } }
         public Material[] sharedMaterials { get { return (Material[])m_mats.Clone(); } set { m_mats = value == null ? new Material[0] : (Material[])value.Clone(); } }
         public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
         public bool enabled = true, castShadows = true, receiveShadows = true; public bool isVisible => enabled; public int sortingOrder, sortingLayerID, lightmapIndex = -1; public string sortingLayerName = "Default";
