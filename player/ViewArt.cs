@@ -1,8 +1,10 @@
 // The part of the views' missing art that screens dereference before any lookup: the buttons a view holds and a
 // screen keeps from its InitButton (e.g. paging arrows), and what a mini-game finds with FindAllByTag or by name
 // (a pause popup's buttons, the worms in their layer). Each is placed in the blank view as the renderer stand-in
-// places a looked-up element, so InterfaceBase.Init finds and wires it; "a/b" is b inside a, "layer_*" a layer.
+// places a looked-up element, so InterfaceBase.Init finds and wires it. "a/b" is b inside a, "layer_*" a layer,
+// "txt" a text field.
 using System.Collections.Generic;
+using System.Linq;
 using BulkyPix.Unity;
 using UnityEngine;
 
@@ -12,7 +14,9 @@ public static class ViewArt
 	{
 		["CLIP_mc_selection_monnaie_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02", "btn_gratos",
 			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
-		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier", "btn_aimer", "btn_suivre", "btn_daily_connexion" },
+		// The button's element that holds a text field (the offers' gain labels).
+		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier/mc_gain_oeuf_offert/txt", "btn_aimer/mc_gain_oeuf_offert/txt",
+			"btn_suivre/mc_gain_oeuf_offert/txt", "btn_daily_connexion/mc_gain_oeuf_offert/txt" },
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
@@ -24,16 +28,20 @@ public static class ViewArt
 		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
 		["CLIP_mc_login_facebook_prefab"] = new[] { "btn_login", "btn_login_facebook", "btn_mdp" },
 		["CLIP_mc_ecran_facebook_prefab"] = new[] { "btn_opposants01", "btn_affronter" },
+		// The tournament bracket's match slots, read as the view opens.
+		["CLIP_mc_ecran_tournoi_prefab"] = new[] { "btn_vs1", "btn_vs2", "btn_vs3", "btn_vs4", "btn_vs5", "btn_vs6", "btn_vs7", "btn_vs8",
+			"btn_quart_finale1", "btn_quart_finale2", "btn_quart_finale3", "btn_quart_finale4", "btn_demi_finale1", "btn_demi_finale2", "btn_finale1" },
 	};
 
 	public static void Place(GameObject view)
 	{
 		if (s_buttons.TryGetValue(view.name, out string[] buttons))
-			foreach (string path in buttons)
+			foreach (string[] path in buttons.Select(b => b.Split('/')))
 			{
 				UMovieClip clip = view.GetComponent<UMovieClip>();
-				foreach (string name in path.Split('/'))
-					clip = name.StartsWith("layer_") ? clip.GetLayer(name) : (UMovieClip)clip.FindByTag(name);
+				foreach (string name in path)
+					if (name == "txt") new GameObject("txt").AddComponent<UMovieClipText>().transform.parent = clip.transform;
+					else clip = name.StartsWith("layer_") ? clip.GetLayer(name) : (UMovieClip)clip.FindByTag(name);
 			}
 	}
 }

@@ -29,9 +29,6 @@ public class TrainingGiftsJobsTests : IDisposable
 		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 		MEServerDialog.m_sessid = "";
 		EngineLoop.Reset();
-		// The shop's product list, answered here, left the game's in-app purchase subscribed to static events.
-		MEAbstractConnection.m_onConnection = null;
-		StoreKitManager.ResetForTest();
 	}
 
 	// A save with one young chicken, then the start up to its hub, offline.
