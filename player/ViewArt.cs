@@ -1,6 +1,8 @@
 // The part of the views' missing art that screens dereference before any lookup: the buttons a view holds and a
-// screen keeps from its InitButton (e.g. paging arrows). Each is placed in the blank view as the renderer
-// stand-in places a looked-up element, so InterfaceBase.Init finds and wires it.
+// screen keeps from its InitButton (e.g. paging arrows), and what a mini-game finds with FindAllByTag or by name
+// (a pause popup's buttons, the worms in their layer). Each is placed in the blank view as the renderer stand-in
+// places a looked-up element, so InterfaceBase.Init finds and wires it. "a/b" is b inside a, "layer_*" a layer,
+// "txt" a text field.
 using System.Collections.Generic;
 using System.Linq;
 using BulkyPix.Unity;
@@ -12,12 +14,15 @@ public static class ViewArt
 	{
 		["CLIP_mc_selection_monnaie_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02", "btn_gratos",
 			"btn_achat_more_oeuf01", "btn_achat_more_oeuf02", "btn_achat_more_oeuf03", "btn_achat_more_oeuf04", "btn_achat_more_oeuf05", "btn_achat_more_oeuf06" },
-		// "button/element": the button's element that holds a text field (the offers' gain labels).
-		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier/mc_gain_oeuf_offert", "btn_aimer/mc_gain_oeuf_offert",
-			"btn_suivre/mc_gain_oeuf_offert", "btn_daily_connexion/mc_gain_oeuf_offert" },
+		// The button's element that holds a text field (the offers' gain labels).
+		["CLIP_mc_selection_monnaie_gratuite_prefab"] = new[] { "btn_lier/mc_gain_oeuf_offert/txt", "btn_aimer/mc_gain_oeuf_offert/txt",
+			"btn_suivre/mc_gain_oeuf_offert/txt", "btn_daily_connexion/mc_gain_oeuf_offert/txt" },
 		["CLIP_mc_leaderboard_prefab"] = new[] { "btn_fleche_monnaie01", "btn_fleche_monnaie02" },
 		["CLIP_mc_ecran_selection_arme_prefab"] = new[] { MenuBase.BTN_POTION_1, MenuBase.BTN_POTION_2, MenuBase.BTN_POTION_3 },
 		["mc_popup_astuces_prefab"] = new[] { "btn_passer" },
+		["minijeu_course_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02" },
+		["chicken_amyne_root"] = new[] { "mc_popup_pause/btn_reprendre_jeu", "mc_popup_pause/btn_retour_02",
+			"layer_worms/mc_worms/mc_anim_worms_bad", "layer_worms/mc_worms/mc_anim_worms_good" },
 		// The text fields and slot whose editors or buttons a screen makes as it opens.
 		["CLIP_mc_login_prefab"] = new[] { "btn_login", "btn_mdp" },
 		["CLIP_mc_creation_compte_prefab"] = new[] { "btn_entrer_nom", "btn_entrer_email", "btn_mdp", "btn_confirm_mdp" },
@@ -33,8 +38,10 @@ public static class ViewArt
 		if (s_buttons.TryGetValue(view.name, out string[] buttons))
 			foreach (string[] path in buttons.Select(b => b.Split('/')))
 			{
-				UMovieClip clip = (UMovieClip)view.GetComponent<UMovieClip>().FindByTag(path[0]);
-				if (path.Length > 1) new GameObject("txt").AddComponent<UMovieClipText>().transform.parent = clip.FindByTag(path[1]).transform;
+				UMovieClip clip = view.GetComponent<UMovieClip>();
+				foreach (string name in path)
+					if (name == "txt") new GameObject("txt").AddComponent<UMovieClipText>().transform.parent = clip.transform;
+					else clip = name.StartsWith("layer_") ? clip.GetLayer(name) : (UMovieClip)clip.FindByTag(name);
 			}
 	}
 }
