@@ -46,6 +46,9 @@ public static class Scene
 		GameObject menu = Make("MEMenu", "MEMenu", typeof(MEMenu));
 		menu.GetComponent<MEMenu>().m_startPage = "Title";
 
+		// The scene's BEScene before CFMain, whose GUIManager finds it by name (else makes a second one, which outside
+		// callers' messages to BEScene reach).
+		Activate(Make("BEScene", Const.BEScene_TAG, typeof(RayCastManager), typeof(PickingContext), typeof(BulkyFacebook)));
 		// CFMain before ChickenManager, whose Awake subscribes to it.
 		GameObject cfMain = Make("ChickenFight", null, typeof(CFMain));
 		CFMain main = cfMain.GetComponent<CFMain>();
@@ -54,7 +57,6 @@ public static class Scene
 		main.m_LoginPage = Page(menu, "ConnectionPage");
 		main.m_create_associate_fb_account = main.m_create_associate_mobile_fb_account = Page(menu, "CreateAssociate");
 		Activate(cfMain);
-		Activate(Make("BEScene", Const.BEScene_TAG, typeof(RayCastManager), typeof(PickingContext), typeof(BulkyFacebook)));
 
 		GameObject game = Make("Game", null, typeof(ChickenClipsProvider), typeof(ChickenManager), typeof(ChickenFight), typeof(SelectOpponent),
 			typeof(ChickenTutorials), typeof(FriendsManager), typeof(ChickenPillManager), typeof(ChickenAccessoryManager), typeof(ChickenPayment),
@@ -84,13 +86,22 @@ public static class Scene
 		bluetooth.GetComponent<BluetoothFight>().m_outPage = fight.m_mainPage;
 		Activate(game);
 		Activate(bluetooth);
-		Activate(Make("ads", null, typeof(ChickenAds)));
+		GameObject ads = Activate(Make("ads", null, typeof(ChickenAds)));
+		// A legacy page, reached by name ("Options" is no Bulky menu): a title, and a button whose action asks
+		// for the daily offer walls.
+		MEPage options = Page(menu, "Options");
+		options.m_elementsList.Add(new MEGUIElement("_Options", new Rect(412, 200, 200, 40)) { type = ELEMENT_TYPE_t.TEXT });
+		MEGUIElement daily = new MEGUIElement("_DailyGift", new Rect(412, 300, 200, 50));
+		daily.actions.Add(new MEAction(ads.GetComponent<ChickenAds>()) { method = typeof(ChickenAds).GetMethod("showDailyOfferwalls") });
+		options.m_elementsList.Add(daily);
 		Activate(menu);
 	}
 
 	// The game's views are prefabs under Models/; without art each is a blank movie clip named after its file.
-	static GameObject MissingView(string path)
+	// The run mini-game's terrain is missing too: blank terrain data is flat ground.
+	static UnityEngine.Object MissingView(string path)
 	{
+		if (path == "Minigame1TerrainData") return new TerrainData { name = path };
 		return path.StartsWith("Models/") ? BlankPrefab(System.IO.Path.GetFileName(path)) : null;
 	}
 

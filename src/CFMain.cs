@@ -168,7 +168,7 @@ public class CFMain : MonoBehaviour
 	public void Loggout()
 	{		
 		// no error handling	
-		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
 		{
 			MEProfile.lastName				= string.Empty;
 			MEProfile.firstName				= string.Empty;
@@ -184,7 +184,7 @@ public class CFMain : MonoBehaviour
 	public void setDisconnectOnConnect()
 	{		
 		// no error handling	
-		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state != CF_STATE_GLOBAL.DISCONNECTED )
 		{
 			MEProfile.id				= m_oldID;
 			MEProfile.lastName			= m_oldlastName;
@@ -546,6 +546,7 @@ public class CFMain : MonoBehaviour
 							MEProfile.firstName			= BulkyFacebook.Instance.myUser.firstName;
 							MEProfile.lastName			= BulkyFacebook.Instance.myUser.lastName;
 							m_fb_state 					= CF_FB_STATE_GLOBAL.NOT_ASSOCIATED;
+							PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Load);
 															
 							if ( BulkyFacebook.status == BulkyFacebook.FacebookStatus_t.FACEBOOK_WEBPAGE )
 							{
@@ -949,6 +950,8 @@ public class CFMain : MonoBehaviour
 	// manage a list of messages
 	public void ManageChat(bool _unUsedDelegateParam = false)
 	{		
+		// the answered chat popup goes first: the popup manager refuses a second one while it is current
+		PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.ChatPopup);
 		if (m_chatMessageList.Count > 0)
 		{
 			CFMain.ChatMessage _chat = m_chatMessageList[0];

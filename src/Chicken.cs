@@ -23,12 +23,10 @@ public class Chicken
 	static readonly Chicken m_egg = new Chicken(false);
 	public static Chicken EGG { get { return m_egg; } }
 
-	// empty for no chicken (an emptied preview)
+	// An empty preview (no chicken, e.g. a bracket slot not yet reached) shows no level.
 	public static string GetLevelTxt(Chicken a_chicken)
 	{
-		if(a_chicken == null)
-			return string.Empty;
-		return UTextManager.GetText("txt__Stats_Level") + " " + a_chicken.LEVEL;
+		return a_chicken == null ? string.Empty : UTextManager.GetText("txt__Stats_Level") + " " + a_chicken.LEVEL;
 	}
 
 	public Utils.StringHolder m_nameHolder = new Utils.StringHolder(string.Empty);

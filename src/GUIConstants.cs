@@ -268,7 +268,7 @@ public static class GUIConstants
 	};
 	
 	/// <summary>
-	/// Popup counterpart of MenuIntegrated; Tips, TrainingResult and None are not listed.
+	/// Popup counterpart of MenuIntegrated; Tips, None and Ask (its typed answer needs the MEPopup's field) are not listed.
 	/// </summary>
 	public static readonly PopupType[] PopupIntegrated = new PopupType[]
 	{
@@ -282,7 +282,6 @@ public static class GUIConstants
 		PopupType.Notif,
 		PopupType.Load,
 		PopupType.Chargement,
-		PopupType.Ask,
 		PopupType.Action,
 		PopupType.Tuto,
 		PopupType.lvlUP,
@@ -295,7 +294,8 @@ public static class GUIConstants
 		PopupType.SendChatMsg,
 		PopupType.ConfirmPrice,
 		PopupType.Gift,
-		PopupType.DailyReward
+		PopupType.DailyReward,
+		PopupType.TrainingResult
 	};
 	
 	public static readonly HudType[] HudIntegrated = new HudType[]

@@ -34,6 +34,8 @@ public class CoopJobsTests : IDisposable
 			MEProfile.SetCustom("HighMoney", eggs.ToString());
 		}
 		Do("wait 1", "tap btn_start", "wait 1", "tap btn_retour", "wait 1");
+		// an empty coop shows the creation tutorial's slides first
+		for (int i = 0; i < 10 && Top() == "PopupGeneric"; i++) Do("tap btn_valid");
 		Assert.Equal("MenuPoulailler", Top());
 	}
 

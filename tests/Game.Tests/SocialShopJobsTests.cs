@@ -24,6 +24,9 @@ public class SocialShopJobsTests : IDisposable
 	public void Dispose()
 	{
 		m_server.Stop();
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_USER_ID", null);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 		MEServerDialog.m_sessid = "";
 		EngineLoop.Reset();
 	}
@@ -62,6 +65,8 @@ public class SocialShopJobsTests : IDisposable
 		}
 		Scene.Build();
 		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+		// An empty save gets the first tutorial's two slides.
+		if (chicken == null) Do("tap btn_valid", "tap btn_valid");
 	}
 
 	// From the coop, logs in as the login screen's btn_connexion does, and takes the server's save.
@@ -122,8 +127,7 @@ public class SocialShopJobsTests : IDisposable
 	public void Job42FacebookCreditsAnswerGrantsThePack()
 	{
 		ToCoop(Chicken(1, "Kiki"));
-		GameObject.FindGameObjectWithTag(Const.BEScene_TAG).SendMessage("GetPaymentAnswer", "{\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}");
-		Do("wait 1");
+		Do("send BEScene GetPaymentAnswer {\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}", "wait 1");
 		Assert.Equal(2500, ChickenManager.GetLowMoney());
 		Assert.Contains("ValidPayment", Texts());
 	}
@@ -139,6 +143,135 @@ public class SocialShopJobsTests : IDisposable
 		ToCoop();
 		LogIn("alice");
 		Assert.Contains("bob :\n@txt__Chat_Text_1@", Texts());
+		Do("tap btn_valid", "wait 1");
+		Assert.Contains("bob :\nSee you in the arena", Texts());
+	}
+
+	static string[] Names() { return Program.Texts(Program.Open().First()).Where(t => t.StartsWith("mc_txt_name_poulet04: ")).Select(t => t.Substring(22)).ToArray(); }
+
+	[Fact]
+	public void Job40LeaderboardPagesByThreeFindsMyChickenAndTellsAnUnrankedOne()
+	{
+		Account("alice", Chicken(0, "Kiki"));
+		string bob = Account("bob", Chicken(0, "Rocky").Replace("strength=\"10\"", "strength=\"500\""));
+		foreach (string name in new[] { "carol", "dave" }) Account(name, Chicken(0, name));
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "1");
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "3");
+		Server("friendlyFight", bob, "id_chicken", "2", "id_chicken_oponent", "4");
+		ToCoop();
+		LogIn("alice");
+		Do("tap btn_choice", "tap btn_classement", "wait 1");
+		Assert.Equal(new[] { "Rocky", "Kiki", "carol" }, Names());
+		Assert.Contains("mc_txt_nbre_victoire: 3", Texts());
+		Do("tap btn_fleche_monnaie02", "wait 1");
+		Assert.Equal("dave", Names()[0]);
+		Do("tap btn_mon_classement", "wait 1");
+		Assert.Equal(new[] { "Kiki", "carol", "dave" }, Names());
+		Do("tap btn_multi_friendly", "wait 1");
+		Assert.Contains("LEADERBOARDERROR", Texts());
+		Do("tap btn_valid", "tap btn_mon_classement", "wait 1");
+		Assert.Contains("leaderboard_no_player_info", Texts());
+	}
+
+	[Fact]
+	public void Job36FacebookSignInThenFriendsWhoPlayListedAndInvited()
+	{
+		Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki"));
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob;fb-zed=Zed");
+		FB.appRequests.Clear();
+		ToCoop();
+		LogIn("alice");
+		string[] toFriends = { "tap btn_choice", "tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1" };
+		Do(toFriends);
+		Assert.Equal("MenuFriendsFacebook", Top());
+		// Not signed in: the invite button offers the sign-in, which links the account and goes back to the coop.
+		Do("tap btn_amis_facebook", "tap btn_valid", "wait 2");
+		Assert.Equal("MenuPoulailler", Top());
+		Do(toFriends);
+		Assert.Equal("mc_txt_defi_nom_joueur2: bob", Texts());
+		Do("tap btn_amis_facebook");
+		Assert.Single(FB.appRequests);
+	}
+
+	[Fact]
+	public void Job39TypedChatToTheOpponentAfterAFriendFight()
+	{
+		string bob = Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki").Replace("strength=\"10\"", "strength=\"500\""));
+		Server("associate_fb", "", "login", "alice", "pwd", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant(), "fb_id", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
+		ToCoop();
+		LogIn("alice");
+		BulkyFacebook.Instance.Login(null);
+		Do("tap btn_choice", "tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter", "tap btn_combat_go");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Do("tap btn_envoi_message", "wait 1");
+		Assert.Equal("mc_txt_name_friend: bob", Texts());
+		Do("type See you", "tap btn_envoyer", "wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Assert.Equal("<messages><message type_message=\"-1\" message_text=\"See you\" sender_name=\"alice\" /></messages>", Server("check_message", bob));
+	}
+
+	[Fact]
+	public void Job52ClosingTheVictoryOverAFacebookFriendPostsTheBeat()
+	{
+		string pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
+		Account("bob", Chicken(0, "Rocky"));
+		Server("associate_fb", "", "login", "bob", "pwd", pwd, "fb_id", "fb-bob");
+		Account("alice", Chicken(0, "Kiki").Replace("strength=\"10\"", "strength=\"500\""));
+		Server("associate_fb", "", "login", "alice", "pwd", pwd, "fb_id", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-alice");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "fb-bob=Bob");
+		FB.posts.Clear();
+		ToCoop();
+		Do("tap btn_connexion", "tap btn_connexion_facebook", "wait 2", "tap btn_valid", "wait 1");
+		Do("tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter", "tap btn_combat_go");
+		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
+		Assert.Equal("PopupVictory", Top());
+		Do("tap btn_retour_poulailler");
+		Assert.Equal("/me/chickenfightersdev:beat?fb:explicitly_shared=false", Assert.Single(FB.posts).Key);
+	}
+
+	[Fact]
+	public void Job37FriendsInvitedByNameAndByIdAcceptedCancelledAndRemoved()
+	{
+		string bob = Account("bob", Chicken(0, "Rocky")), carol = Account("carol");
+		string alice = Account("alice", Chicken(0, "Kiki"));
+		Server("invite_friend", bob, "friend_name", "alice");
+		ToCoop();
+		LogIn("alice");
+		FriendsManager friends = FriendsManager.Instance;
+		// The legacy Ask popup (drawn by OnGUI) takes the nickname in its field; its OK button answers.
+		Do("send Game inviteFriend", "click 500 110", "type carol", "click 108 125", "wait 1");
+		Assert.Contains("alice", Server("get_invitations", carol));
+		// The legacy page draws the two request lists (selecting their first rows), then answers.
+		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_REQUEST);
+		Do("wait 1");
+		friends.OnGUIShowFriendList(new Rect(0, 0, 200, 200));
+		friends.OnGUIShowFriendsChicken(new Rect(0, 0, 200, 200));
+		friends.acceptInvitation();
+		friends.cancelInvitation();
+		Do("wait 1");
+		Assert.Equal("", Server("get_invitations", carol));
+		Assert.Contains("Rocky", Server("get_friend_chicks", alice));
+		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_INTERNAL);
+		Do("wait 1");
+		friends.removeFriend();
+		Do("wait 1");
+		Assert.Equal("", Server("get_friend_chicks", alice));
+		// After a fight, the opponent's owner is invited by id once the player confirms.
+		Chicken opponent = new Chicken(true) { m_user_id = 1, m_name = "Rocky" };
+		ChickenManager.Instance.Opponent = opponent;
+		ChickenManager.Instance.inviteCurrentOpponent();
+		Do("tap btn_valid", "wait 1");
+		Assert.Contains("alice", Server("get_invitations", bob));
+		Assert.Contains("FriendsInvitationOK", Texts());
 	}
 
 	[Fact]
@@ -147,6 +280,7 @@ public class SocialShopJobsTests : IDisposable
 		ToCoop(Chicken(1, "Kiki"));
 		Do("tap btn_achat_plume", "tap btn_gratos");
 		Assert.Equal("MenuFreeMoney", Top());
+		Assert.Contains("mc_gain_oeuf_offert: X1 | mc_gain_oeuf_offert: X2 | mc_gain_oeuf_offert: X3 | mc_gain_oeuf_offert: X4", Texts());
 	}
 
 	[Fact]
