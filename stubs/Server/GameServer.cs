@@ -125,7 +125,10 @@ public class GameServer
 				born.SetAttribute("user_name", me.Login);
 				born.SetAttribute("name", F(f, "name"));
 				born.SetAttribute("type", F(f, "type"));
+				// a new egg: first level, no look chosen yet
 				born.SetAttribute("level", "1");
+				born.SetAttribute("last_level", "1");
+				born.SetAttribute("evolved", "-1");
 				if (f.ContainsKey("father")) born.SetAttribute("father", F(f, "father"));
 				me.Chickens.Add(born);
 				return Saved(me);

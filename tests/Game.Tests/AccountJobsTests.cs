@@ -156,6 +156,21 @@ public class AccountJobsTests : IDisposable
 		Assert.True(ChickenManager.Instance.CurrentChicken.ID > 0);
 	}
 
+	// Job 9 online: the egg the server creates is named in the creation screen and reaches the hub, without a level-up.
+	[Fact]
+	public void Job9_ChickenCreatedOnlineIsNamedOnTheServer()
+	{
+		Start();
+		Do("tap btn_start", "wait 2", "tap btn_valid", "tap btn_creation_compte", "type eve", "tap btn_entrer_email", "type eve@mail.test",
+			"tap btn_mdp", "type secret", "tap btn_confirm_mdp", "type secret", "tap btn_creation_compte", "wait 3");
+		for (int i = 0; i < 10 && Open()[0] == "PopupGeneric"; i++) Do("tap btn_valid");
+		Do("tap btn_choice", "wait 1");
+		Assert.Equal(new[] { "MenuEvolution" }, Open());
+		Do("tap btn_encart_name", "type Rocky", "tap btn_valid", "tap btn_valid", "tap btn_valid", "wait 2");
+		Assert.Equal(new[] { "PopupEclosionEgg", "MenuEcranPerso" }, Open());
+		Assert.Contains("name=\"Rocky\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid, "id_chickens", ChickenManager.Instance.CurrentChicken.ID.ToString()));
+	}
+
 	[Fact]
 	public void Job4_EmptyOrForbiddenNameAndMismatchedPasswordsAreRefused()
 	{
