@@ -140,6 +140,8 @@ public class Chicken
 		m_dates[ChickenDates.creation_timestamp] = m_dates[ChickenDates.last_evolution_timestamp] = DateTime.UtcNow.ConvertToUnixTimestamp();
 		startTime = DateTime.UtcNow;
 		m_evolved = -1;
+		// a new egg still has its look to choose: the next CheckLvlUp runs its evolution
+		m_pendingEvolution = true;
 		SetAccessories();
 	}
 

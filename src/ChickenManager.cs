@@ -2643,7 +2643,7 @@ public class ChickenManager: MonoBehaviour {
 		{
 		case Category.EGG:
 			if(m_chickenList.FindAll(delegate(Chicken chick) {
-				return chick.CATEGORY >= Category.EGG;
+				return chick.CATEGORY >= Category.EGG && !chick.IsACreationEgg();
 			}).Count == 1)
 			{
 				ChickenTutorials.Instance.LaunchTutoSlides(TutoType.EVOLVE);

@@ -203,6 +203,8 @@ public class MenuEcranPerso : MenuBase
 		case GUIConstants.MenuType.Main:
 			InitMenuMain();
 			showEggAndFeather = true;
+			// the hub goes on with the tutorial the stage's slides left off (EGG, YOUNG, ROOSTER, TEEN)
+			ChickenTutorials.Instance.LaunchTutoRest();
 			Utils.SetClipText(guiMovieClip, "mc_txt_info_arene", UTextManager.GetText("txt__ARENA15Description"));
 			break;
 		case GUIConstants.MenuType.Arenes:

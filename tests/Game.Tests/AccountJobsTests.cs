@@ -164,7 +164,7 @@ public class AccountJobsTests : IDisposable
 		Do("tap btn_start", "wait 2", "tap btn_valid", "tap btn_creation_compte", "type eve", "tap btn_entrer_email", "type eve@mail.test",
 			"tap btn_mdp", "type secret", "tap btn_confirm_mdp", "type secret", "tap btn_creation_compte", "wait 3");
 		for (int i = 0; i < 10 && Open()[0] == "PopupGeneric"; i++) Do("tap btn_valid");
-		Do("tap btn_choice", "wait 1");
+		Do("tap btn_choice", "wait 1", "tap btn_valid");
 		Assert.Equal(new[] { "MenuEvolution" }, Open());
 		Do("tap btn_encart_name", "type Rocky", "tap btn_valid", "tap btn_valid", "tap btn_valid", "wait 2");
 		Assert.Equal(new[] { "PopupEclosionEgg", "MenuEcranPerso" }, Open());

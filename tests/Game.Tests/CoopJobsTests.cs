@@ -63,7 +63,7 @@ public class CoopJobsTests : IDisposable
 	public void Job9And10CreateNameAndHatchOfflineAndAreSaved()
 	{
 		ToCoop();
-		Do("tap btn_choice");
+		Do("tap btn_choice", "tap btn_valid");
 		Assert.Equal("MenuEvolution", Top());
 		Do("tap btn_encart_name", "type Rocky", "tap btn_valid", "tap btn_valid");
 		Assert.Equal("PopupCusto", Top());
@@ -71,7 +71,7 @@ public class CoopJobsTests : IDisposable
 		Assert.Equal("PopupEclosionEgg", Top());
 		Assert.Equal(Category.EGG, Current.CATEGORY);
 		for (int i = 0; i < 7; i++) Do("tap mc_oeuf_poulet");
-		Do("tap btn_valid");
+		Do("tap btn_valid", "tap btn_valid", "tap btn_valid", "tap btn_valid", "tap btn_valid");
 		Assert.Equal("MenuEcranPerso", Top());
 		ToCoop();
 		Assert.Equal("Rocky", Current.m_name);
@@ -82,7 +82,7 @@ public class CoopJobsTests : IDisposable
 	public void Job11RefusesAForbiddenEggName()
 	{
 		ToCoop();
-		Do("tap btn_choice", "tap btn_encart_name", "type Putain", "tap btn_valid");
+		Do("tap btn_choice", "tap btn_valid", "tap btn_encart_name", "type Putain", "tap btn_valid");
 		Assert.Equal("PopupGeneric", Top());
 		Assert.Contains("Invalid name", Texts());
 		Do("tap btn_valid", "tap btn_valid");

@@ -74,6 +74,27 @@ public class GuidanceJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void Job45_TheEggsHubSlidesResumeFromTheirCheckpointAfterARestart()
+	{
+		ToCoopPastTutorial();
+		foreach (string c in new[] { "tap btn_choice", "tap btn_valid", "tap btn_encart_name", "type Rocky", "tap btn_valid", "tap btn_valid", "tap btn_valid", "wait 1" }) Command(c);
+		// The hub's first slide waits behind the hatching popup; the player quits there.
+		Assert.IsType<PopupEclosionEgg>(Top());
+		Assert.Equal(((int)TutoType.MAIN_PAGE, 0), (ChickenTutorials.LastSlideType, ChickenTutorials.LastSlideNum));
+
+		PlayerPrefs.Save();
+		Start();
+		Assert.Equal(((int)TutoType.EVOLVE_EGG, 0), (ChickenTutorials.LastSlideType, ChickenTutorials.LastSlideNum));
+		ToCoop();
+		Command("tap btn_choice");
+		for (int i = 0; i < 7; i++) Command("tap mc_oeuf_poulet");
+		Command("tap btn_valid");
+		Assert.Contains("Your chicken's page", Texts());
+		Command("tap btn_valid");
+		Assert.Contains("Growing up", Texts());
+	}
+
+	[Fact]
 	public void Job45_ASavedMidSequenceSlideIsTakenBackToItsCheckpointAtRestart()
 	{
 		var cases = new[] { (TutoType.ARENA, 5, TutoType.EQUIP, 3), (TutoType.RETURN_FIRST_FIGHT, 3, TutoType.ARENA, 7), (TutoType.MAIN_PAGE, 2, TutoType.EVOLVE_EGG, 0) };
