@@ -79,11 +79,12 @@ public static class Program
 		}
 	}
 
-	// The open screens, top first: loading over popups over the HUD over menus, then the newest first.
+	// The open screens, top first: loading over popups over the HUD over menus, then the newest first; a queued popup
+	// (not shown yet, its clip hidden) is not on screen.
 	public static InterfaceBase[] Open()
 	{
 		return UnityEngine.Object.FindObjectsOfType<InterfaceBase>()
-			.Where(s => View(s) != null && View(s).activeInHierarchy)
+			.Where(s => View(s) != null && View(s).activeInHierarchy && !(s is PopupBase && !s.guiMovieClip.Visible))
 			.OrderByDescending(s => s is PopupBase ? 2 : s is MenuBase ? 0 : 1)
 			.ThenByDescending(s => s.GetInstanceID()).ToArray();
 	}
