@@ -211,10 +211,10 @@ public class SocialShopJobsTests : IDisposable
 		Do("tap btn_choice", "tap btn_go_arenes", "tap btn_multi_friendly", "wait 1", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter", "tap btn_combat_go");
 		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
 		Assert.Equal("PopupVictory", Top());
-		Do("tap btn_envoi_message", "wait 1");
+		// The chat popup waits behind the victory popup and shows once the player leaves it.
+		Do("tap btn_envoi_message", "wait 1", "tap btn_retour_poulailler", "wait 1");
 		Assert.Equal("mc_txt_name_friend: bob", Texts());
 		Do("type See you", "tap btn_envoyer", "wait 1");
-		Assert.Equal("PopupVictory", Top());
 		Assert.Equal("<messages><message type_message=\"-1\" message_text=\"See you\" sender_name=\"alice\" /></messages>", Server("check_message", bob));
 	}
 
@@ -250,6 +250,7 @@ public class SocialShopJobsTests : IDisposable
 		// The legacy Ask popup (drawn by OnGUI) takes the nickname in its field; its OK button answers.
 		Do("send Game inviteFriend", "click 500 110", "type carol", "click 108 125", "wait 1");
 		Assert.Contains("alice", Server("get_invitations", carol));
+		Do("tap btn_valid");
 		// The legacy page draws the two request lists (selecting their first rows), then answers.
 		friends.setTypeOfList(STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_REQUEST);
 		Do("wait 1");
@@ -265,11 +266,11 @@ public class SocialShopJobsTests : IDisposable
 		friends.removeFriend();
 		Do("wait 1");
 		Assert.Equal("", Server("get_friend_chicks", alice));
-		// After a fight, the opponent's owner is invited by id once the player confirms.
+		// After a fight (the alerts in front answered first), the opponent's owner is invited by id once the player confirms.
 		Chicken opponent = new Chicken(true) { m_user_id = 1, m_name = "Rocky" };
 		ChickenManager.Instance.Opponent = opponent;
 		ChickenManager.Instance.inviteCurrentOpponent();
-		Do("tap btn_valid", "wait 1");
+		for (int i = 0; i < 5 && !Server("get_invitations", bob).Contains("alice"); i++) Do("tap btn_valid", "wait 1");
 		Assert.Contains("alice", Server("get_invitations", bob));
 		Assert.Contains("FriendsInvitationOK", Texts());
 	}
