@@ -10,27 +10,9 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class AccountJobsTests : IDisposable
+public class AccountJobsTests : OnlineJobsTest
 {
-	readonly GameServer m_game = new GameServer();
-	readonly HttpStandIn m_server;
 	readonly string m_save = Path.Combine(Path.GetTempPath(), "account-jobs-" + Guid.NewGuid());
-
-	public AccountJobsTests()
-	{
-		m_server = HttpStandIn.Start(0, m_game);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
-	}
-
-	public void Dispose()
-	{
-		m_server.Stop();
-		FB.Logout();
-		Environment.SetEnvironmentVariable("FB_USER_ID", null);
-		BulkyFacebook.status = BulkyFacebook.FacebookStatus_t.WAITING;
-		MEServerDialog.m_sessid = "";
-		EngineLoop.Reset();
-	}
 
 	// A run of the start on the save folder; PlayerPrefs given beforehand are input, as a file left by an earlier run.
 	void Start(params string[] prefs)
@@ -50,7 +32,6 @@ public class AccountJobsTests : IDisposable
 			"PROFILE_DATE_SAVE", DateTime.UtcNow.AddHours(hoursAhead).ToString() };
 	}
 
-	static void Do(params string[] commands) { foreach (string c in commands) Program.Command(c); }
 	static string[] Open() { return Program.Open().Select(s => s.GetType().Name).ToArray(); }
 	static string Top() { return string.Join(" | ", Program.Texts(Program.Open()[0])); }
 	static string All() { return string.Join(" || ", Program.Open().Select(o => o.GetType().Name + ": " + string.Join(" | ", Program.Texts(o)))); }

@@ -11,28 +11,10 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class OnlineFightJobsTests : IDisposable
+public class OnlineFightJobsTests : OnlineJobsTest
 {
-	readonly GameServer m_game = new GameServer();
-	readonly HttpStandIn m_server;
 	string m_alice, m_bob;
 	static readonly string s_pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
-
-	public OnlineFightJobsTests()
-	{
-		m_server = HttpStandIn.Start(0, m_game);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
-	}
-
-	public void Dispose()
-	{
-		m_server.Stop();
-		FB.Logout();
-		Environment.SetEnvironmentVariable("FB_USER_ID", null);
-		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
-		MEServerDialog.m_sessid = "";
-		EngineLoop.Reset();
-	}
 
 	// A grown chicken (a rooster by default) of the given level and strength, rested.
 	static string Chicken(string name, int level, int strength, int category = 3)
@@ -82,16 +64,6 @@ public class OnlineFightJobsTests : IDisposable
 		BulkyFacebook.Instance.Login(null);
 		Do("tap btn_choice");
 		Assert.True(Top() == "MenuEcranPerso", Texts());
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands) Program.Command(command);
-	}
-
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(2); }
 	}
 
 	static string Top() { return Program.Open().First().GetType().Name; }

@@ -10,27 +10,8 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class SocialShopJobsTests : IDisposable
+public class SocialShopJobsTests : OnlineJobsTest
 {
-	readonly GameServer m_game = new GameServer();
-	readonly HttpStandIn m_server;
-
-	public SocialShopJobsTests()
-	{
-		m_server = HttpStandIn.Start(0, m_game);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
-	}
-
-	public void Dispose()
-	{
-		m_server.Stop();
-		FB.Logout();
-		Environment.SetEnvironmentVariable("FB_USER_ID", null);
-		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
-		MEServerDialog.m_sessid = "";
-		EngineLoop.Reset();
-	}
-
 	static string Chicken(int id, string name) { return "<chicken id=\"" + id + "\" category=\"1\" level=\"3\" HP=\"100\" currentHP=\"100\" strength=\"10\" stamina=\"10\" fatigue=\"5\" name=\"" + name + "\" evolved=\"1\"/>"; }
 
 	// Another player's doings, straight to the server: returns the session.
@@ -77,16 +58,6 @@ public class SocialShopJobsTests : IDisposable
 		Do("wait 1");
 		if (Top() == "PopupGeneric") Do("tap btn_valid", "wait 1");
 		Until(() => Program.Open().Length > 0 && Top() != "PopupGeneric" || Texts().Contains("Message"));
-	}
-
-	static void Do(params string[] commands)
-	{
-		foreach (string command in commands) Program.Command(command);
-	}
-
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.Frame(); Thread.Sleep(2); }
 	}
 
 	static string Top() { return Program.Open().First().GetType().Name; }

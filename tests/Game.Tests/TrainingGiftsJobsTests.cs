@@ -10,27 +10,8 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class TrainingGiftsJobsTests : IDisposable
+public class TrainingGiftsJobsTests : OnlineJobsTest
 {
-	readonly GameServer m_game = new GameServer();
-	readonly HttpStandIn m_server;
-
-	public TrainingGiftsJobsTests()
-	{
-		m_server = HttpStandIn.Start(0, m_game);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
-	}
-
-	public void Dispose()
-	{
-		m_server.Stop();
-		FB.Logout();
-		Environment.SetEnvironmentVariable("FB_USER_ID", null);
-		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
-		MEServerDialog.m_sessid = "";
-		EngineLoop.Reset();
-	}
-
 	// A save with one young chicken, then the start up to its hub, offline.
 	static Chicken Hub()
 	{
@@ -80,7 +61,6 @@ public class TrainingGiftsJobsTests : IDisposable
 		Do("wait 1", "tap btn_start", "wait 3");
 	}
 
-	static void Do(params string[] commands) { foreach (string command in commands) Program.Command(command); }
 	static string Top() { return Program.Open().First().GetType().Name; }
 	static string All() { return string.Join(" || ", Program.Open().Select(s => s.GetType().Name + ": " + string.Join(" | ", Program.Texts(s)))); }
 	// The two gains the end popup shows.
