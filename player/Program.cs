@@ -13,6 +13,8 @@ public static class Program
 {
 	const float StepAfterCommand = 1f;
 	static readonly HashSet<InterfaceBase> s_shown = new HashSet<InterfaceBase>();
+	static readonly FieldInfo s_view = typeof(InterfaceBase).GetField("m_graphicView", BindingFlags.NonPublic | BindingFlags.Instance);
+	static readonly FieldInfo s_asset = typeof(InterfaceBase).GetField("m_assetName", BindingFlags.NonPublic | BindingFlags.Instance);
 
 	static int Main(string[] args)
 	{
@@ -91,12 +93,12 @@ public static class Program
 
 	static GameObject View(InterfaceBase screen)
 	{
-		return (GameObject)typeof(InterfaceBase).GetField("m_graphicView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+		return (GameObject)s_view.GetValue(screen);
 	}
 
 	static string Describe(InterfaceBase screen)
 	{
-		return screen.GetType().Name + " (" + typeof(InterfaceBase).GetField("m_assetName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen) + ")";
+		return screen.GetType().Name + " (" + s_asset.GetValue(screen) + ")";
 	}
 
 	// The texts set on a screen's clips, each named after the element that holds it.

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 namespace UnityEngine
 {
     public static class EngineLoop {
@@ -27,8 +28,15 @@ namespace UnityEngine
             foreach (Object o in SceneObjects(false)) if (o is MonoBehaviour m && m.m_enabled && m.m_onEnabled) r.Add(m);
             return r;
         }
-        static void Each(string message) {
-            foreach (MonoBehaviour m in Live()) if (m.m_started && m.m_onEnabled && !m.m_destroyed) Messages.Call(m, message);
+        // The message to each live, started component that has it; before runs ahead of each receiver.
+        static void Each(string message, Action before = null) {
+            foreach (MonoBehaviour m in Live()) {
+                if (!m.m_started || !m.m_onEnabled || m.m_destroyed) continue;
+                MethodInfo method = Messages.Find(m.GetType(), message, 0);
+                if (method == null) continue;
+                before?.Invoke();
+                Messages.Invoke(m, method, null, out _);
+            }
         }
         internal static void SendToAll(string message, object v) {
             foreach (MonoBehaviour m in Live()) Messages.CallWith(m, message, v, out _);
@@ -74,7 +82,7 @@ namespace UnityEngine
                 Messages.Call(i.target, i.method);
             }
             Each("LateUpdate");
-            foreach (MonoBehaviour m in Live()) if (m.m_started && m.m_onEnabled && !m.m_destroyed && Messages.Find(m.GetType(), "OnGUI", 0) != null) { GUIState.BeginOnGUI(); Messages.Call(m, "OnGUI"); }
+            Each("OnGUI", GUIState.BeginOnGUI);
             StepCoroutines(Phase.EndOfFrame);
             foreach (var d in s_destroys.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { s_destroys.Remove(d); Object.DestroyImmediate(d.Key); }
