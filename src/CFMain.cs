@@ -17,7 +17,7 @@ public class CFMain : MonoBehaviour
 	public MEPage m_create_associate_fb_account;
 	public MEPage m_create_associate_mobile_fb_account;
 
-	static byte[] key_priv	 = MEUtilities.HexStringDecode("YOUR_24_BYTE_KEY_AS_HEX");
+	static byte[] key_priv	 = MEUtilities.HexStringDecode("5638850CBA2C4A101EA8DA81FA2D82119AA4A1E4444E5D39");
 	
 	public Texture2D m_connectedIcon;
 	public Texture2D m_disconnectedIcon;

@@ -71,9 +71,15 @@ public class AccountJobsTests : OnlineJobsTest
 	}
 
 	[Fact]
-	public void Job1_SavedFacebookLoginLogsInByItself()
+	public void Job1_SavedLoginOrFacebookLogsInByItself()
 	{
 		Account("fanny", "Plume", "1001");
+		Start();
+		LogIn("fanny");
+		Start();
+		Do("tap btn_start", "wait 3");
+		Assert.True(CFMain.Instance.isAuthentified());
+		Assert.Contains("mc_txt_name_poulet: Plume", All());
 		Environment.SetEnvironmentVariable("FB_USER_ID", "1001");
 		Start("PROFILE_REGISTERED", "OK", "PROFILE_ID", "1", "PROFILE_FB_ID", "1001", "PROFILE_IS_FB_LAST_CONNECTION", "True");
 		Do("tap btn_start", "wait 3");
@@ -82,22 +88,18 @@ public class AccountJobsTests : OnlineJobsTest
 		Assert.Contains("mc_txt_name_poulet: Plume", All());
 	}
 
-	// Issue 7: a second run logs in again and restores the server's save. The saved password is encrypted with the
-	// key placeholder, which is no Triple-DES key: nothing is stored, so the title asks to log in again.
+	// Issue 7: logging in stores the password encrypted and, on yes, restores the server's save over the local one.
 	[Fact]
-	public void Job2_LogInStoresNoPasswordAndTheNextRunRestoresTheServerSave()
+	public void Job2_LogInStoresTheEncryptedPasswordAndRestoresTheServerSave()
 	{
 		Account("bob", "Rita");
 		Start(Local("Local"));
 		LogIn("bob");
 		Assert.True(CFMain.Instance.isAuthentified());
 		Assert.Equal("bob@mail.test", MEProfile.mail);
-		Assert.Equal("", MEProfile.password);
-		Start();
-		Do("tap btn_start", "wait 2");
-		Assert.Contains("txt__Relog", All());
-		Do("tap btn_valid", "type bob", "tap btn_mdp", "type secret", "tap btn_connexion_compte", "wait 3");
-		Assert.StartsWith("MenuPoulailler", All());
+		Assert.NotEqual("", MEProfile.password);
+		Assert.NotEqual("secret", MEProfile.password);
+		Do("tap btn_valid", "wait 3");
 		Assert.Contains("mc_txt_name_poulet: Rita", All());
 	}
 
@@ -202,7 +204,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Start(Local("Local"));
 		LogIn("hal");
 		Start(Local("Local", 1));
-		LogIn("hal");
+		Do("tap btn_start", "wait 3");
 		Assert.Contains("Warning", All());
 		Do("tap btn_valid", "wait 3");
 		Assert.Contains("mc_txt_name_poulet: Local", All());
@@ -217,7 +219,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Start();
 		LogIn("ida");
 		Start();
-		LogIn("jo");
+		Do("tap btn_start", "wait 3", "tap btn_connexion", "type jo", "tap btn_mdp", "type secret", "tap btn_connexion_compte", "wait 3");
 		Do("tap btn_retour", "wait 2");
 		Assert.StartsWith("MenuLogIn", All());
 		Assert.False(CFMain.Instance.isAuthentified());
