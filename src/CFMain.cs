@@ -559,7 +559,7 @@ public class CFMain : MonoBehaviour
 							{
 								if ( m_create_associate_mobile_fb_account != null )
 								{
-									GUIManager.GotoMenu( GUIConstants.MenuType.Poulailler );
+									ChickenManager.Instance.CheckLastSave( false, false, false );
 								}
 							}
 							

@@ -120,9 +120,10 @@ public class AccountJobsTests : OnlineJobsTest
 	public void Job3_FacebookNotYetLinkedOpensTheCoopWithoutAccount()
 	{
 		Environment.SetEnvironmentVariable("FB_USER_ID", "2002");
-		Start();
+		Start(Local("Rita"));
 		Do("tap btn_start", "wait 2", "tap btn_valid", "tap btn_connexion_facebook", "wait 3");
 		Assert.StartsWith("MenuPoulailler", All());
+		Assert.Contains("mc_txt_name_poulet: Rita", All());
 		Assert.False(CFMain.Instance.isAuthentified());
 		Assert.False(CFMain.Instance.isAssociated());
 	}
