@@ -175,6 +175,7 @@ public class CFMain : MonoBehaviour
 			MEServerDialog.m_sessid			= string.Empty;
 			MEProfile.mail					= string.Empty;
 			MEProfile.password				= string.Empty;
+			MEProfile.isFBLastConnection	= false;
 			MEProfile.Save();
 		
 			_LoggedOut();

@@ -230,12 +230,17 @@ public class AccountJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job55_LogOutFromOutsideWipesTheSavedLogin()
 	{
-		Account("kim");
+		Account("kim", null, "6006");
+		Environment.SetEnvironmentVariable("FB_USER_ID", "6006");
 		Start();
-		LogIn("kim");
+		Do("tap btn_start", "wait 2", "tap btn_valid", "tap btn_connexion_facebook", "wait 3");
+		Assert.True(CFMain.Instance.isAuthentified());
 		Do("send ChickenFight Loggout");
 		Assert.False(CFMain.Instance.isAuthentified());
 		Assert.Equal("", MEProfile.mail);
 		Assert.Equal("", MEServerDialog.m_sessid);
+		Start();
+		Do("tap btn_start", "wait 3");
+		Assert.False(CFMain.Instance.isAuthentified());
 	}
 }
