@@ -990,7 +990,7 @@ public class ChickenFight : MonoBehaviour {
 			ChickenManager.Instance.UpdateChickenProfile();
 		}
 		else if (SelectOpponent.Instance.IsFightOfType(
-		FightType.DEATH_FRIENDS) || SelectOpponent.Instance.IsFightOfType(FightType.MULTI_FRIENDLY)) {
+		FightType.DEATH_FRIENDS) || SelectOpponent.Instance.IsFightOfType(FightType.MULTI_FRIENDLY) || SelectOpponent.Instance.IsFightOfType(FightType.MULTI)) {
 			m_lastBonus.AffectBenefits(ChickenManager.Instance.CurrentChicken, false);
 		
 		}

@@ -668,6 +668,8 @@ public class ChickenGraphicsSWF : MonoBehaviour
 	
 	public void ResetDisplay( bool a_free = true , bool a_forced = false )
 	{
+		// Released with the fight page (a popup opened after it closed, as on leaving a tournament): nothing shown to reset.
+		if (m_structure == null) return;
 		m_structure.SetChicken(GetChicken(),false,true);
 		if( !opponent )
 		{

@@ -1773,6 +1773,9 @@ public class ChickenManager: MonoBehaviour {
                 int xpEarned = int.Parse(unwrap[1]);
 
                 FightBenefits benefits = new FightBenefits(xpEarned, winningMoney, 0, 0, 1, 1);
+                // The server has paid them: the game's wallet and chicken take them too (no second win_money).
+                AddLowMoney(winningMoney, false);
+                CurrentChicken.AffectStat(ChickenStat.xp, xpEarned, false);
 
                 if(m_currentTournament.GetWinner() == CurrentChicken.ID)
                 {

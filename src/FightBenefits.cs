@@ -108,7 +108,8 @@ public class FightBenefits
 		clampValues();
 
 		// Only the player's own chicken: the opponent's benefits go into the fight for its side, not this wallet.
-		if(a_chicken == ChickenManager.Instance.CurrentChicken)
+		// A bluetooth fight (BLUETOOTH, or DEATH there) is rewarded by its replay on each device (ChickenFight.ReadFight).
+		if(a_chicken == ChickenManager.Instance.CurrentChicken && a_type == FightType.SINGLE)
 			AffectBenefits(a_chicken,minimize);
 	}
 

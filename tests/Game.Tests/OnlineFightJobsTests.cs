@@ -151,6 +151,8 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		FightToItsEnd();
 		Assert.Equal("PopupVictory", Top());
 		Assert.True(ChickenFight.m_opp_HP <= 0);
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
+		Assert.Equal("0\u0001" + Text("mc_txt_recompense_plume"), Server("get_money", m_alice));
 		Assert.Contains("Alix", Server("top_friendlyfight", m_alice, "start", "0"));
 	}
 
@@ -195,8 +197,12 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Do("tap btn_quit", "wait 1");
 		Assert.Equal("PopupVictory", Top());
 		Assert.Equal("400", Text("mc_txt_recompense_plume"));
+		Assert.Equal(400, ChickenManager.GetLowMoney());
+		Assert.Equal(80, ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
 		Assert.Equal("no_tournament_available", Server("get_my_tmt", m_alice, "id_chicken", ChickenManager.Instance.CurrentChicken.ID.ToString()));
 		Assert.False(ChickenManager.Instance.IsTournamentAvalaible());
+		Do("tap btn_retour_poulailler", "wait 1");
+		Assert.Equal("MenuEcranPerso", Top());
 	}
 
 	// ChallengeFriends -> the bluetooth page; a test's peer (bob's phone) connects and sends its chicken.
@@ -224,6 +230,8 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Assert.StartsWith("sendFight\u0001", GameKitManager.sent.Last());
 		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
 		Assert.Equal("PopupVictory", Top());
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_xp")), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
 	}
 
 	[Fact]
@@ -239,5 +247,6 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Until(() => Top() == "MenuFightLoading");
 		for (int i = 0; i < 120 && !(Program.Open().First() is PopupBase); i++) Do("wait 1");
 		Assert.Equal("PopupVictory", Top());
+		Assert.Equal(int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
 	}
 }
