@@ -185,8 +185,8 @@ public class MenuTournament : MenuBase
     public override void CloseInterface()
     {
         // A player already eliminated leaves the tournament for good; otherwise only the page is
-        // closed.
-        if (ChickenManager.Instance.IsPlayerOutOfTournament())
+        // closed. A tournament already left (its winnings popup) is not left twice.
+        if (ChickenManager.Instance.IsTournamentAvalaible() && ChickenManager.Instance.IsPlayerOutOfTournament())
         {
 			ChickenManager.Instance.QuitTournament(true);
         }
