@@ -44,8 +44,8 @@ public class FightBenefits
 	}
 
 	/// <summary>
-	/// Works out and immediately applies the rewards. A single fight passes false as the sync flag,
-	/// so its currency and potion changes stay local.
+	/// Works out the rewards, and applies them at once for the player's own chicken in a single fight;
+	/// the other fights are rewarded by their replay (ChickenFight.ReadFight).
 	/// </summary>
 	public FightBenefits(Chicken a_chicken, Chicken a_opponent, bool a_win, FightType a_type, int a_multiplicatorXP, int a_multiplicatorFeather)
 	{
