@@ -208,6 +208,7 @@ public class ChickenPayment : MonoBehaviour
 
 		m_link_product_id = new Dictionary<CHICKEN_PRODUCT_ID,string>();
 		CFMain.Instance.OnEnterApp += OnEnterApp;
+		CFMain.Instance.EraseFromLocalSave += delegate { OnEnterApp(true, false, true); };
 	}
 
 	public void OnEnterApp(bool a_connected, bool a_param_1, bool a_param2)

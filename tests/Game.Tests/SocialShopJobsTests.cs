@@ -31,8 +31,8 @@ public class SocialShopJobsTests : OnlineJobsTest
 		return sessid;
 	}
 
-	// The start, offline in the coop; with a chicken in the local save when one is given.
-	static void ToCoop(string chicken = null)
+	// The start, offline in the coop (or with an account created from the title); with a chicken in the local save when one is given.
+	static void ToCoop(string chicken = null, string newAccount = null)
 	{
 		EngineLoop.Reset();
 		MEServerDialog.m_sessid = "";
@@ -45,7 +45,9 @@ public class SocialShopJobsTests : OnlineJobsTest
 			PlayerPrefs.SetString("PROFILE_CUSTOM_Chicken", "<chickens>" + chicken + "</chickens>");
 		}
 		Scene.Build();
-		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2");
+		Do("wait 1", "tap btn_start", "wait 2");
+		if (newAccount == null) Do("tap btn_retour", "wait 2");
+		else Do("tap btn_valid", "tap btn_creation_compte", "type " + newAccount, "tap btn_entrer_email", "type " + newAccount + "@mail.test", "tap btn_mdp", "type secret", "tap btn_confirm_mdp", "type secret", "tap btn_creation_compte", "wait 3");
 		// An empty save gets the first tutorial's two slides.
 		if (chicken == null) Do("tap btn_valid", "tap btn_valid");
 	}
@@ -81,9 +83,8 @@ public class SocialShopJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job41FactorPackIsPaidInEggsUpToTheLimit()
 	{
-		Account("alice", Chicken(0, "Kiki"));
-		ToCoop();
-		LogIn("alice");
+		// The shop of the session that created the account.
+		ToCoop(null, "alice");
 		ChickenManager.SetHighMoney(200);
 		Do("tap btn_achat_oeuf", "tap btn_fleche_monnaie02", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1");
 		Assert.Equal(2, ChickenManager.MultiplicatorXP);
