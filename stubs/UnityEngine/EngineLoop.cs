@@ -28,14 +28,15 @@ namespace UnityEngine
             foreach (Object o in SceneObjects(false)) if (o is MonoBehaviour m && m.m_enabled && m.m_onEnabled) r.Add(m);
             return r;
         }
-        // The message to each live, started component that has it; before runs ahead of each receiver.
-        static void Each(string message, Action before = null) {
+        // The message to each live, started component that has it; before runs ahead of each receiver, after behind it.
+        static void Each(string message, Action before = null, Action after = null) {
             foreach (MonoBehaviour m in Live()) {
                 if (!m.m_started || !m.m_onEnabled || m.m_destroyed) continue;
                 MethodInfo method = Messages.Find(m.GetType(), message, 0);
                 if (method == null) continue;
                 before?.Invoke();
                 Messages.Invoke(m, method, null, out _);
+                after?.Invoke();
             }
         }
         internal static void SendToAll(string message, object v) {
@@ -82,7 +83,7 @@ namespace UnityEngine
                 Messages.Call(i.target, i.method);
             }
             Each("LateUpdate");
-            Each("OnGUI", GUIState.BeginOnGUI);
+            Each("OnGUI", GUIState.BeginOnGUI, GUIState.EndOnGUI);
             StepCoroutines(Phase.EndOfFrame);
             foreach (var d in s_destroys.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { s_destroys.Remove(d); Object.DestroyImmediate(d.Key); }

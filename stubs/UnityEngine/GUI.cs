@@ -102,7 +102,7 @@ namespace UnityEngine
         internal static readonly List<Clip> clips = new List<Clip>();
         internal static Rect lastRect = new Rect(0, 0, 1, 1);
         internal static Rect? focus; internal static int controlId; static bool clickUsed, typedUsed;
-        internal static void Reset() { clickUsed = typedUsed = false; clips.Clear(); clips.Add(NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height))); controlId = 0; }
+        internal static void Reset() { windows.Clear(); clickUsed = typedUsed = false; clips.Clear(); clips.Add(NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height))); controlId = 0; }
         // Each OnGUI starts its layout from the screen's corner: the frame loop may call this before each OnGUI.
         internal static void BeginOnGUI() { Event e = E; while (clips.Count > 1) Pop(); clips[0] = NewClip(Vector2.zero, new Rect(0, 0, Screen.width, Screen.height)); }
         static Clip NewClip(Vector2 o, Rect root) { Clip c = new Clip { offset = o }; c.groups.Add(new Group { rect = root }); return c; }
@@ -143,11 +143,13 @@ namespace UnityEngine
             Vector2 size = g.horizontal ? new Vector2(g.used, g.cross) : new Vector2(g.cross, g.used);
             Next(size + new Vector2(pad.horizontal, pad.vertical), null, g.options);
         }
+        // A window's function runs after the OnGUI that declared it has returned, as in the engine.
+        static readonly List<Action> windows = new List<Action>();
         internal static Rect Window(int id, Rect r, GUI.WindowFunction f, GUIStyle s, GUILayoutOption[] o) {
-            RectOffset pad = (s ?? GUI.skin.window).padding; Push(r.position, new Rect(pad.left, pad.top, r.width - pad.horizontal, r.height - pad.vertical)); int n = clips.Count;
-            try { if (f != null) f(id); } finally { while (clips.Count >= n) Pop(); }
+            windows.Add(() => { BeginOnGUI(); RectOffset pad = (s ?? GUI.skin.window).padding; Push(r.position, new Rect(pad.left, pad.top, r.width - pad.horizontal, r.height - pad.vertical)); if (f != null) f(id); });
             return r;
         }
+        internal static void EndOnGUI() { for (int i = 0; i < windows.Count; i++) try { windows[i](); } catch (Exception x) { Debug.LogException(x); } windows.Clear(); }
         // A click is button 0 released this frame (pressed in this frame or before) over the control; the first control hit takes it.
         internal static bool Click(Rect r) {
             Event e = E; if (!GUI.enabled || clickUsed || !Input.GetMouseButtonUp(0) || !r.Contains(e.mousePosition)) return false;

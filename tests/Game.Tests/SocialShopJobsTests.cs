@@ -219,8 +219,13 @@ public class SocialShopJobsTests : OnlineJobsTest
 		ToCoop();
 		LogIn("alice");
 		FriendsManager friends = FriendsManager.Instance;
-		// The legacy Ask popup (drawn by OnGUI) takes the nickname in its field; its OK button answers.
+		// The legacy Ask popup (drawn by OnGUI, its window after it) takes the nickname in its field; its OK button answers it without a fault.
+		List<string> thrown = new List<string>();
+		Action<string, LogType> log = (s, t) => { if (t == LogType.Exception) thrown.Add(s); };
+		Debug.Logged += log;
 		Do("send Game inviteFriend", "click 500 110", "type carol", "click 108 125", "wait 1");
+		Debug.Logged -= log;
+		Assert.Empty(thrown);
 		Assert.Contains("alice", Server("get_invitations", carol));
 		Do("tap btn_valid");
 		// The legacy page draws the two request lists (selecting their first rows), then answers.
