@@ -262,13 +262,12 @@ public class SocialShopJobsTests : OnlineJobsTest
 	}
 
 	[Fact]
-	public void Job44AnalyticsRecordTheStartAndThePurchase()
+	public void Job44AnalyticsRecordTheStartAndEachScreenOpenedAsAPage()
 	{
 		FlurryAnalytics.events.Clear();
 		ToCoop(Chicken(1, "Kiki"));
 		Assert.Contains(FlurryAnalytics.events, e => e.Key == "start");
-		Do("tap btn_achat_plume", "tap btn_achat_more_oeuf01", "tap btn_valid");
-		StoreKitManager.CompletePurchaseForTest("com.example.chickenfighters.001");
-		Assert.Contains(FlurryAnalytics.events, e => e.Key == "buy_pack");
+		Do("tap btn_achat_plume", "tap btn_gratos", "send MEMenu GotoPageMorpheeNamed Options");
+		Assert.Equal(new[] { "Poulailler", "AppStore", "Bonus", "Options" }, FlurryAnalytics.events.Where(e => e.Key == "goto_page").Select(e => e.Value["page_name"]));
 	}
 }
