@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Weapon accessory with three stats (hit, coeff, precision) kept in m_stats, plus optional
@@ -102,11 +103,10 @@ public class ChickenWeapon : ChickenAccessory {
 		// The base loader must run first because it fills m_name, which the thumbnail path below
 		// depends on.
 		loadAccessory(a_id, a_node);
-		// float.Parse uses the current culture, so a decimal point in the XML may fail to parse on
-		// devices whose locale uses a comma.
-		m_stats.Add(AccessoryStat.hit, float.Parse(a_node.Attributes["hit"].Value));
-		m_stats.Add(AccessoryStat.coeff, float.Parse(a_node.Attributes["coeff"].Value));
-		m_stats.Add(AccessoryStat.precision, float.Parse(a_node.Attributes["precision"].Value));
+		// The XML's decimal point is read the same whatever the device's language.
+		m_stats.Add(AccessoryStat.hit, float.Parse(a_node.Attributes["hit"].Value, CultureInfo.InvariantCulture));
+		m_stats.Add(AccessoryStat.coeff, float.Parse(a_node.Attributes["coeff"].Value, CultureInfo.InvariantCulture));
+		m_stats.Add(AccessoryStat.precision, float.Parse(a_node.Attributes["precision"].Value, CultureInfo.InvariantCulture));
 		m_subType = (typeWeapon)(int.Parse(a_node.Attributes["typeweapon"].Value));
 		
 		// The thumbnail is looked up by weapon name; a missing texture leaves m_thumb null.
@@ -118,7 +118,7 @@ public class ChickenWeapon : ChickenAccessory {
 		foreach(XmlNode _node in a_node.ChildNodes)
 		{
 			if(_node.Name == "bonus")
-				m_bonuses.Add((BonusWeapon)(int.Parse(_node.Attributes["type"].Value)), float.Parse(_node.Attributes["value"].Value));
+				m_bonuses.Add((BonusWeapon)(int.Parse(_node.Attributes["type"].Value)), float.Parse(_node.Attributes["value"].Value, CultureInfo.InvariantCulture));
 			
 			// If several ability nodes are present, the last one wins.
 			if(_node.Name == "ability")

@@ -1,6 +1,7 @@
 // Jobs 17-27 (care, equipment, training, potions, daily reward, capacities) run from the start: a save holding one
 // chicken, the title, "no" to the account popup, the coop, then the hub's buttons.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,7 +9,8 @@ using Xunit;
 [Collection("engine")]
 public class CareJobsTests : IDisposable
 {
-	public void Dispose() { EngineLoop.Reset(); }
+	readonly CultureInfo m_culture = CultureInfo.CurrentCulture;
+	public void Dispose() { EngineLoop.Reset(); CultureInfo.CurrentCulture = m_culture; }
 
 	// A save with one chicken of that growth stage whose look is chosen, then the start up to its hub.
 	static Chicken Hub(int category = 2, int feathers = 2000, int eggs = 10, int firePotions = 0)
@@ -76,6 +78,8 @@ public class CareJobsTests : IDisposable
 	[Fact]
 	public void AnAccessoryIsBoughtWornTakenOffAndWornAgain()
 	{
+		// Under a language that writes a decimal comma the catalogue (weapons "1.0", then helmets) loads the same.
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		Chicken chicken = Hub();
 		Do("tap btn_equipement", "tap btn_achat");
 		Assert.Contains(1, chicken.m_weapons);
