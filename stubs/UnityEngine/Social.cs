@@ -1,6 +1,6 @@
 // Engine stand-in: plays the part of the game engine (Unity 4.x API) for the game's scripts.
-// Area: Social (Game Center). There is no Game Center here: the local user is not signed in, sign-in and
-// reports call back false, loads call back with nothing.
+// Area: Social (Game Center). There is no Game Center here: sign-in succeeds only for the player named by the
+// setting GAMECENTER_USER (environment variable), else calls back false; reports call back false, loads call back with nothing.
 using System;
 using UnityEngine.SocialPlatforms;
 namespace UnityEngine
@@ -14,9 +14,14 @@ namespace UnityEngine
     }
     internal class LocalPlatform : ISocialPlatform { public ILocalUser localUser { get; } = new LocalUser(); }
     internal class LocalUser : ILocalUser {
-        public string userName => ""; public string id => ""; public bool isFriend => false; public UserState state => UserState.Offline; public Texture2D image => null;
-        public void Authenticate(Action<bool> cb) { Debug.Log("Game Center: sign-in asked, not signed in"); cb?.Invoke(false); } public void LoadFriends(Action<bool> cb) { cb?.Invoke(false); }
-        public IUserProfile[] friends => new IUserProfile[0]; public bool authenticated => false; public bool underage => false;
+        string m_player = "";
+        public string userName => m_player; public string id => m_player; public bool isFriend => false; public UserState state => authenticated ? UserState.Online : UserState.Offline; public Texture2D image => null;
+        public void Authenticate(Action<bool> cb) {
+            m_player = Environment.GetEnvironmentVariable("GAMECENTER_USER") ?? "";
+            Debug.Log(authenticated ? "Game Center: signed in as " + m_player : "Game Center: sign-in asked, not signed in"); cb?.Invoke(authenticated);
+        }
+        public void LoadFriends(Action<bool> cb) { cb?.Invoke(false); }
+        public IUserProfile[] friends => new IUserProfile[0]; public bool authenticated => m_player != ""; public bool underage => false;
     }
     internal class LocalLeaderboard : ILeaderboard {
         public string id { get; set; } = ""; public UserScope userScope { get; set; } public SocialPlatforms.Range range { get; set; } = new SocialPlatforms.Range(1, 10); public TimeScope timeScope { get; set; } = TimeScope.AllTime;

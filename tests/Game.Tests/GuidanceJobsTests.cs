@@ -187,8 +187,11 @@ public class GuidanceJobsTests : IDisposable
 		public Texture2D image => null;
 	}
 
+	// The game's own record of the sign-in.
+	class GameCenterState : Gamecenter { public static bool SignedIn => m_is_auth; }
+
 	[Fact]
-	public void Job51_GameCenterSignInIsAskedAtStartAndTheRefusalLeavesTheTitleUp()
+	public void Job51_GameCenterSignInIsAskedAtStartAndTheRefusalLeavesTheTitleUpAndANamedPlayerIsSignedIn()
 	{
 		ISocialPlatform before = Social.Active;
 		Platform platform = new Platform();
@@ -198,8 +201,12 @@ public class GuidanceJobsTests : IDisposable
 			Start();
 			Assert.Equal(2, platform.asked);
 			Assert.IsType<MenuTitle>(Top());
+			Assert.False(GameCenterState.SignedIn);
 		}
 		finally { Social.Active = before; }
+		Environment.SetEnvironmentVariable("GAMECENTER_USER", "Alice");
+		try { Start(); Assert.True(GameCenterState.SignedIn); }
+		finally { Environment.SetEnvironmentVariable("GAMECENTER_USER", null); }
 	}
 
 	[Fact]
