@@ -157,7 +157,7 @@ public class MenuEcranPerso : MenuBase
 	{
 		if (Input.GetKey(KeyCode.A))
 		{
-			GUIManager.OpenPopup(GUIConstants.PopupType.TrainingResult, false, ChickenManager.Instance.CurrentChicken);
+			GUIManager.OpenPopup(GUIConstants.PopupType.TrainingResult, false, ChickenManager.Instance.CurrentChicken, new Dictionary<ChickenStat, int>(), new Dictionary<ChickenStat, int>());
 		}
 	}
 

@@ -116,13 +116,12 @@ public class CareJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void TheTrainingResultPopupIsBuiltByThePopupManager()
+	public void TheHubsDebugKeyAOpensTheTrainingResultPopupOfTheChicken()
 	{
 		Hub();
-		GUIManager.OpenPopup(GUIConstants.PopupType.TrainingResult, false, ChickenManager.Instance.CurrentChicken,
-			new System.Collections.Generic.Dictionary<ChickenStat, int> { { ChickenStat.speed, 2 } }, new System.Collections.Generic.Dictionary<ChickenStat, int>());
-		Do("wait 1");
+		Do("key A", "wait 1");
 		Assert.Equal("PopupTrainingResult", Top());
+		Assert.Contains("mc_txt_level: Level 1", Program.Texts(Program.Open().First()));
 	}
 
 	[Fact]
