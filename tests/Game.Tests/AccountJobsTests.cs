@@ -63,7 +63,7 @@ public class AccountJobsTests : OnlineJobsTest
 	{
 		Start(Local("Rita"));
 		Do("tap btn_start", "wait 2");
-		Assert.Contains("txt__CreateAccountPopupTitle", All());
+		Assert.Contains("Create an account", All());
 		Do("tap btn_retour", "wait 2");
 		Assert.StartsWith("MenuPoulailler", All());
 		Assert.Contains("mc_txt_name_poulet: Rita", All());
@@ -95,7 +95,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Assert.Equal("", MEProfile.password);
 		Start();
 		Do("tap btn_start", "wait 2");
-		Assert.Contains("txt__Relog", All());
+		Assert.Contains("Log in again", All());
 		Do("tap btn_valid", "type bob", "tap btn_mdp", "type secret", "tap btn_connexion_compte", "wait 3");
 		Assert.StartsWith("MenuPoulailler", All());
 		Assert.Contains("mc_txt_name_poulet: Rita", All());
@@ -111,7 +111,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Assert.False(CFMain.Instance.isAuthentified());
 		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:1");
 		Do("tap btn_valid", "tap btn_connexion_compte", "wait 3");
-		Assert.StartsWith("PopupGeneric: mc_txt_titre: @txt__CreateAccountPopupTitle", All());
+		Assert.StartsWith("PopupGeneric: mc_txt_titre: Create an account", All());
 	}
 
 	[Fact]

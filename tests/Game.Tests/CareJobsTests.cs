@@ -149,7 +149,7 @@ public class CareJobsTests : IDisposable
 		Hub();
 		Do("tap btn_capacites", "tap btn_capacites3");
 		Assert.Equal("MenuCapacity", Top());
-		Assert.Contains("mc_txt_info_capacites: @txt__DescriptionARTSMARTIAUX@", Program.Texts(Program.Open().First()));
+		Assert.Contains("mc_txt_info_capacites: Without a weapon, hits harder.", Program.Texts(Program.Open().First()));
 		Assert.Equal(17, ChickenFight.Instance.m_currentCapacity.m_id);
 	}
 

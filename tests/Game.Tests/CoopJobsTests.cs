@@ -176,7 +176,7 @@ public class CoopJobsTests : IDisposable
 	{
 		ToCoop(Teen + " rip=\"1\"", 5);
 		Do("tap btn_choice", "tap btn_pondre", "tap btn_valid");
-		Assert.Contains("GoodbyeDescription", Texts());
+		Assert.Contains("Abandon Rocky? It will leave your coop for good.", Texts());
 		Do("tap btn_valid");
 		ToCoop();
 		Assert.Equal(4, ChickenManager.GetHighMoney());

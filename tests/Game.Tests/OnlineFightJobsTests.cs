@@ -133,7 +133,7 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		AliceOnHub(Chicken("Alix", 15, 10), Chicken("Bobby", 14, 10));
 		ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.category] = 2;
 		Do("tap btn_go_arenes", "tap btn_multi_death");
-		Assert.Contains("MustGrow", Texts());
+		Assert.Contains("Your chicken must grow up before it can take this fight.", Texts());
 		Do("tap btn_valid");
 		ChickenManager.Instance.CurrentChicken.m_stats[ChickenStat.category] = 3;
 		Do("tap btn_go_arenes", "tap btn_multi_death", "tap btn_defi_ami", "wait 1", "tap mc_ligne_facebook_defi_01", "tap btn_affronter");
@@ -170,7 +170,7 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		AliceOnHub(Chicken("Alix", 15, 60), Chicken("Bobby", 15, 5));
 		FifteenSubscribed();
 		Do("tap btn_tounois", "wait 1");
-		Assert.Contains("askForTournamentSubscription", Texts());
+		Assert.Contains("Enter your chicken in the next tournament?", Texts());
 		Do("tap btn_valid", "wait 1");
 		Assert.Equal("MenuTournament", Top());
 		Assert.Contains(ChickenManager.Instance.m_tournamentChickens.Values, c => c.m_name == "Alix");
@@ -189,7 +189,7 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Assert.Equal("PopupVictory", Top());
 		Assert.Equal("Alix", ChickenManager.Instance.m_ChickenPlayer.m_name);
 		Do("tap btn_retour_poulailler", "tap btn_tounois", "wait 1");
-		Assert.Contains("TournamentENDED", Texts());
+		Assert.Contains("The tournament is over. Winner: ", Texts());
 		Do("tap btn_valid");
 		Assert.Equal("MenuTournament", Top());
 		Do("tap btn_quit", "wait 1");

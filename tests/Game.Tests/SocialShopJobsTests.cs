@@ -70,7 +70,7 @@ public class SocialShopJobsTests : OnlineJobsTest
 		Do("tap btn_achat_plume", "tap btn_achat_more_oeuf01");
 		Assert.Equal("PopupConfirmPrice", Top());
 		Do("tap btn_valid", "wait 1");
-		Assert.Contains("PaymentError", Texts());
+		Assert.Contains("The payment did not go through.", Texts());
 		Assert.Equal(500, ChickenManager.GetLowMoney());
 
 		StoreKitManager.CompletePurchaseForTest("com.example.chickenfighters.001");
@@ -100,7 +100,7 @@ public class SocialShopJobsTests : OnlineJobsTest
 		ToCoop(Chicken(1, "Kiki"));
 		Do("send BEScene GetPaymentAnswer {\"transactionId\":\"t1\",\"status\":\"completed\",\"products\":\"FB_PRODUCT_ID_DEV_FEATHER_2000|100\"}", "wait 1");
 		Assert.Equal(2500, ChickenManager.GetLowMoney());
-		Assert.Contains("ValidPayment", Texts());
+		Assert.Contains("Your purchase is done.", Texts());
 	}
 
 	[Fact]
@@ -113,7 +113,7 @@ public class SocialShopJobsTests : OnlineJobsTest
 		Server("send_message_text", bob, "id_recever", alice, "type_message", "See you in the arena");
 		ToCoop();
 		LogIn("alice");
-		Assert.Contains("bob :\n@txt__Chat_Text_1@", Texts());
+		Assert.Contains("bob :\nGood fight!", Texts());
 		Do("tap btn_valid", "wait 1");
 		Assert.Contains("bob :\nSee you in the arena", Texts());
 	}
@@ -139,9 +139,9 @@ public class SocialShopJobsTests : OnlineJobsTest
 		Do("tap btn_mon_classement", "wait 1");
 		Assert.Equal(new[] { "Kiki", "carol", "dave" }, Names());
 		Do("tap btn_multi_friendly", "wait 1");
-		Assert.Contains("LEADERBOARDERROR", Texts());
+		Assert.Contains("The leaderboard could not be loaded.", Texts());
 		Do("tap btn_valid", "tap btn_mon_classement", "wait 1");
-		Assert.Contains("leaderboard_no_player_info", Texts());
+		Assert.Contains("No information about this player.", Texts());
 	}
 
 	[Fact]
@@ -243,7 +243,7 @@ public class SocialShopJobsTests : OnlineJobsTest
 		ChickenManager.Instance.inviteCurrentOpponent();
 		for (int i = 0; i < 5 && !Server("get_invitations", bob).Contains("alice"); i++) Do("tap btn_valid", "wait 1");
 		Assert.Contains("alice", Server("get_invitations", bob));
-		Assert.Contains("FriendsInvitationOK", Texts());
+		Assert.Contains("Invitation sent to the owner of Rocky.", Texts());
 	}
 
 	[Fact]

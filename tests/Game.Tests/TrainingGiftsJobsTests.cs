@@ -142,7 +142,7 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "5");
 		string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gifts-test-" + Guid.NewGuid());
 		LogIn(2, "5002", save);
-		Assert.StartsWith("PopupGift: mc_txt_titre: @txt__FreeGifts@ | mc_txt_standard: @txt__ChatMessageFrom@ ann", All());
+		Assert.StartsWith("PopupGift: mc_txt_titre: Gift | mc_txt_standard: From ann", All());
 		Do("tap btn_valid");
 		Assert.Equal("MenuPoulailler", Top());
 		Assert.Equal(1, ChickenManager.Instance.MyHelmets[5].m_nbFree);
