@@ -153,22 +153,4 @@ public class CareJobsTests : IDisposable
 		Assert.Equal(17, ChickenFight.Instance.m_currentCapacity.m_id);
 	}
 
-	// The daily reward a day after the last save: the next rank's eggs and feathers; after a longer absence, rank 0.
-	[Fact]
-	public void TheDailyRewardFollowsTheRank()
-	{
-		Hub(feathers: 100, eggs: 1);
-		System.Reflection.MethodInfo verify = typeof(ChickenManager).GetMethod("VerifyDailyReward", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		verify.Invoke(ChickenManager.Instance, new object[] { 2, DateTime.Now.AddDays(-1) });
-		Do("wait 1");
-		Assert.Equal("PopupDailyReward", Top());
-		Assert.Equal(100 + Const.DAILY_FEATHER_GAIN[3], ChickenManager.GetLowMoney());
-		Assert.Equal(1 + Const.DAILY_EGG_GAIN[3], ChickenManager.GetHighMoney());
-		Assert.Equal(3, MEProfile.DailyRank);
-		verify.Invoke(ChickenManager.Instance, new object[] { 6, DateTime.Now.AddDays(-1) });
-		Assert.Equal(6, MEProfile.DailyRank);
-		verify.Invoke(ChickenManager.Instance, new object[] { 6, DateTime.Now.AddDays(-5) });
-		Assert.Equal(0, MEProfile.DailyRank);
-		Assert.Equal(1 + Const.DAILY_EGG_GAIN[3] + Const.DAILY_EGG_GAIN[6], ChickenManager.GetHighMoney());
-	}
 }

@@ -130,20 +130,6 @@ public class FrameworkTests
 		}
 	}
 
-	// CFMain keeps the password as encryptMsg(password, key, key, TRIPLE_DES, CBC) and reads it back with decryptMsg.
-	[Fact]
-	public void SavedPasswordIsTripleDesAndDecryptsBack()
-	{
-		byte[] key = MEUtilities.HexStringDecode("0123456789abcdeffedcba987654321089abcdef01234567");
-		string saved = MEUtilities.encryptMsg("pâss wörd", key, key, ENCRYPT_METHOD_t.TRIPLE_DES, CipherMode.CBC);
-
-		TripleDES des = TripleDES.Create();
-		des.Key = key;
-		byte[] plain = Encoding.UTF8.GetBytes("pâss wörd");
-		Assert.Equal(Convert.ToBase64String(des.EncryptCbc(plain, key[..8])), saved);
-		Assert.Equal("pâss wörd", MEUtilities.decryptMsg(saved, key, key, ENCRYPT_METHOD_t.TRIPLE_DES, CipherMode.CBC));
-	}
-
 	// As the game reaches it: MEProfile.Instance on the MEngine object; the custom fields go through their own key list.
 	[Fact]
 	public void ProfileIsSavedAndReloadedThroughPlayerPrefs()

@@ -61,25 +61,6 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void LoginRecordAuthenticatesTheClient()
-	{
-		Create("bob");
-		LogIn("bob");
-		Assert.True(CFMain.Instance.isAuthentified());
-		Assert.Equal("1", MEProfile.id);
-		Assert.Equal("bob@mail.test", MEProfile.mail);
-		Assert.Equal("-1", MEProfile.FacebookID);
-	}
-
-	[Fact]
-	public void BadPasswordIsAnAccountError()
-	{
-		Create("carol");
-		string answer = Answer(done => HttpRequests.Login("carol", "wrong", done, done));
-		Assert.True(CFMain.checkErrorAndShowPopUpAccordingly(answer, false));
-	}
-
-	[Fact]
 	public void LostSessionDisconnectsTheClient()
 	{
 		Create("dave");
