@@ -42,6 +42,10 @@ public class GameServer
 	// CHICKEN_PRODUCT_ID order: enum, real price, feather price, egg price.
 	static readonly string[] Packs = { "0\u0002\u00020.99\u00020\u00020", "1\u0002\u00021.99\u00020\u00020", "2\u0002\u00024.99\u00020\u00020", "3\u0002\u00020.99\u00020\u00020", "4\u0002\u00021.99\u00020\u00020", "5\u0002\u00029.99\u00020\u00020", "6\u0002\u000219.99\u00020\u00020", "7\u0002\u00020\u00020\u000250", "8\u0002\u00020\u00020\u000250", "9\u0002\u00020\u00020\u000230" };
 
+	// The catalogue's weapons (type 0): equipItem files them as <weapon>, the helmets and armours as <accessory>.
+	static readonly HashSet<string> Weapons = new HashSet<string>(Catalogue().GetElementsByTagName("accessory").Cast<XmlElement>().Where(a => a.GetAttribute("type") == "0").Select(a => a.GetAttribute("id")));
+	static XmlDocument Catalogue() { XmlDocument d = new XmlDocument(); d.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources/xml/Accessory.xml")); return d; }
+
 	readonly object m_lock = new object();
 	readonly XmlDocument m_doc = new XmlDocument();
 	readonly List<Account> m_accounts = new List<Account>();
@@ -173,6 +177,12 @@ public class GameServer
 			case "update_last_match":
 				if (!mine) return "error";
 				Set(chicken, command == "update_last_match" ? "last_match" : "last_evolution_timestamp", command == "update_last_match" ? F(f, "date_match") : DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
+				return Saved(me);
+			case "equipItem":
+				if (!mine) return "error";
+				XmlElement item = m_doc.CreateElement(Weapons.Contains(F(f, "id_accessory")) ? "weapon" : "accessory");
+				item.SetAttribute("id", F(f, "id_accessory"));
+				chicken.AppendChild(item);
 				return Saved(me);
 			case "unEquipItem":
 				if (!mine) return "error";
