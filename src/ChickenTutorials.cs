@@ -308,6 +308,9 @@ public class ChickenTutorials : MonoBehaviour
 
                 switch ((TutoType)LastSlideType)
                 {
+                    case TutoType.EVOLVE_EGG:
+                        Instance.LaunchTutoSlides(TutoType.MAIN_PAGE, 0);
+                        break;
                     case TutoType.EVOLVE_YOUNG:
                         Instance.LaunchTutoSlides(TutoType.RELOOK, 0);
                         break;
