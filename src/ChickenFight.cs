@@ -653,7 +653,7 @@ public class ChickenFight : MonoBehaviour {
 			ChickenManager.Instance.UpdateChickenProfile();
 			return MEData.LoadXML(xmlOutput, false);
 		} else {
-			ChickenManager.Instance.ParticipateFight();
+			ChickenManager.Instance.ParticipateFight(true);
 			ChickenAds.trackPlayMatchEventWithFlurry(SelectOpponent.Instance.m_currentFightType, win);
 			StartFight(MEData.LoadXML(xmlOutput, false));
 		}

@@ -2040,12 +2040,10 @@ public class ChickenManager: MonoBehaviour {
 		toSet.Add(ChickenStat.fatigue, CurrentChicken.m_stats[ChickenStat.fatigue]);
 		toSet.Add(ChickenStat.moral, CurrentChicken.m_stats[ChickenStat.moral]);
 		
+		if(a_local)
+			UpdateChickenProfile(false, false);
 		HttpRequests.setCaracteristics(CurrentChicken.ID, toSet, (a_result) =>{
 			Debug.Log(a_result);
-			if(a_local)
-			{
-				Instance.UpdateChickenProfile(false, false);
-			}
 			}, (a_error) => {
             });
 	}

@@ -274,6 +274,7 @@ public class EatThemAll : MiniGameBase
 		{
             chicken.AffectStat(ChickenStat.moral, foodWin, false);
             chicken.AffectStat(ChickenStat.intelligence, intelligenceWin, false);
+            ChickenManager.Instance.UpdateChickenProfile(false, false);
 		}
         SoundManager.Instance.StopSFX("123Go");
 	}

@@ -506,6 +506,7 @@ public class RunChickenRun : MiniGameBase
 		if (currentChicken != null) {
 			currentChicken.AffectStat(ChickenStat.fatigue, m_energyWin);
 			currentChicken.AffectStat(ChickenStat.speed, m_speedWin);
+			ChickenManager.Instance.UpdateChickenProfile(false, false);
 		}
 	}
 
