@@ -3411,8 +3411,8 @@ public class ChickenManager: MonoBehaviour {
 	public void EquipShopAccessory(int a_id, Chicken _chickenToEquip)
 	{
 		_chickenToEquip.processEquipmentFeedback();
-        DesequipGivenAccessoryFromGivenChicken(_chickenToEquip.AddAccessoryToList(a_id, false), _chickenToEquip);
 		UseAccessory(a_id);
+        DesequipGivenAccessoryFromGivenChicken(_chickenToEquip.AddAccessoryToList(a_id, false), _chickenToEquip);
 	}
 	
     public void DesequipGivenAccessoryFromGivenChicken(int _id, Chicken _chickenToDesequip)
@@ -3420,8 +3420,8 @@ public class ChickenManager: MonoBehaviour {
         if (_id != -1)
 		{
 			_chickenToDesequip.processEquipmentFeedback();
-            _chickenToDesequip.RemoveAccesoryFromList(_id, true);
             FreeAccessory(_id);
+            _chickenToDesequip.RemoveAccesoryFromList(_id, true);
         }
         else
         {
