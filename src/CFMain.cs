@@ -1046,7 +1046,7 @@ public class CFMain : MonoBehaviour
 		_config.OnAnswer = ManageGift;
 		_config.displayTime = -1;
 		
-		GUIManager.OpenPopup(GUIConstants.PopupType.Gift, false, new System.Object[] {_config, _giftID});	
+		PopupManager.instance.AddInterfaceLater((int)GUIConstants.PopupType.Gift, 0.1, _config, _giftID);	
 	}
 	
 	
