@@ -1009,6 +1009,8 @@ public class CFMain : MonoBehaviour
 			}
 		}
 		
+		if (m_friendGiftList.Count > 0)
+			ChickenManager.Instance.UpdateChickenProfile(false, false);
 		ManageGift(false);
 	}
 	

@@ -1172,13 +1172,13 @@ public class ChickenManager: MonoBehaviour {
 				ids.Add(pair.Key);
 			}
 		}
-		if(ids.Count>0)
+		if(a_withMoney == true)
+		{
+			ActualiseMoney(true);
+		}
+		if(ids.Count>0 || a_withMoney)
 		{
 			HttpRequests.EraseAccessoryList(ids, (string a_result) => {
-				if(a_withMoney == true)
-				{
-					ActualiseMoney(true);
-				}
 				}, (string a_error) => {
             	});
 		}
@@ -1188,7 +1188,9 @@ public class ChickenManager: MonoBehaviour {
 	{
 		if(CFMain.Instance.isAuthentified())
 		{
-			
+			// the local money and accessories go first: the distant reload below resets them
+			if(!a_onlyChicken)
+				UpdateAccessoriesOnServer(true);
 
 			string chickenList = MEProfile.GetCustom("Chicken");
 			
@@ -1198,7 +1200,6 @@ public class ChickenManager: MonoBehaviour {
 			HttpRequests.EraseChickenList(parameters, (string a_result) => {
 				if(!a_onlyChicken)
 				{
-					UpdateAccessoriesOnServer(true);
 					EraseFromDistantSave(false, GUIConstants.MenuType.Poulailler);
 				}
 				}, (string a_error) => {
@@ -3405,6 +3406,8 @@ public class ChickenManager: MonoBehaviour {
             dico[_accessoryId].m_nbFree--;
             dico[_accessoryId].m_nbTotal--;
         }
+        UpdateChickenProfile(true, false);
+        UpdateAccessoriesOnServer(true);
     }
 
     // if you feed a chick he needs an accessory before ?
