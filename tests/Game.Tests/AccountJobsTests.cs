@@ -128,13 +128,16 @@ public class AccountJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job4_CreatedAccountUploadsTheLocalSave()
 	{
-		Start(Local("Rita"));
+		Start(Local("Rita").Concat(new[] { "PROFILE_MONEY", "500" }).ToArray());
 		Do("tap btn_start", "wait 2", "tap btn_valid", "tap btn_creation_compte", "type dave", "tap btn_entrer_email", "type dave@mail.test",
 			"tap btn_mdp", "type secret", "tap btn_confirm_mdp", "type secret", "tap btn_creation_compte", "wait 3");
 		Assert.True(CFMain.Instance.isAuthentified());
 		Assert.StartsWith("MenuPoulailler", All());
 		Assert.Contains("name=\"Rita\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid));
 		Assert.True(ChickenManager.Instance.CurrentChicken.ID > 0);
+		// the offline feathers, with no accessory free, reach the account and stay shown
+		Assert.Equal("0\u0001500", Server("get_money", "sessid", MEServerDialog.m_sessid));
+		Assert.Equal(500, ChickenManager.GetLowMoney());
 	}
 
 	// Job 9 online: the egg the server creates is named in the creation screen and reaches the hub, without a level-up.

@@ -29,6 +29,12 @@ public class CareJobsTests : IDisposable
 		PlayerPrefs.SetString("PROFILE_CUSTOM_Chicken", "<root><chicken id=\"0\" category=\"" + category + "\" evolved=\"" + category
 			+ "\" level=\"1\" last_level=\"1\" HP=\"25\" currentHP=\"25\" strength=\"6\" stamina=\"6\" weight=\"100\" moral=\"50\""
 			+ " intelligence=\"6\" speed=\"6\" agility=\"6\" fatigue=\"5\" name=\"Cocotte\" rgbSkin=\"FFAA00\" rgbEyes=\"0000FF\"/></root>");
+		return Start();
+	}
+
+	// The start, on the save folder as it is, up to the chicken's hub (run again: a restart).
+	static Chicken Start()
+	{
 		Scene.Build();
 		foreach (string command in new[] { "wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2", "tap btn_choice", "wait 1" })
 			Program.Command(command);
@@ -88,6 +94,14 @@ public class CareJobsTests : IDisposable
 		Do("tap btn_equiper");
 		Assert.Equal(5, chicken.GetActualAccessory(typeAccessory.HELMET));
 		Assert.Equal(0, ChickenManager.Instance.MyHelmets[5].m_nbFree);
+		// A restart finds the worn cap and its counts (free, total), then the cap taken off.
+		EngineLoop.Reset();
+		Assert.Equal(5, Start().GetActualAccessory(typeAccessory.HELMET));
+		Assert.Equal((0, 1), (ChickenManager.Instance.MyHelmets[5].m_nbFree, ChickenManager.Instance.MyHelmets[5].m_nbTotal));
+		Do("tap btn_equipement", "tap btn_casque", "tap btn_desequiper");
+		EngineLoop.Reset();
+		Assert.Equal(-1, Start().GetActualAccessory(typeAccessory.HELMET));
+		Assert.Equal((1, 1), (ChickenManager.Instance.MyHelmets[5].m_nbFree, ChickenManager.Instance.MyHelmets[5].m_nbTotal));
 	}
 
 	[Fact]

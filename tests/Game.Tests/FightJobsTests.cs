@@ -66,8 +66,15 @@ public class FightJobsTests : IDisposable
 		Assert.Equal(500 + int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
 		Assert.Equal(int.Parse(Text("mc_txt_recompense_xp")), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
 		Assert.Equal(Const.ENERGY_MAX - 1, ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false));
+		int xp = int.Parse(Text("mc_txt_recompense_xp"));
 		Program.Command("tap btn_retour_poulailler");
 		Assert.Equal("MenuEcranPerso", Top());
+		// a restart on the same save folder finds the fight's xp and fatigue
+		EngineLoop.Reset();
+		Scene.Build();
+		foreach (string command in new[] { "wait 1", "tap btn_start", "wait 1", "tap btn_retour", "wait 1" })
+			Program.Command(command);
+		Assert.Equal((xp, Const.ENERGY_MAX - 1), (ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false)));
 	}
 
 	[Fact]

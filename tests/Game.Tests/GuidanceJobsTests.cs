@@ -92,6 +92,14 @@ public class GuidanceJobsTests : IDisposable
 		Assert.Contains("Your chicken's page", Texts());
 		Command("tap btn_valid");
 		Assert.Contains("Growing up", Texts());
+
+		// Read after the hatch: a restart takes the young chicken's hub back to its first slide.
+		PlayerPrefs.Save();
+		Start();
+		ToCoop();
+		foreach (string c in new[] { "tap btn_choice", "tap btn_valid", "tap btn_valid" }) Command(c);
+		Assert.IsType<MenuEcranPerso>(Open()[1]);
+		Assert.Contains("Your chicken's page", Texts());
 	}
 
 	[Fact]

@@ -22,6 +22,12 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		PlayerPrefs.SetString("PROFILE_CUSTOMDATALIST", "Chicken");
 		PlayerPrefs.SetString("PROFILE_CUSTOM_Chicken", "<root><chicken id=\"0\" category=\"2\" evolved=\"2\" level=\"1\" last_level=\"1\" moral=\"50\""
 			+ " intelligence=\"6\" speed=\"6\" fatigue=\"2\" name=\"Cocotte\" rgbSkin=\"FFAA00\" rgbEyes=\"0000FF\"/></root>");
+		return Restart();
+	}
+
+	// The start again on the same save folder, up to the hub, offline.
+	static Chicken Restart()
+	{
 		Scene.Build();
 		Do("wait 1", "tap btn_start", "wait 2", "tap btn_retour", "wait 2", "tap btn_choice", "wait 1");
 		return ChickenManager.Instance.CurrentChicken;
@@ -91,6 +97,9 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Assert.Equal(6 + gains[1], chicken.GetStat(ChickenStat.speed, false));
 		Do("tap btn_retour");
 		Assert.Equal("MenuTraining", Top());
+		EngineLoop.Reset();
+		chicken = Restart();
+		Assert.Equal((2 + gains[0], 6 + gains[1]), (chicken.GetStat(ChickenStat.fatigue, false), chicken.GetStat(ChickenStat.speed, false)));
 	}
 
 	// Every barrier the chicken runs into slows it back down: without a jump the race ends at the least gains.
@@ -116,6 +125,9 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Assert.Equal(6 + gains[1], chicken.GetStat(ChickenStat.intelligence, false));
 		Do("tap btn_retour");
 		Assert.Equal("MenuTraining", Top());
+		EngineLoop.Reset();
+		chicken = Restart();
+		Assert.Equal((50 + gains[0], 6 + gains[1]), (chicken.GetStat(ChickenStat.moral, false), chicken.GetStat(ChickenStat.intelligence, false)));
 	}
 
 	[Fact]
@@ -125,12 +137,19 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		string ben = Account("ben", "5002");
 		Environment.SetEnvironmentVariable("FB_FRIENDS", "5002=Ben");
 		LogIn(1, "5001");
-		Do("tap btn_choice", "tap btn_equipement", "tap btn_casque", "tap btn_achat", "tap btn_desequiper", "tap btn_offrir", "wait 2");
+		Do("tap btn_choice", "tap btn_equipement", "tap btn_casque", "tap btn_achat");
+		// the cap worn is worn on the server's chicken too (equipItem)
+		Until(() => Server("get_chickens", "sessid", MEServerDialog.m_sessid).Contains("<accessory id=\"5\" />"));
+		Assert.Contains("<accessory id=\"5\" />", Server("get_chickens", "sessid", MEServerDialog.m_sessid));
+		Do("tap btn_desequiper", "tap btn_offrir", "wait 2");
 		Assert.Equal("MenuFriendsFacebook", Top());
 		Do("tap mc_ligne_facebook_01");
 		Assert.StartsWith("PopupGeneric: mc_txt_titre: Cadeau envoye", All());
 		Assert.Equal(0, ChickenManager.Instance.MyHelmets[5].m_nbTotal);
 		Assert.Equal("<gifts><gift gift_id=\"5\" sender_name=\"ann\" /></gifts>", Server("get_gifts", "sessid", ben));
+		// the account no longer holds it, though nothing is left free
+		Until(() => Server("getAvailableItems", "sessid", MEServerDialog.m_sessid) == "");
+		Assert.Equal("", Server("getAvailableItems", "sessid", MEServerDialog.m_sessid));
 	}
 
 	// The gift shows at the next log-in and is added to the inventory; the server hands it over once.
@@ -140,12 +159,17 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		string ann = Account("ann", "5001");
 		Account("ben", "5002");
 		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "5");
+		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "8");
 		string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gifts-test-" + Guid.NewGuid());
 		LogIn(2, "5002", save);
 		Assert.StartsWith("PopupGift: mc_txt_titre: @txt__FreeGifts@ | mc_txt_standard: @txt__ChatMessageFrom@ ann", All());
-		Do("tap btn_valid");
+		// each gift's popup in turn
+		Do("tap btn_valid", "wait 1");
+		Assert.StartsWith("PopupGift: ", All());
+		Do("tap btn_valid", "wait 1");
 		Assert.Equal("MenuPoulailler", Top());
-		Assert.Equal(1, ChickenManager.Instance.MyHelmets[5].m_nbFree);
+		Assert.Equal((1, 1), (ChickenManager.Instance.MyHelmets[5].m_nbFree, ChickenManager.Instance.MyArmors[8].m_nbFree));
+		Assert.Equal("5\u00018", Server("getAvailableItems", "sessid", MEServerDialog.m_sessid));
 		LogIn(2, "5002", save);
 		Assert.Equal("MenuPoulailler", Top());
 	}
