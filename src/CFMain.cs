@@ -1010,6 +1010,8 @@ public class CFMain : MonoBehaviour
 			}
 		}
 		
+		if (m_friendGiftList.Count > 0)
+			ChickenManager.Instance.UpdateChickenProfile(false, false);
 		ManageGift(false);
 	}
 	
@@ -1047,7 +1049,7 @@ public class CFMain : MonoBehaviour
 		_config.OnAnswer = ManageGift;
 		_config.displayTime = -1;
 		
-		GUIManager.OpenPopup(GUIConstants.PopupType.Gift, false, new System.Object[] {_config, _giftID});	
+		PopupManager.instance.AddInterfaceLater((int)GUIConstants.PopupType.Gift, 0.1, _config, _giftID);	
 	}
 	
 	

@@ -1172,13 +1172,13 @@ public class ChickenManager: MonoBehaviour {
 				ids.Add(pair.Key);
 			}
 		}
-		if(ids.Count>0)
+		if(a_withMoney == true)
+		{
+			ActualiseMoney(true);
+		}
+		if(ids.Count>0 || a_withMoney)
 		{
 			HttpRequests.EraseAccessoryList(ids, (string a_result) => {
-				if(a_withMoney == true)
-				{
-					ActualiseMoney(true);
-				}
 				}, (string a_error) => {
             	});
 		}
@@ -1188,7 +1188,9 @@ public class ChickenManager: MonoBehaviour {
 	{
 		if(CFMain.Instance.isAuthentified())
 		{
-			
+			// the local money and accessories go first: the distant reload below resets them
+			if(!a_onlyChicken)
+				UpdateAccessoriesOnServer(true);
 
 			string chickenList = MEProfile.GetCustom("Chicken");
 			
@@ -1198,7 +1200,6 @@ public class ChickenManager: MonoBehaviour {
 			HttpRequests.EraseChickenList(parameters, (string a_result) => {
 				if(!a_onlyChicken)
 				{
-					UpdateAccessoriesOnServer(true);
 					EraseFromDistantSave(false, GUIConstants.MenuType.Poulailler);
 				}
 				}, (string a_error) => {
@@ -2043,12 +2044,10 @@ public class ChickenManager: MonoBehaviour {
 		toSet.Add(ChickenStat.fatigue, CurrentChicken.m_stats[ChickenStat.fatigue]);
 		toSet.Add(ChickenStat.moral, CurrentChicken.m_stats[ChickenStat.moral]);
 		
+		if(a_local)
+			UpdateChickenProfile(false, false);
 		HttpRequests.setCaracteristics(CurrentChicken.ID, toSet, (a_result) =>{
 			Debug.Log(a_result);
-			if(a_local)
-			{
-				Instance.UpdateChickenProfile(false, false);
-			}
 			}, (a_error) => {
             });
 	}
@@ -3410,14 +3409,16 @@ public class ChickenManager: MonoBehaviour {
             dico[_accessoryId].m_nbFree--;
             dico[_accessoryId].m_nbTotal--;
         }
+        UpdateChickenProfile(true, false);
+        UpdateAccessoriesOnServer(true);
     }
 
     // if you feed a chick he needs an accessory before ?
 	public void EquipShopAccessory(int a_id, Chicken _chickenToEquip)
 	{
 		_chickenToEquip.processEquipmentFeedback();
-        DesequipGivenAccessoryFromGivenChicken(_chickenToEquip.AddAccessoryToList(a_id, false), _chickenToEquip);
 		UseAccessory(a_id);
+        DesequipGivenAccessoryFromGivenChicken(_chickenToEquip.AddAccessoryToList(a_id, false), _chickenToEquip);
 	}
 	
     public void DesequipGivenAccessoryFromGivenChicken(int _id, Chicken _chickenToDesequip)
@@ -3425,8 +3426,8 @@ public class ChickenManager: MonoBehaviour {
         if (_id != -1)
 		{
 			_chickenToDesequip.processEquipmentFeedback();
-            _chickenToDesequip.RemoveAccesoryFromList(_id, true);
             FreeAccessory(_id);
+            _chickenToDesequip.RemoveAccesoryFromList(_id, true);
         }
         else
         {
