@@ -665,15 +665,15 @@ public class Chicken
 
 	/// <summary>
 	/// Sends the server what differs between this chicken and a_server, the server's copy: name,
-	/// parts and colours, stats, abilities, last evolution date and worn equipment.
+	/// parts, colours and validated category, stats, abilities, last evolution date and worn equipment.
 	/// </summary>
 	public void UpdateStatsOnServer(Chicken a_server)
 	{
 		if(a_server.m_name != m_name)
 			HttpRequests.setChickenName(ID, m_name, Ignore, Ignore);
 		if(a_server.m_skin != m_skin || a_server.m_eyes != m_eyes || a_server.m_beak != m_beak || a_server.m_comb != m_comb || a_server.m_paws != m_paws
-		   || a_server.m_typeBeak != m_typeBeak || a_server.m_typePaws != m_typePaws || a_server.m_typeComb != m_typeComb)
-			HttpRequests.setGraphicsCaract(ID, Set(m_skin), Set(m_eyes), Set(m_beak), Set(m_comb), Set(m_paws), m_typeBeak, m_typePaws, m_typeComb, Ignore, Ignore);
+		   || a_server.m_typeBeak != m_typeBeak || a_server.m_typePaws != m_typePaws || a_server.m_typeComb != m_typeComb || a_server.m_evolved != m_evolved)
+			HttpRequests.setGraphicsCaract(ID, Set(m_skin), Set(m_eyes), Set(m_beak), Set(m_comb), Set(m_paws), m_typeBeak, m_typePaws, m_typeComb, m_evolved, Ignore, Ignore);
 
 		Dictionary<ChickenStat, int> changed = new Dictionary<ChickenStat, int>();
 		foreach(KeyValuePair<ChickenStat, int> pair in m_stats)

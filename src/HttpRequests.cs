@@ -838,7 +838,7 @@ public class HttpRequests : MonoBehaviour {
 			, json);
 	}
 	
-	public static void setGraphicsCaract(int a_my_chicken_id, string rgbSkin, string rgbEyes, string rgbBeak, string rgbComb, string rgbPaws, int beak, int paws, int comb, Action<string> a_handler, Action<string> a_handlerError){
+	public static void setGraphicsCaract(int a_my_chicken_id, string rgbSkin, string rgbEyes, string rgbBeak, string rgbComb, string rgbPaws, int beak, int paws, int comb, int evolved, Action<string> a_handler, Action<string> a_handlerError){
 		
 		if(CFMain.Instance.isAuthentified() == false){
 			a_handlerError("must_be_auth_to_perform");
@@ -856,6 +856,7 @@ public class HttpRequests : MonoBehaviour {
 		if (beak >= 0) json.Add("beak", beak.ToString());
 		if (paws >= 0) json.Add("paws", paws.ToString());
 		if (comb >= 0) json.Add("comb", comb.ToString());
+		json.Add("evolved", evolved.ToString());
 
 		
 		MEServerDialog.Instance.computeCommand(

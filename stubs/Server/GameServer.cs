@@ -156,7 +156,7 @@ public class GameServer
 				return Saved(me);
 			case "set_category":
 				if (!mine) return "error";
-				foreach (string key in new[] { "rgbSkin", "rgbEyes", "rgbPaws", "rgbBeak", "rgbComb", "beak", "paws", "comb" })
+				foreach (string key in new[] { "rgbSkin", "rgbEyes", "rgbPaws", "rgbBeak", "rgbComb", "beak", "paws", "comb", "evolved" })
 					if (f.ContainsKey(key)) Set(chicken, key, f[key]);
 				return Saved(me);
 			case "set_name":

@@ -150,6 +150,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Do("tap btn_encart_name", "type Rocky", "tap btn_valid", "tap btn_valid", "tap btn_valid", "wait 2");
 		Assert.Equal(new[] { "PopupEclosionEgg", "MenuEcranPerso" }, Open());
 		Assert.Contains("name=\"Rocky\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid, "id_chickens", ChickenManager.Instance.CurrentChicken.ID.ToString()));
+		Assert.Contains("evolved=\"0\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid, "id_chickens", ChickenManager.Instance.CurrentChicken.ID.ToString()));
 	}
 
 	[Fact]
