@@ -101,6 +101,10 @@ public class MenuEvolution : MenuBase
         m_colorsMenu = _encartCusto.gameObject.AddSafeComponent<SousMenuColors>();
         m_colorsMenu.SetResultClip(_encartCusto.FindByTag(ENCART_RESULT_COLOR).transform.parent.GetComponent<UMovieClipElement>());
 
+        // The part editor starts from the chicken's own parts, which validating copies back.
+        Chicken _chicken = ChickenManager.Instance.CurrentChicken;
+        MembersChicken.InitEditor(_chicken.m_typeBeak, _chicken.m_typeComb, _chicken.m_typePaws);
+
         // With nothing selected yet, the body is edited by default so the colour lookup below has
         // a real member.
         if (MembersChicken.m_currentMember == typeMember.NONE)

@@ -93,7 +93,7 @@ public class CoopJobsTests : IDisposable
 	[Fact]
 	public void Job11GrowsIntoATeenWhoseBeakIsChosenAndSaved()
 	{
-		ToCoop(Growing(0));
+		ToCoop(Growing(0) + " comb=\"2\"");
 		Do("tap btn_choice");
 		Assert.Equal(Category.TEEN, Current.CATEGORY);
 		Do("tap btn_retour", "tap btn_choice");
@@ -103,6 +103,7 @@ public class CoopJobsTests : IDisposable
 		ToCoop();
 		Assert.True(Current.HasAlreadyEvolved(Category.TEEN));
 		Assert.Equal(1, Current.m_typeBeak);
+		Assert.Equal(2, Current.m_typeComb);
 	}
 
 	[Fact]
