@@ -234,6 +234,8 @@ public class Chicken
 			value = Mathf.Clamp(value, 0, Const.STAT_MAX); break;
 		}
 		m_stats[a_stat] = value;
+		if(a_stat == ChickenStat.xp)
+			CheckLvlUp(false);	// the xp won turns into levels, whose bonus is then pending
 		SetAccessories(a_feedback);
 	}
 

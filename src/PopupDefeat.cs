@@ -71,6 +71,7 @@ public class PopupDefeat : PopupBase
     {
         CloseInterface();
         GUIManager.GotoMenu(GUIConstants.MenuType.Main);
+        ChickenManager.Instance.CheckLvlUp();
         return true;
     }
 }

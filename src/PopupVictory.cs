@@ -159,6 +159,7 @@ public class PopupVictory : PopupBase
 		// Leaves the fight before opening the main menu, which the new fight path does not do.
 		ChickenFight.Instance.QuitFight();
 		GUIManager.GotoMenu(GUIConstants.MenuType.Main);
+		ChickenManager.Instance.CheckLvlUp();
 		return true;
 	}
 }

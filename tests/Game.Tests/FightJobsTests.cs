@@ -11,10 +11,10 @@ public class FightJobsTests : IDisposable
 	public void Dispose() { EngineLoop.Reset(); }
 
 	// A saved chicken of the given strength, grown enough to fight (a teen, its look chosen, rested).
-	static string SavedChicken(int id, int level, int hp, int strength, int category = 2)
+	static string SavedChicken(int id, int level, int hp, int strength, int category = 2, int xp = 0)
 	{
 		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-		return "<chickens><chicken id=\"" + id + "\" category=\"" + category + "\" level=\"" + level + "\" last_level=\"" + level + "\" HP=\"" + hp + "\" currentHP=\"" + hp
+		return "<chickens><chicken id=\"" + id + "\" category=\"" + category + "\" level=\"" + level + "\" last_level=\"" + level + "\" xp=\"" + xp + "\" HP=\"" + hp + "\" currentHP=\"" + hp
 			+ "\" strength=\"" + strength + "\" stamina=\"" + strength + "\" speed=\"10\" agility=\"10\" intelligence=\"8\" weight=\"100\" moral=\"80\" fatigue=\"10\""
 			+ " creation_timestamp=\"" + (now - 300000) + "\" last_evolution_timestamp=\"" + (now - 100000) + "\" rest_timestamp=\"" + now
 			+ "\" name=\"Cocotte\" evolved=\"" + category + "\" rgbSkin=\"FFFFFF\" rgbEyes=\"000000\"/></chickens>";
@@ -59,15 +59,17 @@ public class FightJobsTests : IDisposable
 	[Fact]
 	public void Job28And29_WonSingleFightCreditsTheShownRewardOnceAndGoesBackToTheHub()
 	{
-		ToHub(SavedChicken(1, 5, 40, 10));
+		ToHub(SavedChicken(1, 5, 40, 10, xp: 149));
 		SingleFight(true);
 		Assert.Equal("PopupVictory", Top());
 		Assert.True(ChickenFight.m_opp_HP <= 0 && ChickenFight.m_HP > 0);
 		Assert.Equal(500 + int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
-		Assert.Equal(int.Parse(Text("mc_txt_recompense_xp")), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
+		Assert.Equal(149 + int.Parse(Text("mc_txt_recompense_xp")), ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
 		Assert.Equal(Const.ENERGY_MAX - 1, ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.fatigue, false));
 		Program.Command("tap btn_retour_poulailler");
-		Assert.Equal("MenuEcranPerso", Top());
+		// the xp won crossed level 6 (job 13): the hub opens with its level-up offer
+		Assert.Equal(new[] { "PopupLvlUp", "MenuEcranPerso" }, Program.Open().Select(o => o.GetType().Name));
+		Assert.Equal(6, ChickenManager.Instance.CurrentChicken.LEVEL);
 	}
 
 	[Fact]
