@@ -1,7 +1,8 @@
 // The start: plays the engine's part for the game's first scene (no scene file exists). It creates the scene's
 // root objects with the game's own classes, sets the serialized fields the code reads, runs the engine stand-in's
 // frame loop and reads typed commands from standard input, one a line:
-//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | wait <seconds> | send <object> <method> [arg] | show | quit
+//   tap <button> | type <text> | key <KeyCode> | click <x> <y> | drag <x1> <y1> <x2> <y2> | wait <seconds> | send <object> <method> [arg]
+//   | show | quit
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +55,7 @@ public static class Program
 			string[] xy = arg.Split(' ');
 			Input.mousePosition = new Vector3(float.Parse(xy[0]), Screen.height - float.Parse(xy[1]), 0);
 			Input.SetMouseButton(0, true); Run(Time.fixedDeltaTime); Input.SetMouseButton(0, false); break;
+		case "drag": Drag(arg.Split(' ').Select(float.Parse).ToArray()); break;
 		case "wait": Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;
 		case "show": Show(); return;
 		case "send": Send(arg.Split(' ', 3)); break; // a message from outside the game (a web page's SendMessage)
@@ -134,6 +136,18 @@ public static class Program
 		if (target == null) { Console.WriteLine("no object " + words[0]); return; }
 		target.SendMessage(words[1], words.Length > 2 ? words[2] : null);
 		if (GameObject.lastMessageResult != null) Console.WriteLine("  returned: " + GameObject.lastMessageResult.ToString().Replace("\n", " | "));
+	}
+
+	// A touch pressed at x1 y1 (GUI coordinates) that moves to x2 y2 over ten frames and lifts there.
+	static void Drag(float[] p)
+	{
+		Vector2 from = new Vector2(p[0], Screen.height - p[1]), to = new Vector2(p[2], Screen.height - p[3]);
+		for (int i = 0; i <= 10; i++)
+		{
+			Input.SetTouches(new Touch { position = Vector2.Lerp(from, to, i / 10f), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
+			Run(Time.fixedDeltaTime);
+		}
+		Input.SetTouches(new Touch { position = to, phase = TouchPhase.Ended });
 	}
 
 	// Presses and releases a button of the top open screen through the calls the picking makes.

@@ -53,5 +53,28 @@ public static class ViewArt
 				if (clip.name == "mc_oeuf_poulet")
 					clip.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "etat_anim", length = 0.5f };
 			}
+		if (view.name == "CLIP_mc_ecran_custo_prefab")
+			ColourBars((UMovieClip)view.GetComponent<UMovieClip>().FindByTag("mc_encart_custo"));
+	}
+
+	// The custo screen's colour bars (SousMenuColors): each bar's ends, mc_debut_* and mc_fin_* (GUI x 312 and 712; the
+	// hue bar at GUI y 600, the white/black bar at 650), and between them the bar's surface on layer 13 (the menus'
+	// picking layer), one unit in front as a button's collider, which the view's z scale of 5 puts 5 units from the
+	// camera: a touch on it picks the bar, and the knob follows the touch's x along it.
+	static void ColourBars(UMovieClip encart)
+	{
+		Camera camera = GameObject.FindGameObjectWithTag("BulkyCamera").GetComponent<Camera>();
+		foreach ((string bar, float y) in new[] { ("multi", 600f), ("nb", 650f) })
+		{
+			UMovieClip clip = (UMovieClip)encart.FindByTag("btn_barre_" + bar);
+			Vector3 start = camera.ScreenToWorldPoint(new Vector3(312, Screen.height - y, 5)), end = camera.ScreenToWorldPoint(new Vector3(712, Screen.height - y, 5));
+			clip.FindByTag("mc_debut_" + bar).transform.position = new Vector3(start.x, start.y, 1);
+			clip.FindByTag("mc_fin_" + bar).transform.position = new Vector3(end.x, end.y, 1);
+			GameObject surface = new GameObject("surface") { layer = 13 };
+			surface.transform.parent = clip.transform;
+			surface.transform.position = new Vector3((start.x + end.x) / 2, start.y, 1);
+			// 20 pixels high
+			surface.AddComponent<BoxCollider>().size = new Vector3(end.x - start.x, (end.x - start.x) / 20, 0);
+		}
 	}
 }

@@ -203,15 +203,17 @@ namespace UnityEngine
         public bool Intersects(Bounds b) { Vector3 a0 = min, a1 = max, b0 = b.min, b1 = b.max; return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z; }
         public void Expand(float f) { size += new Vector3(f, f, f); } public void Expand(Vector3 f) { size += f; }
         public void SetMinMax(Vector3 a, Vector3 b) { size = b - a; center = a + size * 0.5f; }
-        public bool IntersectRay(Ray r) {
-            float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity; Vector3 a = min, b = max;
+        public bool IntersectRay(Ray r) { return IntersectRay(r, out float _); }
+        // dist: how far along the ray it enters the box (0 from inside).
+        public bool IntersectRay(Ray r, out float dist) {
+            float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity; Vector3 a = min, b = max; dist = 0;
             for (int i = 0; i < 3; i++) {
                 float o = r.origin[i], d = r.direction[i];
                 if (Mathf.Abs(d) < 1e-9f) { if (o < a[i] || o > b[i]) return false; continue; }
                 float u = (a[i] - o) / d, v = (b[i] - o) / d; if (u > v) (u, v) = (v, u);
                 t0 = Mathf.Max(t0, u); t1 = Mathf.Min(t1, v); if (t0 > t1) return false;
             }
-            return t1 >= 0;
+            dist = Mathf.Max(t0, 0); return t1 >= 0;
         }
     }
     public struct Ray { public Ray(Vector3 o, Vector3 d) { origin = o; direction = d.normalized; } public Vector3 origin, direction; public Vector3 GetPoint(float d) { return origin + direction * d; } }

@@ -1,5 +1,6 @@
 // Engine stand-in: plays the part of the game engine (Unity 4.x API) for the game's scripts.
-// Area: physics and terrain. Rays hit nothing. Each frame, after FixedUpdate, a plain step moves the bodies
+// Area: physics and terrain. A ray hits the nearest enabled collider's box on its path (RaycastAll finds none).
+// Each frame, after FixedUpdate, a plain step moves the bodies
 // (gravity, velocity, frozen axes), stands a body's solid box on a terrain's ground (the edge's height beyond
 // it), and tells a trigger box and a box it overlaps (one of them on a body) when they start and stop touching
 // (OnTriggerEnter/OnTriggerExit).
@@ -42,7 +43,17 @@ namespace UnityEngine
             if (pair.Item2) pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
         }
         internal static void Reset() { s_touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
-        public static bool Raycast(Ray r, out RaycastHit h) { h = new RaycastHit(); return false; } public static bool Raycast(Ray r, out RaycastHit h, float d) { h = new RaycastHit(); return false; } public static bool Raycast(Ray r, out RaycastHit h, float d, int m) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h, float dist) { h = new RaycastHit(); return false; } public static bool Raycast(Vector3 o, Vector3 d) { return false; } public static bool Raycast(Vector3 o, Vector3 d, float dist) { return false; } public static bool Raycast(Ray r) { return false; } public static bool Raycast(Ray r, float d) { return false; }
+        // The nearest enabled collider on a layer of the mask m whose box the ray enters within d (by default all layers
+        // but Ignore Raycast, 2).
+        public static bool Raycast(Ray r, out RaycastHit h, float d, int m) {
+            h = new RaycastHit();
+            foreach (Object o in EngineLoop.SceneObjects(false))
+                if (o is Collider c && c.enabled && (m & 1 << c.gameObject.layer) != 0 && c.bounds.IntersectRay(r, out float t) && t <= d && (h.collider == null || t < h.distance))
+                    h = new RaycastHit { point = r.GetPoint(t), distance = t, collider = c, transform = c.transform, rigidbody = c.attachedRigidbody };
+            return h.collider != null;
+        }
+        const int Default = ~(1 << 2);
+        public static bool Raycast(Ray r, out RaycastHit h) { return Raycast(r, out h, Mathf.Infinity, Default); } public static bool Raycast(Ray r, out RaycastHit h, float d) { return Raycast(r, out h, d, Default); } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h) { return Raycast(new Ray(o, d), out h); } public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit h, float dist) { return Raycast(new Ray(o, d), out h, dist); } public static bool Raycast(Vector3 o, Vector3 d) { return Raycast(new Ray(o, d), out RaycastHit h); } public static bool Raycast(Vector3 o, Vector3 d, float dist) { return Raycast(new Ray(o, d), out RaycastHit h, dist); } public static bool Raycast(Ray r) { return Raycast(r, out RaycastHit h); } public static bool Raycast(Ray r, float d) { return Raycast(r, out RaycastHit h, d); }
         public static RaycastHit[] RaycastAll(Ray r) { return new RaycastHit[0]; } public static RaycastHit[] RaycastAll(Ray r, float d) { return new RaycastHit[0]; }
     }
     public class Collider : Component {

@@ -98,12 +98,14 @@ public class CoopJobsTests : IDisposable
 		Assert.Equal(Category.TEEN, Current.CATEGORY);
 		Do("tap btn_retour", "tap btn_choice");
 		Assert.Equal("PopupEvolve", Top());
-		Do("tap btn_valid", "tap btn_bec", "tap btn_fleches_barbes02", "tap btn_valid", "tap btn_valid");
+		// the beak's colour: the hue bar dragged from its start to a fifth of the way in (yellow)
+		Do("tap btn_valid", "tap btn_bec", "tap btn_fleches_barbes02", "drag 312 600 400 600", "tap btn_valid", "tap btn_valid");
 		Assert.Equal("MenuEcranPerso", Top());
 		ToCoop();
 		Assert.True(Current.HasAlreadyEvolved(Category.TEEN));
 		Assert.Equal(1, Current.m_typeBeak);
 		Assert.Equal(2, Current.m_typeComb);
+		Assert.Contains("rgbBeak=\"E6FF00\"", MEProfile.GetCustom("Chicken"));
 	}
 
 	[Fact]
