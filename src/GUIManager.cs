@@ -370,9 +370,15 @@ public class GUIManager : MonoBehaviour
 		m_bulkyCamera.SetActive(true);
 		
 		// The screen left and the screen opened raise the page events, as MEMenu's pages do.
-		if (MenuManager.instance.currentInterface != null) MEMenu.Instance.OnPageUnload(((GUIConstants.MenuType)MenuManager.instance.currentInterface.interfaceID).ToString());
+		UnloadBulkyPage();
 		MenuManager.instance.GoToMenu(_typeMenu, _parameters);
 		MEMenu.Instance.OnPageLoad(_typeMenu.ToString());
+	}
+	
+	// The Bulky screen being left raises the page unload event, named after its menu type.
+	private static void UnloadBulkyPage()
+	{
+		if (MenuManager.instance.currentInterface != null) MEMenu.Instance.OnPageUnload(((GUIConstants.MenuType)MenuManager.instance.currentInterface.interfaceID).ToString());
 	}
 	
 	/// <summary>
@@ -441,7 +447,7 @@ public class GUIManager : MonoBehaviour
 	
 	private static void GotoMenuMorphee(string _menuName, int _delay = 0) 
 	{
-		if (MenuManager.instance.currentInterface != null) MEMenu.Instance.OnPageUnload(((GUIConstants.MenuType)MenuManager.instance.currentInterface.interfaceID).ToString());
+		UnloadBulkyPage();
 		MenuManager.instance.CloseCurrentInterface();
 
 		// The camera stays on while a Bulky popup is still open above the MEMenu page.
