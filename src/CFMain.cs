@@ -1022,11 +1022,11 @@ public class CFMain : MonoBehaviour
 		if (m_friendGiftList.Count > 0)
 		{
 			CFMain.FriendGift _gift = m_friendGiftList[0];
+			m_friendGiftList.RemoveAt(0);
 			if (_gift != null)
 			{
 				OpenGiftPopup(_gift.sender, _gift.giftID);
 			}
-			m_friendGiftList.RemoveAt(0);
 		}
 	}
 	

@@ -722,6 +722,8 @@ public class ChickenManager: MonoBehaviour {
 			if(m_chickenList.Count == 0)
 			{
 				ChickenTutorials.Instance.LaunchTutoSlides(TutoType.CREATE);
+				if(a_menuType == GUIConstants.MenuType.Main)
+					a_menuType = GUIConstants.MenuType.Poulailler;
 			}
 		}
 		

@@ -104,7 +104,7 @@ public class AccountJobsTests : OnlineJobsTest
 	}
 
 	[Fact]
-	public void Job2_WrongPasswordAlertsAndAnUnreachableServerOffersToRelog()
+	public void Job2_WrongPasswordAlertsAnUnreachableServerOffersToRelogAndAnAccountWithoutChickensOpensTheCoop()
 	{
 		Account("carol");
 		Start();
@@ -114,6 +114,13 @@ public class AccountJobsTests : OnlineJobsTest
 		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:1");
 		Do("tap btn_valid", "tap btn_connexion_compte", "wait 3");
 		Assert.StartsWith("PopupGeneric: mc_txt_titre: Create an account", All());
+		// on a fresh device, yes to the account's save: it holds no chicken, so the coop opens for the first egg
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:" + m_server.Port);
+		Start();
+		LogIn("carol");
+		Do("tap btn_valid", "wait 3");
+		Assert.Equal(new[] { "PopupGeneric", "MenuPoulailler" }, Open());
+		Assert.Contains("Welcome to the coop", All());
 	}
 
 	[Fact]

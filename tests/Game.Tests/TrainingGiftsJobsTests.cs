@@ -160,6 +160,8 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Account("ben", "5002");
 		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "5");
 		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "8");
+		// a gift with a bad id is skipped
+		Server("give_gift", "sessid", ann, "id_friend", "2", "id_gift", "-1");
 		string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gifts-test-" + Guid.NewGuid());
 		LogIn(2, "5002", save);
 		Assert.StartsWith("PopupGift: mc_txt_titre: Gift | mc_txt_standard: From ann", All());
