@@ -331,7 +331,8 @@ public class GameServer
 	}
 
 	// A fight decided here, from the two chickens' stats, in the fight XML that ChickenFight.ReadFight replays.
-	// Both owners get their benefits; in a death fight the loser dies. Returns the winner's id.
+	// Both owners get their benefits, but a tournament match pays nothing by itself (get_out_tmt pays the winnings);
+	// in a death fight the loser dies. Returns the winner's id.
 	// The player's armed resurrection potion is spent by the fight (as FightBenefits spends it) and, as in
 	// ChickenFight.GenerateActions, brings c0 back once with full HP when an action leaves it at 0; the replay
 	// revives fighter 0 on the same flag and then shows the HP written in the next actions.
@@ -369,6 +370,7 @@ public class GameServer
 		{
 			int oppLevel = Int(c[1 - i], "level", 1);
 			int xp = i == w ? 10 + 2 * oppLevel : 3, feathers = i == w ? 20 * oppLevel : 5, rip = fightType == 2 && i != w ? 1 : 0;
+			if (fightType == 4) xp = feathers = 0;
 			xml.Append("<benef fighter=\"" + i + "\" xp=\"" + xp + "\" lowPrice=\"" + feathers + "\" HighPrice=\"0\" rip=\"" + rip + "\" />");
 			Set(c[i], "xp", Int(c[i], "xp", 0) + xp);
 			if (rip == 1) Set(c[i], "rip", 1);

@@ -198,6 +198,7 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Assert.Equal("PopupVictory", Top());
 		Assert.Equal("400", Text("mc_txt_recompense_plume"));
 		Assert.Equal(400, ChickenManager.GetLowMoney());
+		Assert.Equal("0\u0001400", Server("get_money", m_alice));
 		Assert.Equal(80, ChickenManager.Instance.CurrentChicken.GetStat(ChickenStat.xp, false));
 		Assert.Equal("no_tournament_available", Server("get_my_tmt", m_alice, "id_chicken", ChickenManager.Instance.CurrentChicken.ID.ToString()));
 		Assert.False(ChickenManager.Instance.IsTournamentAvalaible());
