@@ -261,7 +261,7 @@ public class ChickenPayment : MonoBehaviour
 		if (!int.TryParse(a_featherPrice, out data.m_featherPrice))
 			data.m_featherPrice = 0;
 		
-		if (!float.TryParse(a_realPrice, out data.m_moneyPrice))
+		if (!float.TryParse(a_realPrice, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out data.m_moneyPrice))
 			data.m_moneyPrice = 0.0f;					
 
 		if (!int.TryParse(eggprice, out data.m_eggPrice))

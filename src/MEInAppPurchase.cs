@@ -167,7 +167,7 @@ public class MEInAppPurchase : MonoBehaviour {
 		
 		InAppProductData product = m_FBCreditsIds.Find(obj => obj.m_facebookId == _facebookId);
 		if(product != null){
-			product.m_moneyPrice = float.Parse(_price);
+			product.m_moneyPrice = float.Parse(_price, System.Globalization.CultureInfo.InvariantCulture);
 		} else {
 			// Give up
 		}
@@ -192,7 +192,7 @@ public class MEInAppPurchase : MonoBehaviour {
             data.m_product_id= productData[1];
             data.m_name = productData[2];
             data.m_description = productData[3];
-            data.m_moneyPrice = float.Parse(productData[4]);
+            data.m_moneyPrice = float.Parse(productData[4], System.Globalization.CultureInfo.InvariantCulture);
 
             if (!m_IphoneProducts.ContainsKey(data.m_product_id))
             {
@@ -394,7 +394,7 @@ public class MEInAppPurchase : MonoBehaviour {
                 product_data.m_product = product;
                 try
                 {
-                    product_data.m_moneyPrice = float.Parse(product.price);
+                    product_data.m_moneyPrice = float.Parse(product.price, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (System.Exception)
                 {

@@ -83,10 +83,13 @@ public class SocialShopJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job41FactorPackIsPaidInEggsUpToTheLimit()
 	{
-		// The shop of the session that created the account.
-		ToCoop(null, "alice");
-		ChickenManager.SetHighMoney(200);
-		Do("tap btn_achat_oeuf", "tap btn_fleche_monnaie02", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1");
+		// The shop of the session that created the account, for a French player: the server's prices are read as sent.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+		try { ToCoop(null, "alice"); ChickenManager.SetHighMoney(200); Do("tap btn_achat_oeuf"); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.Contains("mc_txt_nbre_more_achat_oeuf: 0,99 EUR", Texts());
+		Do("tap btn_fleche_monnaie02", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1");
 		Assert.Equal(2, ChickenManager.MultiplicatorXP);
 		Assert.Equal(150, ChickenManager.GetHighMoney());
 		Do("tap btn_valid", "tap btn_achat_more_oeuf02", "tap btn_valid", "wait 1", "tap btn_valid", "tap btn_achat_more_oeuf02");
