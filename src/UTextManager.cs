@@ -40,7 +40,10 @@ namespace BulkyPix.Unity
 				return;
 
 			string[] lines = table.text.Replace("\r", "").Split('\n');
+			//! a language the table has no column for reads the fr column, as MELocale falls back to FR
 			int column = System.Array.IndexOf(lines[0].Split('\t'), a_code2);
+			if(column <= 0)
+				column = System.Array.IndexOf(lines[0].Split('\t'), "fr");
 			if(column <= 0)
 				return;
 

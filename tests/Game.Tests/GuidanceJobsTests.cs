@@ -131,7 +131,8 @@ public class GuidanceJobsTests : IDisposable
 	[Fact]
 	public void Job47_TextsComeFromTheTableOfTheSystemLanguageThenOfTheLanguageSet()
 	{
-		Application.systemLanguage = SystemLanguage.French;
+		// German has no column: it reads the fr column
+		Application.systemLanguage = SystemLanguage.German;
 		Start();
 		ToCoop();
 		Assert.Contains("Bienvenue au poulailler", Texts());
