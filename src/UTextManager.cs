@@ -40,10 +40,11 @@ namespace BulkyPix.Unity
 				return;
 
 			string[] lines = table.text.Replace("\r", "").Split('\n');
+			string[] header = lines[0].Split('\t');
 			//! a language the table has no column for reads the fr column, as MELocale falls back to FR
-			int column = System.Array.IndexOf(lines[0].Split('\t'), a_code2);
+			int column = System.Array.IndexOf(header, a_code2);
 			if(column <= 0)
-				column = System.Array.IndexOf(lines[0].Split('\t'), "fr");
+				column = System.Array.IndexOf(header, "fr");
 			if(column <= 0)
 				return;
 
