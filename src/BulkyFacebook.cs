@@ -102,8 +102,12 @@ public class BulkyFacebook : MonoBehaviour
             FacebookDelegate friendInfos = (FBResult a_friendInfos) =>
             {
                 
-                Hashtable hash = MiniJSON.jsonDecode (a_friendInfos.Text) as Hashtable;
-                ArrayList friends = hash["data"] as ArrayList;
+                Hashtable hash = String.IsNullOrEmpty(a_friendInfos.Error) ? MiniJSON.jsonDecode (a_friendInfos.Text) as Hashtable : null;
+                ArrayList friends = hash != null ? hash["data"] as ArrayList : null;
+                if(friends == null){
+                    a_handlerFriends();
+                    return;
+                }
                 
                 foreach (Hashtable friend in friends) {
                     
