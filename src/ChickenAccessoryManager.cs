@@ -415,7 +415,7 @@ public class ChickenAccessoryManager : MonoBehaviour
 	/// </summary>
 	static public bool IsHighPriced ()
 	{
-		if(Application.isPlaying)
+		if(Application.isPlaying && GetAccessory(GetShopAccessoryID(), false) != null)
 			return GetAccessory(GetShopAccessoryID(), false).m_highPrice > 0;
 		return false;
 	}
