@@ -751,7 +751,7 @@ public class ChickenClips : MonoBehaviour
             return;
 
         // The old items are released before the null check, so a null dummy array still clears the
-        // slot. In that case the recorded frame is left unchanged.
+        // slot. In that case the recorded frame is left at -1.
         DetachAccessories(nAttach);
         if (mcDummies == null)
         {
@@ -835,9 +835,10 @@ public class ChickenClips : MonoBehaviour
             }
         }
 
-        // The frame is not reset here. Reattaching the same frame after a detach is skipped until
-        // another frame is attached or InitClips runs.
+        // The frame is reset here, so the same frame can be attached again after a detach.
         m_ccaAttachedItems[(int)nAttach] = null;
+        m_nFrameAttachedItems[(int)nAttach] = -1;
+        m_bAttachColorChanged = true;
     }
 
     /// <summary>
