@@ -519,9 +519,9 @@ public class ChickenFight : MonoBehaviour {
 						float chanceStall = UnityEngine.Random.Range(0.0f,1.0f); 
 						// A faster fighter may keep the turn ("stall"), at most 2 times in a row.
 						// Each stall costs 3 speed and the chance falls with every stall. Example:
-						// speeds 12 and 6 give (12-6)/(3*1*6), about 0.33. The values are ints, so
-						// the division is integer and gives 0 unless the speed gap is large.
-						if (nbStallement < 2 && chanceStall <= (playerSpeed - opponentSpeed) / (3 * (nbStallement + 1) * opponentSpeed)) {
+						// speeds 12 and 6 give (12-6)/(3*1*6), about 0.33. The gap is taken as a
+						// float, so the division keeps its fraction.
+						if (nbStallement < 2 && chanceStall <= (float)(playerSpeed - opponentSpeed) / (3 * (nbStallement + 1) * opponentSpeed)) {
 							playerSpeed -= 3;
 							nbStallement ++;
 						} else {
@@ -1053,10 +1053,10 @@ public class ChickenFight : MonoBehaviour {
     public void SetDisplayCurrentHP(bool a_player=true)
 	{
 		HudFight huds = (HudFight)HudManager.instance.currentInterface;
-		// The bars are scaled against the HP buff; the replay lowers that buff on every strike, so
-		// the ratio is taken against the reduced value.
-		huds.SetLife( ((float)m_HP / ChickenManager.Instance.m_ChickenPlayer.m_buffs[ChickenStat.HP]), HudFight.SIDE.SIDE_LEFT);
-		huds.SetLife( ((float)m_opp_HP / ChickenManager.Instance.Opponent.m_buffs[ChickenStat.HP]), HudFight.SIDE.SIDE_RIGHT);
+		// The bars are scaled against each fighter's full HP, the same value the replay starts
+		// from.
+		huds.SetLife( ((float)m_HP / ChickenManager.Instance.m_ChickenPlayer.GetStat(ChickenStat.HP, true)), HudFight.SIDE.SIDE_LEFT);
+		huds.SetLife( ((float)m_opp_HP / ChickenManager.Instance.Opponent.GetStat(ChickenStat.HP, true)), HudFight.SIDE.SIDE_RIGHT);
 		
 	}
 
@@ -1229,7 +1229,8 @@ public class ChickenFight : MonoBehaviour {
 				GUIManager.GotoMenu(a_page);
 				MEMenu.RemovePopup(UTextManager.GetText("txt__Loading"), true);
 			}), new Action<string>((string a_error) => {
-
+				MEMenu.RemovePopup(UTextManager.GetText("txt__Loading"), true);
+				GUIManager.GotoMenu(m_mainPage);
 		}));
 	}
 
