@@ -364,7 +364,7 @@ public class ChickenGraphicsSWF : MonoBehaviour
 		if(m_ended)
 		{
 			ActualState = ChickenFight.m_HP <= 0 ? state.DEATH : state.WIN;
-			m_opponent.ActualState = ActualState == state.RETURN_WIN ? state.DEATH : state.WIN;
+			m_opponent.ActualState = ActualState == state.WIN ? state.DEATH : state.WIN;
 			m_ended = false;
 		}
 		else if(m_animCountdown > 0.0f)
