@@ -189,9 +189,9 @@ public class ChickenPillManager : MonoBehaviour
 		switch(a_type)
 		{
 		case DopeType.PILLS:
-			// For pills only the dictionary count is checked, not whether currentStatPill is a
-			// key. A stale key throws KeyNotFoundException.
-			if(m_pills.Count > 0)
+			// For pills both the dictionary count and whether currentStatPill is a key are
+			// checked. A stale key returns 0.
+			if(m_pills.Count > 0 && m_pills.ContainsKey(currentStatPill))
 				return IsHighPriced(a_type) ? m_pills[currentStatPill][actualPill].m_highPrice : m_pills[currentStatPill][actualPill].m_price;
 			return 0;
 		case DopeType.SEEDS:
@@ -206,7 +206,7 @@ public class ChickenPillManager : MonoBehaviour
 		switch(a_type)
 		{
 		case DopeType.PILLS:
-			if(m_pills.Count > 0)
+			if(m_pills.Count > 0 && m_pills.ContainsKey(currentStatPill))
 				return m_pills[currentStatPill][actualPill].m_frame;
 			return 0;
 		case DopeType.SEEDS:
@@ -225,7 +225,7 @@ public class ChickenPillManager : MonoBehaviour
 			case DopeType.PILLS:
 				// A high price above 0 marks the booster as sold for the premium currency. In that
 				// case the high price is the one displayed.
-				if(m_pills.Count > 0)
+				if(m_pills.Count > 0 && m_pills.ContainsKey(currentStatPill))
 					return m_pills[currentStatPill][actualPill].m_highPrice > 0;
 				return false;
 			case DopeType.SEEDS:
@@ -244,7 +244,7 @@ public class ChickenPillManager : MonoBehaviour
 			switch(a_type)
 			{
 			case DopeType.PILLS:
-				if(m_pills.Count > 0)
+				if(m_pills.Count > 0 && m_pills.ContainsKey(currentStatPill))
 					return "_description"+m_pills[currentStatPill][actualPill].m_name;
 				return string.Empty;
 			case DopeType.SEEDS:
@@ -296,14 +296,14 @@ public class ChickenPillManager : MonoBehaviour
 		{
 			if(m_seedDisplayed)
 			{
-				// Neither branch checks that the current stat is a key. With a stale stat this
-				// throws instead of returning null.
+				// The seed branch does not check that the current stat is a key. With a stale stat
+				// it throws instead of returning null.
 				if(m_seeds.Count > 0)
 					return m_seeds[currentStatSeed][actualSeed].m_boosts;
 			}
 			else
 			{
-				if(m_pills.Count > 0)
+				if(m_pills.Count > 0 && m_pills.ContainsKey(currentStatPill))
 					return m_pills[currentStatPill][actualPill].m_boosts;
 			}
 		}
