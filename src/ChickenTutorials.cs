@@ -175,7 +175,7 @@ public class ChickenTutorials : MonoBehaviour
             case TutoType.FRIEND_LIST:
 				if(LastSlideNum < 4)
 				{
-	                LastSlideType = (int)TutoType.FRIEND_LIST;
+	                LastSlideType = (int)TutoType.INVITE;
 	                LastSlideNum = 1;
 				}
                 break;
@@ -275,10 +275,10 @@ public class ChickenTutorials : MonoBehaviour
         {
             // Slide 0 of a tutorial that has already run is skipped. Later slides always run,
             // which lets a sequence continue after its type was removed from m_activeTutos.
-            if (a_numSlide == 0 && !m_activeTutos.Contains(a_type))
-                return;
             if (a_type == TutoType.APPSTORE)
                 m_activeTutos.Add(TutoType.APPSTORE);
+            if (a_numSlide == 0 && !m_activeTutos.Contains(a_type))
+                return;
             StartCoroutine(LaunchTutoSlidesThread(a_type, a_numSlide));
         }
     }
