@@ -332,14 +332,14 @@ public class EatThemAll : MiniGameBase
 	// Called by worms :
 	public void AddGood()
 	{
-		score += GOOD_SCORE;
+		score = m_Score + GOOD_SCORE;
 		goodCount += 1;
 		SoundManager.Instance.PlaySFX("eat_good", false);
 	}
 
 	public void AddBad()
 	{
-		score += BAD_SCORE;
+		score = m_Score + BAD_SCORE;
 		badCount += 1;
 		SoundManager.Instance.PlaySFX("eat_bad", false);
 	}
