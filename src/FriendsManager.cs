@@ -643,9 +643,9 @@ public class FriendsManager : MonoBehaviour
         // Waiting one frame lets the loading popup opened in OnFriendSelection appear before the
         // opponent list is built.
         yield return new WaitForEndOfFrame();
-		// This always indexes the internal list, even when the Facebook list is on screen, so a
-		// selection index past its end throws.
-		SelectOpponent.Instance.SetOpponentList( m_datas_other_content[a_selection].m_chickens );
+		// This indexes the Facebook list while it is on screen, and the internal list otherwise.
+		List<FriendsDatas> list = isCurrentState( STATE_CURRENT_FRIENDSLIST.FRIENDSLIST_FACEBOOK ) ? m_datas_fb_content : m_datas_other_content;
+		SelectOpponent.Instance.SetOpponentList( list[a_selection].m_chickens );
         PopupManager.instance.CloseInterface(5);
     }
 
