@@ -740,7 +740,8 @@ public class GUIButton : MonoBehaviour
 
     public void SetGrey(bool _grey)
     {
-        // Only changes the off state name; Update then applies it each frame while greyed.
+        // Changes the off state name; Update then applies it each frame while greyed, and leaving
+        // grey puts a button shown in the grey state back to the normal off state.
         if(_grey)
         {
             OffName = GREY;
@@ -748,6 +749,10 @@ public class GUIButton : MonoBehaviour
         else
         {
             OffName = OFF_STATE;
+            if (m_movieClip != null && m_movieClip.CurrentStateName == GREY)
+            {
+                Off();
+            }
         }
         m_grey = _grey;
     }
