@@ -14,6 +14,10 @@ public class GUIElemBase : MonoBehaviour
     /// </summary>
     protected int m_visibleLayerID = 13;
 
+    public GUIElemBase()
+    {
+    }
+
     /// <summary>
     /// Unity creates MonoBehaviour instances itself and needs a parameterless constructor, so this
     /// constructor is only used when the object is built by hand.
