@@ -144,8 +144,11 @@ private const int WEAPON_LINE_OPTIMAL_COUNT = 10;
 			m_headViewerTab[i].SetParameters(chicken, gameObject.transform, 
 											m_fakeHeadClipTab[i].transform.position +new Vector3(sideCoef * HEAD_OFFSET_X, HEAD_OFFSET_Y, 0), 16, true, false);
 			
-			// Only the list is cleared; icon objects from the previous fight stay as children of
-			// this HUD.
+			// Icon objects from the previous fight are destroyed, then the list is cleared.
+			foreach(WeaponIcon icon in m_weaponList[i])
+			{
+				Destroy(icon.view);
+			}
 			m_weaponList[i].Clear();
 			chicken.initFightWeaponUse();
 			
