@@ -57,9 +57,8 @@ public class InterfaceManager : MonoBehaviour
 		}
 		set{
 			m_currentInterface = value;	
-			// Passes the old ID, not the new interface's, because currentInterfaceID is still
-			// unchanged at this point.
-			ManageInterfaceIDFlow(currentInterfaceID);
+			// Passes the new interface's ID; a null interface keeps the current ID.
+			ManageInterfaceIDFlow(value != null ? value.interfaceID : currentInterfaceID);
 		}
 	}
 	public int previousInterfaceID
@@ -262,7 +261,7 @@ public class InterfaceManager : MonoBehaviour
 			m_currentInterface.CloseInterface ();
 			m_currentInterface = null;
 		}
-		foreach (InterfaceBase inter in m_waitingInterface) {
+		foreach (InterfaceBase inter in m_waitingInterface.ToArray ()) {
 			if (!inter.isClosing){
 				inter.CloseInterface ();
 			}
@@ -275,10 +274,11 @@ public class InterfaceManager : MonoBehaviour
 		if (_interfaceToClose != null) {
 			_interfaceToClose.Hide ();
 			if (m_currentInterface == _interfaceToClose) {
-				// The current interface is destroyed; any other is destroyed directly, even if
-				// still queued.
+				// The current interface is destroyed; any other is taken out of the queue and
+				// destroyed directly.
 				CloseCurrentInterface (m_currentInterface.isNextOnClose);
 			} else {
+				m_waitingInterface.Remove (_interfaceToClose);
 				Destroy (_interfaceToClose.gameObject);
 			}
 		}
