@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -8,10 +9,11 @@ public class InterfaceView : MonoBehaviour
 	private static InterfaceView _instance = null;
 
 	/// <summary>
-	/// One counter for all views: only the first open activates a view and only the count reaching
-	/// zero hides one.
+	/// Total open count for all views; each view has its own count, and only its first open activates it
+	/// and only its count reaching zero hides it.
 	/// </summary>
 	private int m_nOpenCount = 0;
+	private Dictionary<GameObject, int> m_viewOpenCounts = new Dictionary<GameObject, int>();
 
 
 	public static InterfaceView Instance
@@ -45,8 +47,12 @@ public class InterfaceView : MonoBehaviour
 			return null;
 
 		m_nOpenCount++;
+
+		int nViewCount;
+		m_viewOpenCounts.TryGetValue(gameObjectView, out nViewCount);
+		m_viewOpenCounts[gameObjectView] = ++nViewCount;
 		
-		if (m_nOpenCount == 1)
+		if (nViewCount == 1)
 			gameObjectView.SetActive(true);
 
 		return gameObjectView;
@@ -63,7 +69,14 @@ public class InterfaceView : MonoBehaviour
 		if (m_nOpenCount < 0)
 			m_nOpenCount = 0;
 
-		if (m_nOpenCount == 0)
+		int nViewCount;
+		m_viewOpenCounts.TryGetValue(gameObjectView, out nViewCount);
+		nViewCount--;
+		if (nViewCount < 0)
+			nViewCount = 0;
+		m_viewOpenCounts[gameObjectView] = nViewCount;
+
+		if (nViewCount == 0)
 			gameObjectView.SetActive(false);
 
 	}
