@@ -189,6 +189,7 @@ public class LeaderBoard : MonoBehaviour
 							
 							//The ldb must be redisplayed
 							m_refresh = true;
+							MEMenu.RemovePopup(UTextManager.GetText("txt__Loading"), true);
 						},
 						delegate(string a_subError)
 						{
