@@ -90,12 +90,12 @@ public class MEAds : MonoBehaviour {
 		if( Profile.m_enableTapjoy )
 		{
 			Tapjoy.Init(Profile.m_tapjoyAppId, Profile.m_tapjoySecretKey, 
-				m_prefabTapjoyManager);
+				MEngine.DeviceType == MEDeviceType.Android ? m_prefabAndroidTapjoyManager : m_prefabTapjoyManager);
 		}
 		
 		if( Profile.m_enableMoPub )
 		{
-			MEMoPub.Init( Profile.m_moPubAppId, m_prefabMoPubIOSManager );
+			MEMoPub.Init( Profile.m_moPubAppId, MEngine.DeviceType == MEDeviceType.Android ? m_prefabMoPubAndroidManager : m_prefabMoPubIOSManager );
 		}
 	}
 	
