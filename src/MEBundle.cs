@@ -114,13 +114,18 @@ public class MEBundleManager : MonoBehaviour
         }
         else
         {
-            if (!File.Exists(a_bundle.path))
+            string localPath = a_bundle.path;
+            if (localPath.StartsWith("file://"))
+            {
+                localPath = localPath.Substring("file://".Length);
+            }
+            if (!File.Exists(localPath))
             {
                 return false;
             }
 
             UnityEngine.Object[] assets = new UnityEngine.Object[0];
-            a_bundle.AssetBundle = AssetBundle.CreateFromFile(a_bundle.path);
+            a_bundle.AssetBundle = AssetBundle.CreateFromFile(localPath);
             if (a_bundle.AssetBundle == null)
             {
                 a_bundle.SetState(MEBundle.BundleState.ERROR);
@@ -213,7 +218,7 @@ public class MEBundleManager : MonoBehaviour
     public static void UnloadBundle(string a_name, bool a_unloadAll = true)
     {
         MEBundle bundle = MEBundleManager.Instance.GetBundle(a_name);
-        if (bundle != null)
+        if (bundle != null && bundle.AssetBundle != null)
         {
             bundle.AssetBundle.Unload(a_unloadAll);
             bundle.SetState(MEBundle.BundleState.UNKNOW);
