@@ -354,14 +354,27 @@ public class MEColorManager : MonoBehaviour {
         return a_rect;
     }
 
+    private Texture2D m_resultingColorTexture; //Swatch of the resulting color
+
     public Rect OnGuiShowChosenColor(Rect a_rect)
     {
-        // A new texture is created on every GUI call and is never destroyed.
-        Texture2D m_resultingColorTexture = new Texture2D(1, 1);
+        // One texture is reused across GUI calls and only its pixel is updated.
+        if (m_resultingColorTexture == null)
+        {
+            m_resultingColorTexture = new Texture2D(1, 1);
+        }
         m_resultingColorTexture.SetPixel(0, 0, m_resultingColor);
         m_resultingColorTexture.Apply();
         GUI.DrawTexture(a_rect, m_resultingColorTexture);
         return a_rect;
+    }
+
+    private void OnDestroy()
+    {
+        if (m_resultingColorTexture != null)
+        {
+            Destroy(m_resultingColorTexture);
+        }
     }
 
     /**
