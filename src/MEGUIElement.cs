@@ -164,6 +164,7 @@ public class MEGUIElement
 				GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,GUI.color.a*0.3f);
 		}
 
+		GUIStyle savedStyle = style;
 		if (a_editor && style != null) {
 			style = new GUIStyle(style);
 			style.fontSize = (int)((float)style.fontSize * a_fontRatio);
@@ -683,6 +684,9 @@ public class MEGUIElement
 			break;
 		}
 		GUI.color = savedGuiColor;
+		if (a_editor && savedStyle != null) {
+			style = savedStyle;
+		}
 		if(!MEMenu.IsReady || m_modifiersState == ELEMENT_STATE_t.LOCKED) {
 			ret = false;
 		}
@@ -756,7 +760,9 @@ public class MEGUIElement
 			if(m_toggleGroup != -1) {
 				foreach(MEGUIElement elt in MEMenu.pageActive.m_elementsList) {
 					if(elt != this && elt.type ==  ELEMENT_TYPE_t.CHECKBOX && elt.toggleGroup == m_toggleGroup) {
-						elt.selected = !selected;
+						if(selected) {
+							elt.selected = false;
+						}
 					}
 				}
 			}
