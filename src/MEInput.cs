@@ -267,9 +267,9 @@ public class MEInput
                            
                         }
                     }
-                    else
+                    else if (Input.touchCount > 2)
                     {
-                        // With no contact, or with three or more, the state follows a DOWN to
+                        // With three or more contacts, the state follows a DOWN to
                         // RELEASED to UP sequence. For three or more contacts the position is
                         // still that of the first touch.
                         if (m_oldPointerInputs.state == POINTER_STATE_t.DOWN || m_oldPointerInputs.state == POINTER_STATE_t.MULTI_DOWN)
