@@ -28,8 +28,8 @@ public class MEMenu : MonoBehaviour {
 	protected static bool m_blockthisframe		= false;
     
     /// <summary>
-    /// Pages waiting to open, keyed by the Time.time at which they are due. Dictionary.Add throws
-    /// on a repeated key, so two pages cannot be due at exactly the same time.
+    /// Pages waiting to open, keyed by the Time.time at which they are due. A page due at exactly
+    /// the same time as an earlier one replaces it.
     /// </summary>
     public static Dictionary<float, MEPage> m_delayedPage = new Dictionary<float,MEPage>();
     
@@ -528,7 +528,7 @@ public class MEMenu : MonoBehaviour {
         // The due time is absolute, so the page opens on the first Update at or after it.
         float key = Time.time + a_delay;
 
-        m_delayedPage.Add(key, a_page);
+        m_delayedPage[key] = a_page;
 	}
 
 	public void GotoPageMorpheeNamed( string a_string )
@@ -684,9 +684,10 @@ public class MEMenu : MonoBehaviour {
         if (a_page != null)
         {
             MEAction action = new MEAction();
-            action.component = this;
-            action.method = GUIManager.Instance.GetType().GetMethod("GotoPage", new Type[] { typeof(MEPage) });
+            action.component = GUIManager.Instance;
+            action.method = GUIManager.Instance.GetType().GetMethod("GotoMenu", new Type[] { typeof(MEPage), typeof(int) });
             action.AddParamValue(typeof(MEPage), a_page);
+            action.AddParamValue(typeof(int), 0);
             AddPopup(a_page.GetPageTitle(), UTextManager.GetText("txt_" + a_description), MEPopupType.Transition, action, a_image);
         }
     }
@@ -706,6 +707,8 @@ public class MEMenu : MonoBehaviour {
 			popup.action.ExecuteMethod();
 		
 		m_popupList.Remove(popup);
+		if (m_popupList.Count > 0 && IsAllowedPopUpType(m_popupList[0].type) && m_popupList[0].type != MEPopupType.Notif)
+			m_menuStatus = MENU_STATUS_t.POPUP;
 
         if (Instance.OnPopupUnActive != null) Instance.OnPopupUnActive();
 	}
@@ -721,6 +724,8 @@ public class MEMenu : MonoBehaviour {
 			popup.action.ExecuteMethod();
 		
 		m_popupList.Remove(popup);
+		if (m_popupList.Count > 0 && IsAllowedPopUpType(m_popupList[0].type) && m_popupList[0].type != MEPopupType.Notif)
+			m_menuStatus = MENU_STATUS_t.POPUP;
 
         
         if (Instance.OnPopupUnActive != null) Instance.OnPopupUnActive();
