@@ -287,7 +287,7 @@ public class MEPage : MonoBehaviour
 		if(m_title == string.Empty)
 			return name;
 
-		return UTextManager.GetText("txt_" + m_title);
+		return m_title;
 	}
 
 	//! Check for tuto container (used for CC)
