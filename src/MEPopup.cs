@@ -229,8 +229,9 @@ public class MEPopup
 		if(type==MEPopupType.Notif)
 			state=MEPopupState.FadeIn;
 
-		// A negative timer marks a Tuto that waits for its button rather than auto-closing.
-		if(type==MEPopupType.Tuto && closeTimer<0)
+		// Tuto popups show at once; a negative timer marks one that waits for its button rather
+		// than auto-closing.
+		if(type==MEPopupType.Tuto)
 		{
 			state=MEPopupState.Showing;
 		}
@@ -357,7 +358,10 @@ public class MEPopup
 				}
 
 				GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.ExpandWidth(true)});
-				GUILayout.Label(text);
+				if(GuiPopupContent!=null)
+					GuiPopupContent (rect);
+				else
+					GUILayout.Label(text);
 			}
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
