@@ -195,7 +195,7 @@ public class MEProfile : MonoBehaviour
 
 		foreach(PROFILE_DATA_t key in Enum.GetValues(typeof(PROFILE_DATA_t)))
 		{
-			m_data.Add(key, string.Empty);
+			m_data[key] = string.Empty;
 		}
 
 		m_data[PROFILE_DATA_t.LASTCONNECT] = DateTime.Today.ToShortDateString();
