@@ -29,6 +29,7 @@ public class MESprite : MEObject
 	public bool m_physics = true;
 	private float m_tileX = 1;
 	private float m_tileY = 1;
+	private bool m_frameNormalised = false;
 
 	private Vector3 m_bottomLeftAnchor;
 	
@@ -69,17 +70,24 @@ public class MESprite : MEObject
 		}
 		else
 		{
-			m_rawDimensions.Set(m_frameCoord.w, m_frameCoord.h);
+			if(m_frameNormalised)
+				m_rawDimensions.Set(m_frameCoord.w * m_texture.width, m_frameCoord.h * m_texture.height);
+			else
+				m_rawDimensions.Set(m_frameCoord.w, m_frameCoord.h);
 			m_rawDimensions /= SizeRatio;
 
 			// In this branch x and y arrive as grid cells, not pixels: they are scaled by the
 			// frame size and then normalised to 0..1.
-			m_frameCoord.x = m_frameCoord.x*m_frameCoord.w / m_texture.width;
-			// The row counts from the top, but UVs count from the bottom. On a 256-high texture,
-			// row 1 with h=64 gives (256-64-64)/256 = 0.5.
-			m_frameCoord.y = (m_texture.height - m_frameCoord.y*m_frameCoord.h - m_frameCoord.h) / m_texture.height;
-			m_frameCoord.w /= m_texture.width;
-			m_frameCoord.h /= m_texture.height;
+			if(!m_frameNormalised)
+			{
+				m_frameCoord.x = m_frameCoord.x*m_frameCoord.w / m_texture.width;
+				// The row counts from the top, but UVs count from the bottom. On a 256-high texture,
+				// row 1 with h=64 gives (256-64-64)/256 = 0.5.
+				m_frameCoord.y = (m_texture.height - m_frameCoord.y*m_frameCoord.h - m_frameCoord.h) / m_texture.height;
+				m_frameCoord.w /= m_texture.width;
+				m_frameCoord.h /= m_texture.height;
+				m_frameNormalised = true;
+			}
 		}
 
 		// GenerateMesh reads m_meshFilter, so the filter must be fetched before this call.
@@ -376,11 +384,11 @@ public class MESprite : MEObject
 		
 		Debug.Log(" m_bottomleftanchor " + m_bottomLeftAnchor);
 		
-		float m_tileHeight = (vertices[1].y - vertices[0].y) / propY;
-		// This equals 1/propY, e.g. propY=0.5 gives 2. A prop of zero divides by zero.
+		float m_tileHeight = (vertices[1].y - vertices[0].y) * propY;
+		// This equals propY, e.g. propY=0.5 gives 0.5. A prop of zero makes StretchTexture divide by zero.
 		m_tileY = m_tileHeight / (vertices[1].y - vertices[0].y);
 		
-		float m_tileWidth = (vertices[2].x - vertices[0].x) / propX;
+		float m_tileWidth = (vertices[2].x - vertices[0].x) * propX;
 		m_tileX = m_tileWidth / (vertices[2].x - vertices[0].x);
 		
 		 // Worked example: width 2, propX 0.5 and anchor 1 give x = v0.x + (2-1)*1/2 = v0.x + 0.5,
