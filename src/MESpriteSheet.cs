@@ -114,7 +114,7 @@ public class MESpriteSheet
 	
 	public Vector2 framesXY
 	{
-		get {return new Vector2((float)(m_textureSize.x / m_frameSize.x), (float)(m_frameCount%m_frameByRow));}
+		get {return new Vector2((float)(m_textureSize.x / m_frameSize.x), (float)((m_frameCount + m_frameByRow - 1)/m_frameByRow));}
 	}
 
 	public Dictionary<string, MEVec2> Animations{
