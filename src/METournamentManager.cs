@@ -196,7 +196,7 @@ public class METournamentManager
 			m_actualState = TournamentState.ENDED;
 		}
 		
-		if(m_lastRound > -1 && m_RoundsTimeStamp.Count > 0 && DateTime.UtcNow < m_RoundsTimeStamp[m_lastRound])
+		if(m_lastRound > -1 && m_lastRound < m_RoundsTimeStamp.Count && DateTime.Now < m_RoundsTimeStamp[m_lastRound])
 		{
 			m_actualState = TournamentState.PENDING;
 		}
@@ -231,7 +231,7 @@ public class METournamentManager
 				break;
 			}
 		}
-		if(tmp.m_next == null)
+		if(tmp != null && tmp.m_next == null)
 		{
 			PlayerIsOut = true;
 		}
