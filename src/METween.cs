@@ -88,6 +88,7 @@ public class METween
             float val = Mathf.InverseLerp( m_start, m_start + m_duration, Time.time );
             if ( m_curve != null )
             {
+                val *= m_duration;
                 if ( m_reverse ) val = m_duration - val;
                 return m_curve.Evaluate( val );
             }
