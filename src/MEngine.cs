@@ -67,11 +67,10 @@ public class MEngine : MonoBehaviour
                 Camera c = Camera.main;
                 if (c != null)
                 {
-                    // If MEView was missing, it is added here, but m_view stays null until the
-                    // next access.
+                    // If MEView was missing, it is added here and kept in m_view.
                     m_view = Camera.main.GetComponent<MEView>();
                     if (m_view == null)
-                        Camera.main.gameObject.AddComponent<MEView>();
+                        m_view = Camera.main.gameObject.AddComponent<MEView>();
                 }
             }
             return m_view;
