@@ -85,14 +85,13 @@ public class ManagerChickenSkin
 	private static readonly string[] NAMES_COLORS = {"col01", "col02", "col03", "col04", "col05"};
 	
 	/// <summary>
-	/// Color takes 0..1 floats, so values like 153 saturate when converted to Color32. Each of
-	/// these ends up clamped per channel.
+	/// Color32 takes 0..255 byte channels, so these values are used as given, with full alpha.
 	/// </summary>
-	private static readonly Color32 Color1 = new Color(153,0,0,1);
-	private static readonly Color32 Color2 = new Color(102,204,204,1);
-	private static readonly Color32 Color3 = new Color(250,208,41,1);
-	private static readonly Color32 Color4 = new Color(255,153,0,1);
-	private static readonly Color32 Color5 = new Color(255,0,0,1);
+	private static readonly Color32 Color1 = new Color32(153,0,0,255);
+	private static readonly Color32 Color2 = new Color32(102,204,204,255);
+	private static readonly Color32 Color3 = new Color32(250,208,41,255);
+	private static readonly Color32 Color4 = new Color32(255,153,0,255);
+	private static readonly Color32 Color5 = new Color32(255,0,0,255);
 	
 	private static readonly Color32[] CHICKEN_COLORS = {Color1, Color2, Color3, Color4, Color5};
 	
