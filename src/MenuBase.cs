@@ -249,9 +249,10 @@ public abstract class MenuBase : InterfaceBase
         if (m_clipEggs == null)
             return;
 
-        // When the high money text is "0", the egg text is not written and the low money is
+        // The egg text is always written. When the high money text is "0", the low money is
         // checked too. With both at "0", a refresh is retried after one second.
         string description = ChickenManager.Instance.DisplayHighMoney();
+        Utils.SetClipText(m_clipEggs, MC_EGG_COUNT_TXT, description);
        
         
         if (description == "0") // If player has 0 eggs
@@ -260,8 +261,6 @@ public abstract class MenuBase : InterfaceBase
             if (description == "0") // And if player has 0 feathers
 				StartCoroutine(WaitBeforeRefreshFeatherAndEgg(1f));
 		}
-		else
-		Utils.SetClipText(m_clipEggs, MC_EGG_COUNT_TXT, description);
 
 	}
 
@@ -281,9 +280,15 @@ public abstract class MenuBase : InterfaceBase
 
 	}
 
+    private int m_refreshId = 0;
+
     protected IEnumerator WaitBeforeRefreshFeatherAndEgg(float time)
 	{
+		int id = ++m_refreshId;
 		yield return new WaitForSeconds(time);
+		// A newer refresh request replaces this one.
+		if (id != m_refreshId)
+			yield break;
         RefreshEggCountTxt();
         RefreshFeatherCountTxt();
     }
