@@ -423,13 +423,15 @@ public class MenuEcranPerso : MenuBase
 		{
 			m_viewChicken.InitChickenFromModel();
 		}
-		// If the index was past the list end, the selected id is still -1 or 0 here, and the price
-		// labels come from whatever GetAccessory returns for that id.
+		// If the index was past the list end, the selected id is still -1 or 0 here, GetAccessory
+		// returns null for it and both price labels are hidden.
 		ChickenAccessory accessory = ChickenAccessoryManager.GetAccessory(num7, false);
 		// The egg price is m_highPrice and the feather price is m_price; each label is hidden when
 		// its price is 0, so a feather-only item shows only the feather price.
-		m_clipEggsPrice.Visible = (accessory.m_highPrice > 0);
-		m_clipFeatherPrice.Visible = (accessory.m_price > 0);
+		m_clipEggsPrice.Visible = (accessory != null && accessory.m_highPrice > 0);
+		m_clipFeatherPrice.Visible = (accessory != null && accessory.m_price > 0);
+		if (accessory == null)
+			return;
 		Utils.SetClipText(m_clipEggsPrice, accessory.m_highPrice.ToString());
 		Utils.SetClipText(m_clipFeatherPrice, accessory.m_price.ToString());
 	}
@@ -730,9 +732,8 @@ public class MenuEcranPerso : MenuBase
 			break;
 		}
 		// Index is clamped, not wrapped: pressing left on the first item stays at 0. With an empty
-		// list the upper bound is -1, and Clamp then returns -1, which UpdateSelectedAccessory
-		// treats as out of range only if compared against Count.
-		num2 = Mathf.Clamp(num2, 0, num3);
+		// list the index stays at 0, which UpdateSelectedAccessory treats as out of range.
+		num2 = Mathf.Clamp(num2, 0, Mathf.Max(num3, 0));
 		m_currentAccessorySelected[m_accessoryType] = num2;
 		UpdateSelectedAccessory();
 		return true;
