@@ -283,7 +283,7 @@ public class MenuFriendsFacebook : MenuBase
     UMovieClipLayer layer = this.guiMovieClip.GetLayer("layer_armor_apercu");
     // Shows only the preview clip for the gift's type and sets its frame. The armor layer follows
     // the armor clip. Any other type hides all three clips.
-    if (accessory.m_type == typeAccessory.POTION)
+    if (accessory.m_type == typeAccessory.WEAPON)
     {
       umovieClip1.Visible = false;
       layer.Visible = false;
