@@ -38,7 +38,7 @@ public class MenuLeaderBoard : MenuBase
   private int m_maxPlayers;
   private string m_resultRequest;
   /// <summary>
-  /// True only between a "my ranking" request and the next page load; lets re-pressing the current
+  /// True from a "my ranking" request until the next plain page request; lets re-pressing the current
   /// type's button leave that view.
   /// </summary>
   private bool m_myRanking;
@@ -201,6 +201,7 @@ public class MenuLeaderBoard : MenuBase
       // row.
       m_startIndex = outResult;
       ShowRankingType(m_currentLeaderBoad, m_startIndex);
+      m_myRanking = true;
     }
     else
     {
