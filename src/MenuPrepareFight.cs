@@ -555,6 +555,7 @@ public class MenuPrepareFight : MenuBase
                 }
 				else
 				{
+					int prevIndexFirstWeapon = m_indexPlayerFirstWeapon;
 					if (m_indexPlayerFirstWeapon == HAND_WEAPON_INDEX)
 					{
 						m_indexPlayerFirstWeapon = 0;
@@ -564,8 +565,8 @@ public class MenuPrepareFight : MenuBase
 						m_indexPlayerFirstWeapon++;
 					}
 					// Stepping right also skips the other weapon's index, then is clamped to the
-					// last entry. The clamp can land back on weapon two's index when that one is
-					// the last.
+					// last entry. If the clamp lands back on weapon two's index, weapon one stays
+					// where it was.
 					if (m_indexPlayerFirstWeapon == m_indexPlayerSecondWeapon)
 					{
 						m_indexPlayerFirstWeapon++;
@@ -573,6 +574,10 @@ public class MenuPrepareFight : MenuBase
 					if (m_indexPlayerFirstWeapon >= numWeaponChickenOne - 1)
 					{
 						m_indexPlayerFirstWeapon = numWeaponChickenOne - 1;
+					}
+					if (m_indexPlayerFirstWeapon == m_indexPlayerSecondWeapon)
+					{
+						m_indexPlayerFirstWeapon = prevIndexFirstWeapon;
 					}
 				}
                 if (m_indexPlayerFirstWeapon == HAND_WEAPON_INDEX)
