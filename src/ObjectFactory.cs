@@ -168,15 +168,18 @@ public class ObjectFactory : MonoBehaviour
             WWWCount wwwCount = _retryList[assetName];
 
             // Other holders of the failed loader are counted down here; the old loader is disposed
-            // on each pass.
+            // once the last holder has retried.
             wwwCount.nbUse = Mathf.Max(wwwCount.nbUse - 1, 0);
             if (wwwCount.nbUse == 0)
             {
                 _retryList.Remove(assetName);
+                wwwCount.loader.Dispose();
+                wwwCount.loader = null;
             }
-
-            wwwCount.loader.Dispose();
-            wwwCount.loader = null;
+            else
+            {
+                _retryList[assetName] = wwwCount;
+            }
         }
         else if (pList.ContainsKey(assetName))
         {
