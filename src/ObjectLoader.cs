@@ -96,10 +96,11 @@ public class ObjectLoader : MonoBehaviour
         // new download.
         if(end && _currentTry < 5)
         {
-            _loadDone = false;
-            _loader = ObjectFactory.instance.Retry(_loader, _url);
-            if(_loader != null)
+            WWW retryLoader = ObjectFactory.instance.Retry(_loader, _url);
+            if(retryLoader != null)
             {
+                _loadDone = false;
+                _loader = retryLoader;
                 _currentTry++;
                 return;
             }
