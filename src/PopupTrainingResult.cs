@@ -156,10 +156,10 @@ public class PopupTrainingResult : PopupBase
 				clip.Visible							= true;
 				clip.SetState(StatFrame[stat]);
 				
-				// For a loss the gauge runs from the current stored value down to that value minus
-				// the loss: a stat of 40 with a loss of 10 goes from 0.4 to 0.3.
-				float previousValue						= (float)(m_currentChicken.m_stats[stat]) / 100f;
-				float currentValue						= (float)(m_currentChicken.m_stats[stat] - m_statsLoss[stat]) / 100f;
+				// For a loss the gauge runs from the stored value plus the loss down to the stored
+				// value: a stat of 30 with a loss of 10 goes from 0.4 to 0.3.
+				float previousValue						= (float)(m_currentChicken.m_stats[stat] + m_statsLoss[stat]) / 100f;
+				float currentValue						= (float)(m_currentChicken.m_stats[stat]) / 100f;
 				gauge.SetLossValues(previousValue, currentValue);
 			}
 		}
