@@ -602,10 +602,10 @@ public class RunChickenRun : MiniGameBase
 
 		// Update the front infinitly.
 		foreach(var front in m_front) {
-			// A front clip that is more than 1.5 widths left of its origin wraps to one width past
-			// the second clip's origin, before it moves this frame.
+			// A front clip that is more than 1.5 widths left of its origin wraps to the end of the
+			// row, one width per clip further right, before it moves this frame.
 			if(front.transform.position.x < m_origineFront - (m_widthFront * 1.5)) {
-				front.transform.position = new Vector3(m_origine2Front + m_widthFront, front.transform.position.y, front.transform.position.z);
+				front.transform.position = new Vector3(front.transform.position.x + m_widthFront * m_front.Count, front.transform.position.y, front.transform.position.z);
 			}
 			front.transform.position = new Vector3(front.transform.position.x - chickenWalk, front.transform.position.y, front.transform.position.z);
 		}
