@@ -301,14 +301,14 @@ public class SelectOpponent : MonoBehaviour {
             }
         }
 
+        // Set before the selection, and even when the filter leaves the list empty.
+        m_realOpponents = true;
+
         // redefini l'opposant courant
         if(a_forceSelection && m_oppList.Count > 0)
             setCurrentOpponent(0);
         else
             ChickenManager.Instance.clearOpponent();
-
-        // Set even when the filter leaves the list empty.
-        m_realOpponents = true;
     }
 
     public bool IsFightOfType(FightType a_type)
