@@ -173,7 +173,7 @@ public class SoundManager : MonoBehaviour
 	
 	private void OnClipMusic(AudioClip clip)
 	{
-		if (m_music !=null)
+		if (m_music !=null && clip !=null)
 		{
 			// Restarting only when the clip name differs keeps repeated requests for the playing
 			// track from restarting it.
@@ -296,6 +296,8 @@ public class SoundManager : MonoBehaviour
 		if (audio!=null)
 		{
 			m_Sfx.clip =clip;
+			m_Sfx.loop =true;
+			m_Sfx.Play();
 		}
 	}
 	#endregion
