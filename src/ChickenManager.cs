@@ -2015,6 +2015,8 @@ public class ChickenManager: MonoBehaviour {
 		GUIManager.GotoMenu(GUIConstants.MenuType.Chargement.ToString());
 		
 		HttpRequests.getTournament(CurrentChicken.m_stats[ChickenStat.id], SetCurrentTournament, (a_error) => {
+			MEMenu.RemovePopup(UTextManager.GetText("txt__Loading"), true);
+			GUIManager.GotoMenu(ChickenFight.Instance.m_mainPage);
             });
 	}
 	
