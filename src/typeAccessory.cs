@@ -8,6 +8,5 @@ public enum typeAccessory
         WEAPON,
         HELMET,
         ARMOR,
-        UNKNOWN,
-        POTION
+        UNKNOWN
 }
