@@ -105,7 +105,7 @@ public class GuidanceJobsTests : IDisposable
 	[Fact]
 	public void Job45_ASavedMidSequenceSlideIsTakenBackToItsCheckpointAtRestart()
 	{
-		var cases = new[] { (TutoType.ARENA, 5, TutoType.EQUIP, 3), (TutoType.RETURN_FIRST_FIGHT, 3, TutoType.ARENA, 7), (TutoType.MAIN_PAGE, 2, TutoType.EVOLVE_EGG, 0) };
+		var cases = new[] { (TutoType.ARENA, 5, TutoType.EQUIP, 3), (TutoType.RETURN_FIRST_FIGHT, 3, TutoType.ARENA, 7), (TutoType.MAIN_PAGE, 2, TutoType.EVOLVE_EGG, 0), (TutoType.FRIEND_LIST, 2, TutoType.INVITE, 1) };
 		foreach (var (saved, slide, type, num) in cases)
 		{
 			ChickenTutorials.LastSlideType = (int)saved;

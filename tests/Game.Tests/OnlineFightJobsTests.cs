@@ -154,6 +154,12 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Assert.Equal(int.Parse(Text("mc_txt_recompense_plume")), ChickenManager.GetLowMoney());
 		Assert.Equal("0\u0001" + Text("mc_txt_recompense_plume"), Server("get_money", m_alice));
 		Assert.Contains("Alix", Server("top_friendlyfight", m_alice, "start", "0"));
+		// With the server unreachable the loading popup closes and the hub comes back.
+		Do("tap btn_retour_poulailler", "wait 1");
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:9");
+		Do("tap btn_multi_friendly", "wait 1");
+		Until(() => Top() != "PopupGeneric");
+		Assert.Equal("MenuEcranPerso", Top());
 	}
 
 	// Fifteen other players' chickens in the tournament that alice's chicken then joins as its sixteenth.
@@ -182,6 +188,9 @@ public class OnlineFightJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job34WatchTheLastMatchThenLeaveWithTheWinnings()
 	{
+		// A player east of UTC: the rounds' dates are kept in local time.
+		Environment.SetEnvironmentVariable("TZ", "Europe/Paris");
+		TimeZoneInfo.ClearCachedData();
 		AliceOnHub(Chicken("Alix", 15, 60), Chicken("Bobby", 15, 5));
 		FifteenSubscribed();
 		Do("tap btn_tounois", "wait 1", "tap btn_valid", "wait 1");

@@ -21,6 +21,8 @@ public abstract class OnlineJobsTest : IDisposable
 		FB.Logout();
 		Environment.SetEnvironmentVariable("FB_USER_ID", null);
 		Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+		Environment.SetEnvironmentVariable("TZ", null);
+		TimeZoneInfo.ClearCachedData();
 		BulkyFacebook.status = BulkyFacebook.FacebookStatus_t.WAITING;
 		MEServerDialog.m_sessid = "";
 		EngineLoop.Reset();

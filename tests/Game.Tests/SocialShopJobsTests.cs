@@ -142,6 +142,10 @@ public class SocialShopJobsTests : OnlineJobsTest
 		Assert.Equal("dave", Names()[0]);
 		Do("tap btn_mon_classement", "wait 1");
 		Assert.Equal(new[] { "Kiki", "carol", "dave" }, Names());
+		// The current type's button leaves my ranking for the first page.
+		Do("tap btn_single_player", "wait 1");
+		Assert.Equal(new[] { "Rocky", "Kiki", "carol" }, Names());
+		Do("tap btn_mon_classement", "wait 1");
 		Do("tap btn_multi_friendly", "wait 1");
 		Assert.Contains("The leaderboard could not be loaded.", Texts());
 		Do("tap btn_valid", "tap btn_mon_classement", "wait 1");

@@ -114,13 +114,18 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 	public void EatThemAllIsPlayedToItsEndAndItsGainsGoToTheChicken()
 	{
 		Chicken chicken = Hub();
+		// Worms in an order where good and bad ones once lost the score's fraction.
+		UnityEngine.Random.seed = 1;
 		Do("tap btn_entrainement", "tap btn_encart_training_cerebral");
 		EatThemAll game = UnityEngine.Object.FindObjectOfType<EatThemAll>();
 		// The worm comes out in the middle of the screen; the player taps there once a second.
 		while (game.CurrentState != MiniGameBase.MiniGameState.END) Do("click 512 384");
 		string[] texts = Program.Texts(Program.Open().First()).ToArray();
-		Assert.True(int.Parse(texts.First(t => t.StartsWith("mc_txt_win")).Substring(12)) + int.Parse(texts.First(t => t.StartsWith("mc_txt_wrong")).Substring(14)) > 0);
+		int win = int.Parse(texts.First(t => t.StartsWith("mc_txt_win")).Substring(12));
+		Assert.True(win + int.Parse(texts.First(t => t.StartsWith("mc_txt_wrong")).Substring(14)) > 0);
 		int[] gains = Gains();
+		// The mood gain is 1 + the score, a whole number of 3.5 steps, rounded.
+		Assert.Contains(gains[0] - 1, Enumerable.Range(0, win + 1).Select(k => Mathf.RoundToInt(3.5f * k)));
 		Assert.Equal(50 + gains[0], chicken.GetStat(ChickenStat.moral, false));
 		Assert.Equal(6 + gains[1], chicken.GetStat(ChickenStat.intelligence, false));
 		Do("tap btn_retour");
@@ -128,6 +133,8 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		EngineLoop.Reset();
 		chicken = Restart();
 		Assert.Equal((50 + gains[0], 6 + gains[1]), (chicken.GetStat(ChickenStat.moral, false), chicken.GetStat(ChickenStat.intelligence, false)));
+		// The next tests draw unseeded again.
+		UnityEngine.Random.seed = Environment.TickCount;
 	}
 
 	[Fact]
