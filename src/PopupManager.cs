@@ -132,7 +132,7 @@ public class PopupManager : InterfaceManager
 				break;
 			
 			case GUIConstants.PopupType.FightMode:
-				popup = interfaceObj.AddComponent<PopcylaTorMode>();
+				popup = interfaceObj.AddComponent<PopupFightMode>();
 				break;
 
 		    case GUIConstants.PopupType.SendChatMsg:

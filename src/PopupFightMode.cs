@@ -4,7 +4,7 @@ using UnityEngine;
 /// Popup for picking the fight mode: single player, friendly multiplayer, death match with friends
 /// or tournament.
 /// </summary>
-public class PopcylaTorMode:PopupBase {
+public class PopupFightMode:PopupBase {
 	#region DATA
 	// BTN NAME
 	private const string BTN_SINGLE_PLAYER = "btn_single_player";
@@ -15,7 +15,7 @@ public class PopcylaTorMode:PopupBase {
 	private int m_reproducePrice = 1;
 	private int m_resurrectPrice = 200;
 
-	public PopcylaTorMode()
+	public PopupFightMode()
 		: base(GUIConstants.PopupType.FightMode, GUIConstants.POPUP_ASSET+"mc_popup_combat_prefab")
     {
 		
