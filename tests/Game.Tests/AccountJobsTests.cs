@@ -88,7 +88,7 @@ public class AccountJobsTests : OnlineJobsTest
 		Assert.Contains("mc_txt_name_poulet: Plume", All());
 	}
 
-	// Issue 7: logging in stores the password encrypted and, on yes, restores the server's save over the local one.
+	// Logging in stores the password encrypted and, on yes, restores the server's save over the local one.
 	[Fact]
 	public void Job2_LogInStoresTheEncryptedPasswordAndRestoresTheServerSave()
 	{
