@@ -303,96 +303,96 @@ public class MenuEcranPerso : MenuBase
 
 	private void UpdateSelectedAccessory()
 	{
-		int value = 0;
-		int value2 = 0;
-		int value3 = 0;
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int armorFrame = 0;
+		int helmetFrame = 0;
+		int weaponFrame = 0;
+		int armorId = 0;
+		int helmetId = 0;
+		int weaponId = 0;
 		// Indices into the loaded armour, helmet and weapon lists, one per category, kept
 		// separately so switching category keeps each browsing position. An index at or past the
 		// list end leaves the clip state and the id at 0.
-		int num4 = m_currentAccessorySelected[typeAccessory.ARMOR];
-		int num5 = m_currentAccessorySelected[typeAccessory.HELMET];
-		int num6 = m_currentAccessorySelected[typeAccessory.WEAPON];
-		if (num4 < ChickenAccessoryManager.m_loadedArmors.Count)
+		int armorIndex = m_currentAccessorySelected[typeAccessory.ARMOR];
+		int helmetIndex = m_currentAccessorySelected[typeAccessory.HELMET];
+		int weaponIndex = m_currentAccessorySelected[typeAccessory.WEAPON];
+		if (armorIndex < ChickenAccessoryManager.m_loadedArmors.Count)
 		{
-			num = ChickenAccessoryManager.m_loadedArmors[num4];
-			value = ChickenAccessoryManager.GetFrameForAccessorieById(num);
-			m_armor.SetState(value);
+			armorId = ChickenAccessoryManager.m_loadedArmors[armorIndex];
+			armorFrame = ChickenAccessoryManager.GetFrameForAccessorieById(armorId);
+			m_armor.SetState(armorFrame);
 		}
-		if (num5 < ChickenAccessoryManager.m_loadedHelmets.Count)
+		if (helmetIndex < ChickenAccessoryManager.m_loadedHelmets.Count)
 		{
-			num2 = ChickenAccessoryManager.m_loadedHelmets[num5];
-			value2 = ChickenAccessoryManager.GetFrameForAccessorieById(num2);
-			m_helmets.SetState(value2);
+			helmetId = ChickenAccessoryManager.m_loadedHelmets[helmetIndex];
+			helmetFrame = ChickenAccessoryManager.GetFrameForAccessorieById(helmetId);
+			m_helmets.SetState(helmetFrame);
 		}
-		if (num6 < ChickenAccessoryManager.m_loadedWeapons.Count)
+		if (weaponIndex < ChickenAccessoryManager.m_loadedWeapons.Count)
 		{
-			num3 = ChickenAccessoryManager.m_loadedWeapons[num6];
-			value3 = ChickenAccessoryManager.GetFrameForAccessorieById(num3);
-			m_weapon.SetState(value3);
+			weaponId = ChickenAccessoryManager.m_loadedWeapons[weaponIndex];
+			weaponFrame = ChickenAccessoryManager.GetFrameForAccessorieById(weaponId);
+			m_weapon.SetState(weaponFrame);
 		}
-		bool flag = false;
-		bool flag2 = false;
-		bool flag3 = false;
-		bool flag4 = false;
-		int num7 = -1;
-		int num8 = 0;
+		bool canEquip = false;
+		bool canGive = false;
+		bool isHeld = false;
+		bool isInUse = false;
+		int selectedId = -1;
+		int selectedFrame = 0;
 		bool isNew = false;
-		Dictionary<int, AllocatedAccessory> dictionary = null;
-		int num9 = 0;
+		Dictionary<int, AllocatedAccessory> allocated = null;
+		int nbHalfStars = 0;
 		// Only the active category feeds the shared outputs below: the selected id, its frame,
 		// whether it is the one in use, the owned-count dictionary and the half-star count.
 		switch (m_accessoryType)
 		{
 		case typeAccessory.ARMOR:
-			num7 = num;
-			num8 = value;
-			flag4 = (ChickenManager.Instance.CurrentChicken.GetActualAccessory(typeAccessory.ARMOR) == num);
-			dictionary = ChickenManager.Instance.MyArmors;
+			selectedId = armorId;
+			selectedFrame = armorFrame;
+			isInUse = (ChickenManager.Instance.CurrentChicken.GetActualAccessory(typeAccessory.ARMOR) == armorId);
+			allocated = ChickenManager.Instance.MyArmors;
 			// The value returned before clearing is kept in isNew, so the profile is saved only
 			// when a "new" flag was actually set. The second call with the same arguments does not
 			// change that result.
 			isNew = ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.ARMORS, false);
-			num9 = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(num);
+			nbHalfStars = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(armorId);
 			ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.ARMORS, false);
 			break;
 		case typeAccessory.HELMET:
-			num7 = num2;
-			num8 = value2;
-			flag4 = (ChickenManager.Instance.CurrentChicken.GetActualAccessory(typeAccessory.HELMET) == num2);
-			dictionary = ChickenManager.Instance.MyHelmets;
+			selectedId = helmetId;
+			selectedFrame = helmetFrame;
+			isInUse = (ChickenManager.Instance.CurrentChicken.GetActualAccessory(typeAccessory.HELMET) == helmetId);
+			allocated = ChickenManager.Instance.MyHelmets;
 			isNew = ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.HELMETS, false);
-			num9 = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(num2);
+			nbHalfStars = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(helmetId);
 			ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.HELMETS, false);
 			break;
 		case typeAccessory.WEAPON:
-			num7 = num3;
-			num8 = value3;
+			selectedId = weaponId;
+			selectedFrame = weaponFrame;
 			// Weapons are tested by membership in the chicken's weapon list, while armour and
 			// helmet compare against the single accessory in use.
-			flag4 = ChickenManager.Instance.CurrentChicken.m_weapons.Contains(num3);
-			dictionary = ChickenManager.Instance.MyWeapons;
+			isInUse = ChickenManager.Instance.CurrentChicken.m_weapons.Contains(weaponId);
+			allocated = ChickenManager.Instance.MyWeapons;
 			isNew = ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.WEAPONS, false);
-			num9 = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(num3);
+			nbHalfStars = ChickenAccessoryManager.GetNbHalfStarsForAccessorieById(weaponId);
 			ChickenManager.Instance.CurrentChicken.SetNewMenu(Chicken.NewMenu.WEAPONS, false);
 			break;
 		}
 		// The star display takes half-stars, so an accessory rated 5 shows two and a half stars.
-		m_starsManager.Show(num9);
+		m_starsManager.Show(nbHalfStars);
 		if (isNew)
 		{
 			ChickenManager.Instance.UpdateChickenProfile(true, false, false);
 		}
-		if (dictionary != null)
+		if (allocated != null)
 		{
-			UpdateTextAccessory(num7, dictionary);
+			UpdateTextAccessory(selectedId, allocated);
 		}
-		m_clipWin.Visible = flag4;
-		flag = ChickenManager.Instance.CanEquipAccessory(num7);
-		flag2 = ChickenManager.Instance.CanGiveAccessory(num7);
-		flag3 = ChickenManager.Instance.HasAccessory(num7);
+		m_clipWin.Visible = isInUse;
+		canEquip = ChickenManager.Instance.CanEquipAccessory(selectedId);
+		canGive = ChickenManager.Instance.CanGiveAccessory(selectedId);
+		isHeld = ChickenManager.Instance.HasAccessory(selectedId);
 		// Weapons never show wear or remove here, so weapons are only bought, gifted or shown
 		// through the preview below.
 		if (m_accessoryType == typeAccessory.WEAPON)
@@ -404,10 +404,10 @@ public class MenuEcranPerso : MenuBase
 		{
 			// Wear shows only when the item may be equipped and is not already held; remove shows
 			// whenever it is held, so the two never show together.
-			m_btnWear.Visible = (flag && !flag3);
-			m_btnRemove.Visible = flag3;
+			m_btnWear.Visible = (canEquip && !isHeld);
+			m_btnRemove.Visible = isHeld;
 		}
-		m_btnGift.Visible = flag2;
+		m_btnGift.Visible = canGive;
 		m_helmets.Visible = (m_accessoryType == typeAccessory.HELMET);
 		m_weapon.Visible = (m_accessoryType == typeAccessory.WEAPON);
 		m_armor.Visible = (m_accessoryType == typeAccessory.ARMOR);
@@ -415,9 +415,9 @@ public class MenuEcranPerso : MenuBase
 		// A weapon in use is previewed on the viewer as a temporary accessory. Any other case
 		// restores the model if a temporary accessory was left, so a weapon preview does not stay
 		// on after changing category or item.
-		if (flag4 && m_accessoryType == typeAccessory.WEAPON)
+		if (isInUse && m_accessoryType == typeAccessory.WEAPON)
 		{
-			m_viewChicken.SetTempAccessorie(m_accessoryType, num8);
+			m_viewChicken.SetTempAccessorie(m_accessoryType, selectedFrame);
 		}
 		else if (m_viewChicken.HasTempAccessory)
 		{
@@ -425,7 +425,7 @@ public class MenuEcranPerso : MenuBase
 		}
 		// If the index was past the list end, the selected id is still -1 or 0 here, GetAccessory
 		// returns null for it and both price labels are hidden.
-		ChickenAccessory accessory = ChickenAccessoryManager.GetAccessory(num7, false);
+		ChickenAccessory accessory = ChickenAccessoryManager.GetAccessory(selectedId, false);
 		// The egg price is m_highPrice and the feather price is m_price; each label is hidden when
 		// its price is 0, so a feather-only item shows only the feather price.
 		m_clipEggsPrice.Visible = (accessory != null && accessory.m_highPrice > 0);
@@ -438,34 +438,34 @@ public class MenuEcranPerso : MenuBase
 
 	private void UpdateTextAccessory(int idAccessory, Dictionary<int, AllocatedAccessory> allocated)
 	{
-		int num = 0;
-		int num2 = 0;
+		int nbFree = 0;
+		int nbTotal = 0;
 		if (allocated.ContainsKey(idAccessory))
 		{
 			AllocatedAccessory allocatedAccessory = allocated[idAccessory];
-			num = allocatedAccessory.m_nbFree;
-			num2 = allocatedAccessory.m_nbTotal;
+			nbFree = allocatedAccessory.m_nbFree;
+			nbTotal = allocatedAccessory.m_nbTotal;
 		}
 		// Shown as free over total; an accessory that is not in the dictionary reads "0/0".
-		Utils.SetClipText(m_txtEquip, num + "/" + num2);
+		Utils.SetClipText(m_txtEquip, nbFree + "/" + nbTotal);
 	}
 
 	private void DesequipCurrentEquipement()
 	{
-		int num = -1;
+		int accessoryId = -1;
 		if (m_accessoryType == typeAccessory.WEAPON)
 		{
 			int index = m_currentAccessorySelected[typeAccessory.WEAPON];
 			if (index < ChickenAccessoryManager.m_loadedWeapons.Count)
 			{
-				int num2 = ChickenAccessoryManager.m_loadedWeapons[index];
-				DesequipEquipment(num2);
+				int weaponId = ChickenAccessoryManager.m_loadedWeapons[index];
+				DesequipEquipment(weaponId);
 			}
 		}
 		else
 		{
-			num = ChickenManager.Instance.CurrentChicken.GetActualAccessory(m_accessoryType);
-			DesequipEquipment(num);
+			accessoryId = ChickenManager.Instance.CurrentChicken.GetActualAccessory(m_accessoryType);
+			DesequipEquipment(accessoryId);
 		}
 	}
 
@@ -556,8 +556,8 @@ public class MenuEcranPerso : MenuBase
 
 	private void EquipAccessory(ChickenAccessory accessorie)
 	{
-		bool flag = ChickenManager.Instance.HasAccessory(accessorie.m_id);
-		if (!flag)
+		bool isHeld = ChickenManager.Instance.HasAccessory(accessorie.m_id);
+		if (!isHeld)
 		{
 			ChickenManager.Instance.EquipShopAccessory(accessorie.m_id, ChickenManager.Instance.CurrentChicken);
 			ChickenManager.Instance.CurrentChicken.EquipAccessories();
@@ -715,26 +715,26 @@ public class MenuEcranPerso : MenuBase
 
 	private bool OnRedArrow(GUIButton _btn)
 	{
-		int num = (int)_btn.GetParam();
-		int num2 = m_currentAccessorySelected[m_accessoryType];
-		num2 += num;
-		int num3 = 0;
+		int step = (int)_btn.GetParam();
+		int index = m_currentAccessorySelected[m_accessoryType];
+		index += step;
+		int lastIndex = 0;
 		switch (m_accessoryType)
 		{
 		case typeAccessory.ARMOR:
-			num3 = ChickenAccessoryManager.m_loadedArmors.Count - 1;
+			lastIndex = ChickenAccessoryManager.m_loadedArmors.Count - 1;
 			break;
 		case typeAccessory.HELMET:
-			num3 = ChickenAccessoryManager.m_loadedHelmets.Count - 1;
+			lastIndex = ChickenAccessoryManager.m_loadedHelmets.Count - 1;
 			break;
 		case typeAccessory.WEAPON:
-			num3 = ChickenAccessoryManager.m_loadedWeapons.Count - 1;
+			lastIndex = ChickenAccessoryManager.m_loadedWeapons.Count - 1;
 			break;
 		}
 		// Index is clamped, not wrapped: pressing left on the first item stays at 0. With an empty
 		// list the index stays at 0, which UpdateSelectedAccessory treats as out of range.
-		num2 = Mathf.Clamp(num2, 0, Mathf.Max(num3, 0));
-		m_currentAccessorySelected[m_accessoryType] = num2;
+		index = Mathf.Clamp(index, 0, Mathf.Max(lastIndex, 0));
+		m_currentAccessorySelected[m_accessoryType] = index;
 		UpdateSelectedAccessory();
 		return true;
 	}
