@@ -224,8 +224,8 @@ public class BulkyFacebook : MonoBehaviour
 	
 	public void ShareThis(string _command, params object[] _args)
 	{
-		string str1=_args[0].ToString();
-		string str2=_args[1].ToString();
+		string title=_args[0].ToString();
+		string description=_args[1].ToString();
 		bool explicitAction=(bool)_args[2];
 		string url=GetServerOpenGraphUrl();
 		string path="/me/"+GetAppNamespace()+":"+_command+"?fb:explicitly_shared="+explicitAction.ToString().ToLower();
@@ -234,22 +234,22 @@ public class BulkyFacebook : MonoBehaviour
 		switch(_command)
 		{
 			case SHARE_COMMAND_BEAT:
-				pars.AddField("profile", str1);
+				pars.AddField("profile", title);
 				break;
 			case SHARE_COMMAND_PASS:
-				pars.AddField("level", url+"/level.php?level="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("level", url+"/level.php?level="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_JOIN:
-				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_LEARN:
-				pars.AddField("skill", url+"/skill.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("skill", url+"/skill.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_WIN:
-				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_BECOME:
-				pars.AddField("category", url+"/category.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("category", url+"/category.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 		}
 		FacebookDelegate callback = (FBResult res) =>
