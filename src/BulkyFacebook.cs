@@ -102,8 +102,12 @@ public class BulkyFacebook : MonoBehaviour
             FacebookDelegate friendInfos = (FBResult a_friendInfos) =>
             {
                 
-                Hashtable hash = MiniJSON.jsonDecode (a_friendInfos.Text) as Hashtable;
-                ArrayList friends = hash["data"] as ArrayList;
+                Hashtable hash = String.IsNullOrEmpty(a_friendInfos.Error) ? MiniJSON.jsonDecode (a_friendInfos.Text) as Hashtable : null;
+                ArrayList friends = hash != null ? hash["data"] as ArrayList : null;
+                if(friends == null){
+                    a_handlerFriends();
+                    return;
+                }
                 
                 foreach (Hashtable friend in friends) {
                     
@@ -220,8 +224,8 @@ public class BulkyFacebook : MonoBehaviour
 	
 	public void ShareThis(string _command, params object[] _args)
 	{
-		string str1=_args[0].ToString();
-		string str2=_args[1].ToString();
+		string title=_args[0].ToString();
+		string description=_args[1].ToString();
 		bool explicitAction=(bool)_args[2];
 		string url=GetServerOpenGraphUrl();
 		string path="/me/"+GetAppNamespace()+":"+_command+"?fb:explicitly_shared="+explicitAction.ToString().ToLower();
@@ -230,22 +234,22 @@ public class BulkyFacebook : MonoBehaviour
 		switch(_command)
 		{
 			case SHARE_COMMAND_BEAT:
-				pars.AddField("profile", str1);
+				pars.AddField("profile", title);
 				break;
 			case SHARE_COMMAND_PASS:
-				pars.AddField("level", url+"/level.php?level="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("level", url+"/level.php?level="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_JOIN:
-				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_LEARN:
-				pars.AddField("skill", url+"/skill.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("skill", url+"/skill.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_WIN:
-				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("tournament", url+"/tournament.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 			case SHARE_COMMAND_BECOME:
-				pars.AddField("category", url+"/category.php?title="+WWW.EscapeURL(str1)+"&description="+WWW.EscapeURL(str2)+opgProxy);
+				pars.AddField("category", url+"/category.php?title="+WWW.EscapeURL(title)+"&description="+WWW.EscapeURL(description)+opgProxy);
 				break;
 		}
 		FacebookDelegate callback = (FBResult res) =>
