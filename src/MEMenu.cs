@@ -716,20 +716,7 @@ public class MEMenu : MonoBehaviour {
     public IEnumerator ClosePopupSafe(MEPopup popup, bool a_execute = false)
     {
         yield return new WaitForEndOfFrame();
-        m_menuStatus = MENU_STATUS_t.ACTIVE;
-		
-		LockInputs();
-		
-		if(a_execute && popup.action != null)
-			popup.action.ExecuteMethod();
-		
-		m_popupList.Remove(popup);
-		if (m_popupList.Count > 0 && IsAllowedPopUpType(m_popupList[0].type) && m_popupList[0].type != MEPopupType.Notif)
-			m_menuStatus = MENU_STATUS_t.POPUP;
-
-        
-        if (Instance.OnPopupUnActive != null) Instance.OnPopupUnActive();
-
+        ClosePopup(popup, a_execute);
     }
     
     public static bool IsPopUpActive()
