@@ -1237,7 +1237,7 @@ public class ChickenManager: MonoBehaviour {
                 	});
 					if(difH < 0)
 					{
-						HttpRequests.spendMoney(difH, GetLowMoney(), (string a_serverResult) => {
+						HttpRequests.spendMoney(-difH, 0, (string a_serverResult) => {
 							UpdateChickenProfile(false, false);
 						
 							}, (string a_error) => {
@@ -1254,7 +1254,7 @@ public class ChickenManager: MonoBehaviour {
                 });
 				if(difL < 0)
 				{
-					HttpRequests.spendMoney(0, difL, (string a_serverResult) => {
+					HttpRequests.spendMoney(0, -difL, (string a_serverResult) => {
 						UpdateChickenProfile(false, false);
 						
 						}, (string a_error) => {
@@ -1263,7 +1263,7 @@ public class ChickenManager: MonoBehaviour {
 			}
 			else
 			{
-				HttpRequests.spendMoney(difH, difL, (string a_serverResult) => {
+				HttpRequests.spendMoney(-difH, -difL, (string a_serverResult) => {
 					UpdateChickenProfile(false, false);
 						
 					}, (string a_error) => {

@@ -48,14 +48,15 @@ public class AccountJobsTests : OnlineJobsTest
 		return m_game.Handle(f);
 	}
 
-	// An account on the server whose save holds one chicken.
-	void Account(string login, string chicken = null, string fbId = null)
+	// An account on the server whose save holds one chicken; gives its session.
+	string Account(string login, string chicken = null, string fbId = null)
 	{
 		string pwd = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("secret"))).ToLowerInvariant();
 		Server("add_user", "login", login, "email", login + "@mail.test", "pwd", pwd);
 		string sessid = Server("login", "login", login, "pwd", pwd).Split('\x02')[6];
 		if (chicken != null) Server("save_chickens", "sessid", sessid, "save_data", "<root><chicken id=\"0\" category=\"1\" level=\"3\" last_level=\"3\" evolved=\"1\" name=\"" + chicken + "\"/></root>");
 		if (fbId != null) Server("associate_auth_fb", "sessid", sessid, "fb_id", fbId);
+		return sessid;
 	}
 
 	[Fact]
@@ -212,15 +213,23 @@ public class AccountJobsTests : OnlineJobsTest
 	[Fact]
 	public void Job7_NewerLocalSaveIsKeptAndUploadedOnYes()
 	{
-		Account("hal", "Rita");
+		string hal = Account("hal", "Rita");
+		Server("win_money", "sessid", hal, "eggs", "10", "plume", "1000");
 		Start(Local("Local"));
 		LogIn("hal");
-		Start(Local("Local", 1));
+		Start(Local("Local", 1).Concat(new[] { "PROFILE_CUSTOMDATALIST", "Chicken,HighMoney", "PROFILE_CUSTOM_HighMoney", "0", "PROFILE_MONEY", "500" }).ToArray());
 		Do("tap btn_start", "wait 3");
 		Assert.Contains("Warning", All());
 		Do("tap btn_valid", "wait 3");
 		Assert.Contains("mc_txt_name_poulet: Local", All());
 		Assert.Contains("name=\"Local\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid));
+		// the kept save's money goes to the server: fewer eggs and feathers, then more feathers and fewer eggs
+		Assert.Equal("0\u0001500", Server("get_money", "sessid", MEServerDialog.m_sessid));
+		Server("win_money", "sessid", MEServerDialog.m_sessid, "eggs", "10", "plume", "500");
+		Start(Local("Local", 2).Concat(new[] { "PROFILE_CUSTOMDATALIST", "Chicken,HighMoney", "PROFILE_CUSTOM_HighMoney", "0", "PROFILE_MONEY", "1500" }).ToArray());
+		Do("tap btn_start", "wait 3", "tap btn_valid", "wait 3");
+		Assert.Equal("0\u00011500", Server("get_money", "sessid", MEServerDialog.m_sessid));
+		Assert.Equal(1500, ChickenManager.GetLowMoney());
 	}
 
 	[Fact]
