@@ -525,6 +525,8 @@ public class ChickenManager: MonoBehaviour {
 
     private void CheckDailyReward(DateTime _lastDate)
     {
+        // the reward does not date the server's save: the session's later loads of it compare against today
+        m_serverLastSave = DateTime.Now;
         HttpRequests.GetCurrentDailyRank((string _result) =>
         {
             int currentDailyRank;
@@ -584,6 +586,7 @@ public class ChickenManager: MonoBehaviour {
         if (needToSave)
         {
             MEProfile.DailyRank = currentDailyRank;
+            MEProfile.lastDateSave = DateTime.UtcNow.ToString();
             MEProfile.Save();
             HttpRequests.SaveCurrentDailyRank(currentDailyRank, obj => {}, obj => {});
         }
@@ -684,6 +687,7 @@ public class ChickenManager: MonoBehaviour {
 				}
 			}
 
+            DateTime.TryParse(MEProfile.lastDateSave, out m_localLastSave);
             CheckDailyReward(m_localLastSave);
 			xmlDoc = MEData.LoadXML(MEProfile.GetCustom("Chicken"), false);
 		}

@@ -25,6 +25,7 @@ public abstract class OnlineJobsTest : IDisposable
 		TimeZoneInfo.ClearCachedData();
 		BulkyFacebook.status = BulkyFacebook.FacebookStatus_t.WAITING;
 		MEServerDialog.m_sessid = "";
+		ChickenManager.m_currentChickenID = 0;
 		EngineLoop.Reset();
 	}
 

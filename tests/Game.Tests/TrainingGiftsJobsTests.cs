@@ -203,7 +203,8 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Assert.Equal("0\u00011\u00010\u00010\u00011\u00010", Server("get_potions", "sessid", ann));
 	}
 
-	// Saved yesterday on the server at rank 2: the log-in credits rank 3's reward there and keeps the new rank.
+	// Saved yesterday on the server at rank 2: the log-in credits rank 3's reward there and keeps the new rank, once a
+	// day (a chicken created next reloads the server's save); offline, the device's save of yesterday is rewarded once.
 	[Fact]
 	public void TheDailyRewardOnlineIsCreditedAndItsRankKeptOnTheServer()
 	{
@@ -215,5 +216,19 @@ public class TrainingGiftsJobsTests : OnlineJobsTest
 		Assert.Equal("PopupDailyReward", Top());
 		Assert.Equal((20 + Const.DAILY_EGG_GAIN[3]) + "\u0001" + (1000 + Const.DAILY_FEATHER_GAIN[3]), Server("get_money", "sessid", ann));
 		Assert.Equal("3", Server("get_daily_rank", "sessid", ann));
+		Do("tap btn_valid", "tap btn_fleche_blue02", "tap btn_choice", "wait 3");
+		Assert.Equal("MenuEvolution", Top());
+		Assert.Equal("3", Server("get_daily_rank", "sessid", ann));
+		EngineLoop.Reset();
+		FB.Logout();
+		ChickenManager.m_currentChickenID = 0;
+		PlayerPrefs.SaveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "daily-test-" + Guid.NewGuid());
+		PlayerPrefs.SetString("PROFILE_REGISTERED", "OK");
+		PlayerPrefs.SetString("PROFILE_MONEY", "100");
+		PlayerPrefs.SetString("PROFILE_DAILY_RANK", "2");
+		PlayerPrefs.SetString("PROFILE_DATE_SAVE", DateTime.UtcNow.AddDays(-1).ToString());
+		for (int run = 0; run < 2; run++) { EngineLoop.Reset(); Restart(); }
+		Assert.Equal(3, MEProfile.DailyRank);
+		Assert.Equal(100 + Const.DAILY_FEATHER_GAIN[3], ChickenManager.GetLowMoney());
 	}
 }
