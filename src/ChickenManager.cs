@@ -1803,6 +1803,7 @@ public class ChickenManager: MonoBehaviour {
                 m_tournamentChickens.Clear();
             }, (string a_subError2) =>
             {
+                MEMenu.RemovePopup(UTextManager.GetText("txt__Loading"), true);
             });
         }
         else

@@ -183,6 +183,12 @@ public class OnlineFightJobsTests : OnlineJobsTest
 		Assert.Equal("MenuTournament", Top());
 		Assert.Contains(ChickenManager.Instance.m_tournamentChickens.Values, c => c.m_name == "Alix");
 		Assert.Equal(16, ChickenManager.Instance.m_tournamentChickens.Count);
+		// Leaving with the server unreachable closes the loading popup on the bracket, still entered.
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:9");
+		Do("tap btn_quit", "wait 1");
+		Until(() => Top() != "PopupGeneric");
+		Assert.Equal("MenuTournament", Top());
+		Assert.True(ChickenManager.Instance.IsTournamentAvalaible());
 	}
 
 	[Fact]
