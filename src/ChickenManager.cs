@@ -3526,6 +3526,7 @@ public class ChickenManager: MonoBehaviour {
                 }
             }, (string a_error) =>
             {
+                PopupManager.instance.CloseInterface((int)GUIConstants.PopupType.Chargement);
             }, -1);
         }
         else

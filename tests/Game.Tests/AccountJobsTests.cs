@@ -165,6 +165,12 @@ public class AccountJobsTests : OnlineJobsTest
 		Assert.Equal(new[] { "PopupEclosionEgg", "MenuEcranPerso" }, Open());
 		Assert.Contains("name=\"Rocky\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid, "id_chickens", ChickenManager.Instance.CurrentChicken.ID.ToString()));
 		Assert.Contains("evolved=\"0\"", Server("get_chickens", "sessid", MEServerDialog.m_sessid, "id_chickens", ChickenManager.Instance.CurrentChicken.ID.ToString()));
+		// a second egg with the server unreachable: the loading popup closes on the coop
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "dev.game-server.example=127.0.0.1:9");
+		for (int i = 0; i < 10 && Open()[0].StartsWith("Popup"); i++) Do("tap btn_valid");
+		Do("tap btn_retour", "wait 1", "tap btn_fleche_blue02", "tap btn_choice", "wait 1");
+		Until(() => Open()[0] != "PopupGeneric");
+		Assert.Equal(new[] { "MenuPoulailler" }, Open());
 	}
 
 	[Fact]
