@@ -872,9 +872,8 @@ public class MEMenu : MonoBehaviour {
 
 	public static void RemoveCurrentPopup( bool a_executeCallBack = false, bool a_answer = true )
 	{
-        // The callback runs before the count check, so the list must not be empty when
-        // a_executeCallBack is true.
-        if (a_executeCallBack)
+        // The callback runs before the popup closes, and only when there is a popup.
+        if (a_executeCallBack && m_popupList.Count > 0)
             m_popupList[0].onAnswerAction(a_answer);
 		if (m_popupList.Count > 0)
 			ClosePopup( m_popupList[0], true );
