@@ -268,7 +268,7 @@ public class CFMain : MonoBehaviour
 	
 	public void BulkyAssociateCurrentAccount( bool m_isCreated = false )
 	{
-		BulkyAssociateAccount( m_isCreated, this.name, m_login, m_password );
+		BulkyAssociateAccount( m_isCreated, m_login, m_login, m_password );
 	}
 	
 	/**
@@ -314,7 +314,7 @@ public class CFMain : MonoBehaviour
 	
 	public void AssociateConnectedAccount()
 	{
-		if ( m_state == CF_STATE_GLOBAL.DISCONNECTED )
+		if ( m_state == CF_STATE_GLOBAL.AUTHENTICATED )
 		{		
 			HttpRequests.AssociateAuthFB( BulkyFacebook.Instance.myUser.id, delegate ( string _result ) {
 	
@@ -622,8 +622,13 @@ public class CFMain : MonoBehaviour
 						// pseudo						
 						MEProfile.firstName			= BulkyFacebook.Instance.myUser.firstName;
 						MEProfile.lastName			= BulkyFacebook.Instance.myUser.lastName;
-						m_fb_state 					= CF_FB_STATE_GLOBAL.ASSOCIATED;
+						AssociateConnectedAccount();
 						return;
+					}
+					else
+					{
+						m_fb_state 					= CF_FB_STATE_GLOBAL.ASSOCIATED;
+						_loggedIn( _result );
 					}
 				
 				}, delegate( string _error ) { 
